@@ -1,0 +1,95 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class pb_10_0_1 : MonoBehaviour {
+    public int UID;
+    public Transform tf;
+    public teamType team;
+    public p_ctr owner = null;
+    public p_10 owner_p_10 = null;
+    public bool pssw = false;
+
+    private bool removesw = false;
+
+    private List<p_ctr> targetList = new List<p_ctr>();
+
+    void OnTriggerEnter(Collider coll) {
+        
+        if(coll.CompareTag("s_10_1") && owner != null && owner.control == true &&removesw == false ) {
+            owner.photonView.RPC("Sendremove_s_0", PhotonTargets.All, UID, 59, tf.position);
+            removesw = true;
+            return;
+        }
+
+        if(owner.control == false || team == teamType.MONSTER) { return; }
+
+        if(coll.CompareTag("player") || coll.CompareTag("minion")) {
+            p_ctr target = coll.transform.GetComponent<p_ctr>();
+            bool hsw = false;
+            for(int i = 0; i < targetList.Count; i++) {
+                if(targetList[i] == target) {
+                    hsw = true;
+                }
+            }
+
+            if(hsw == false && target.objectType != objectType.Tw && target.objectType != objectType.Nx) {
+                targetList.Add(target);
+                hitFunc(target);
+            }            
+        }
+    }
+
+    void OnEnable() {
+        StartCoroutine(mg_g.GetInst.poolOff(gameObject, 1f, 59));
+    }
+
+    void OnDisable() {
+        UID = 0;
+        owner = null;
+        owner_p_10 = null;
+        pssw = false;
+        removesw = false;
+        targetList.Clear();
+    }
+
+    void Update() {
+        tf.Translate(Vector3.forward * 10 * Time.deltaTime);
+    }
+    void hitFunc(p_ctr target) {
+        if(team != teamType.MONSTER && team != target.team) {
+            //ap
+            float ap = owner.p_sta.cur_stat((int)sType.AP);
+            //mr
+            float mr = owner.p_sta.cur_stat((int)sType.M_CRI);
+            //target m imun
+            float a_mimun = target.p_sta.cur_stat((int)sType.M_IMUN);
+            //target m def
+            float a_mDef = target.p_sta.cur_stat((int)sType.M_DEF);
+
+            //기본 데미지
+            float def = 0f;
+            //스킬 계수
+            float damptemp = 0f;
+
+            int v0 = mg_b.GetInst.d_int(owner.p_sta.spValue[0]) - 1;
+            if(v0 >= 0) {
+                def = mg_b.GetInst.d_float(mg_ps.GetInst.ps[10].sList[1].value0[v0]);
+                damptemp = ap * mg_b.GetInst.d_float(mg_ps.GetInst.ps[10].sList[1].value1[v0]);
+            }
+
+            //최종 대미지
+            float dam = (def + damptemp) * (100 / ((a_mDef - mr) + 100)) * ((100 - a_mimun) * 0.01f);
+            
+            target.p_sta.func_Hit(dam, owner.view.viewID, (int)soundType.ABILITY_MAGIC, reason_type.na, true, 1);
+
+            //cc
+            float power = 1;
+            float[] v_value = new float[2];
+            v_value[0] = power;
+            v_value[1] = 10 * power;
+            target.p_cc.ccFunc((int)ccType.SLOW, v_value, target, owner);
+
+            owner_p_10.photonView.RPC("Sends_0_1_hit", PhotonTargets.All, target.view.viewID);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ps_0_1 : MonoBehaviour
+{
+	
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ps_5_2 : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
