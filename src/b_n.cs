@@ -155,7 +155,7 @@ public class b_n : Photon.MonoBehaviour
 				{
 					if(mg_g.GetInst.pList[i].mg_bar.gameObject.GetActive() && mg_g.GetInst.pList[i].gameObject.GetActive())
 					{
-						if(mg_g.GetInst.pList[i].team != teamType.Wild)
+						if(mg_g.GetInst.pList[i].team != teamType.Mob)
 						{
 							if(mg_g.GetInst.pList[i].team != p_ctr.team)
 							{

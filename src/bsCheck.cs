@@ -18,6 +18,7 @@ public class bsCheck : MonoBehaviour
 
     void Start()
     {
+        StartCoroutine(bsCheckFunc());
     }
 
     IEnumerator bsCheckFunc()

@@ -171,7 +171,7 @@ public class j_e_b : Photon.MonoBehaviour {
 					if( mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f )
 					if( mg_g.GetInst.pList[i].objectType == objectType.Cp )
 					if( mg_g.GetInst.pList[i].gameObject.GetActive() )
-					if( mg_g.GetInst.pList[i].team != team.my )
+					if( mg_g.GetInst.pList[i].team != teamType.Mob )
 					{
 						float candidateDist = Vector3.Distance( mg_g.GetInst.pList[i].transform.position, tf.position );
 						

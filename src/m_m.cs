@@ -220,7 +220,7 @@ public class m_m : Photon.MonoBehaviour
 				if (mg_g.GetInst.pList[i] != null
 					&& mg_g.GetInst.pList[i].mg_bar.gameObject.activeSelf
 					&& mg_g.GetInst.pList[i].gameObject.activeSelf
-					&& mg_g.GetInst.pList[i].team != teamType.Non
+					&& mg_g.GetInst.pList[i].team != teamType.None
 					&& mg_g.GetInst.pList[i].team != p_ctr.team)
 				{
 					Vector3 pos1 = new Vector3(tf.position.x, 0, tf.position.z);

@@ -106,7 +106,7 @@ public class m_r : Photon.MonoBehaviour {
 							p_ctr.target=null;
 							p_ctr.photonView.RPC("Sendtarget",PhotonTargets.All,Vector3.zero,0);
 						}else if(p_ctr.Navi.enabled==true && PhotonNetwork.time>naTime){
-							naTime=PhotonNetwork.time+1/p_ctr.p_sta.cur_stat(StatType.INT);
+							naTime=PhotonNetwork.time+1/p_ctr.p_sta.cur_stat(8);
 							p_ctr.targetPointObjTemp=p_ctr.target.transform;
 							p_ctr.targetPointObj.gameObject.SetActive(true);
 							func_button(0);

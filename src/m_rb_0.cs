@@ -14,9 +14,9 @@ public class m_rb_0 : MonoBehaviour {
 		if(owner==null || owner.p_ctr.control==false){
 			removeObj(0);
 		}else{
-			float atkTemp=owner.p_ctr.p_sta.cur_stat(StatType.DMG);
-			float defTemp=target.p_sta.cur_stat(StatType.DEF);
-			float resistTemp=target.p_sta.cur_stat(StatType.DMG_RESIST);
+			float atkTemp=owner.p_ctr.p_sta.cur_stat(2);
+			float defTemp=target.p_sta.cur_stat(4);
+			float resistTemp=target.p_sta.cur_stat(18);
 			float dmg=atkTemp*(100f/(defTemp+100f))*((100f-resistTemp)*0.01f);
 			target.p_sta.func_Hit(dmg,owner.p_ctr.view.viewID,-1,reason_type.na,true,1f);
 			removeObj(1);

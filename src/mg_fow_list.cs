@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System;
 using Photon;
 
-public class mg_fow_list : MonoBehaviour
+public class mg_fow_list : Photon.MonoBehaviour
 {
     public int layerMask;
     public p_ctr p_ctr;

@@ -36,7 +36,7 @@ public class mg_pi : MonoBehaviour {
             yield return new WaitForSeconds(0.25f);
             for (int i = 0; i < mg_g.GetInst.playerList.Count; i++) {
                 if (mg_g.GetInst.playerList[i] == null) { continue; }
-                if (mg_g.GetInst.playerList[i].team == p_ctr.Team.NoTeam) { continue; }
+                if (mg_g.GetInst.playerList[i].team == teamType.None) { continue; }
                 //내 팀
                 if (mg_g.GetInst.playerList[i].team == mg_g.GetInst.p_ctr.team) {
                     //리스폰 시간 측정

@@ -167,7 +167,7 @@ public class mg_ps : Photon.MonoBehaviour {
 		for(int i=0;i<mg_g.GetInst.pList.Count;i++){
 			if(mg_g.GetInst.pList[i] != null){
 				if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() ){
-					if(mg_g.GetInst.pList[i].team != team.Na){
+					if(mg_g.GetInst.pList[i].team != teamType.None){
 						if(mg_g.GetInst.pList[i].team != mg_g.GetInst.p_ctr.team){
 							if(mg_g.GetInst.pList[i].objectType == objectType.Mo){
 								Vector3 direction = new Vector3(mg_g.GetInst.p_ctr.tf.position.x,0f,mg_g.GetInst.p_ctr.tf.position.z);
@@ -321,7 +321,7 @@ public class mg_ps : Photon.MonoBehaviour {
 		for(int i=0;i<mg_g.GetInst.pList.Count;i++){
 			if(mg_g.GetInst.pList[i] != null){
 				if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() ){
-					if(mg_g.GetInst.pList[i].team != team.Na){
+					if(mg_g.GetInst.pList[i].team != teamType.None){
 						if(mg_g.GetInst.pList[i].team != mg_g.GetInst.p_ctr.team){
 							if(mg_g.GetInst.pList[i].objectType == objectType.Cp){
 								Vector3 direction = new Vector3(mg_g.GetInst.p_ctr.tf.position.x,0f,mg_g.GetInst.p_ctr.tf.position.z);
@@ -407,7 +407,7 @@ public class mg_ps : Photon.MonoBehaviour {
 		for(int i=0;i<mg_g.GetInst.pList.Count;i++){
 			if(mg_g.GetInst.pList[i] != null){
 				if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() ){
-					if(mg_g.GetInst.pList[i].team != team.Na){
+					if(mg_g.GetInst.pList[i].team != teamType.None){
 						if(mg_g.GetInst.pList[i].team != mg_g.GetInst.p_ctr.team){
 							if(mg_g.GetInst.pList[i].objectType == objectType.Cp){
 								Vector3 direction = new Vector3(mg_g.GetInst.p_ctr.tf.position.x,0f,mg_g.GetInst.p_ctr.tf.position.z);

@@ -698,7 +698,7 @@ public class p_0 : Photon.MonoBehaviour {
                     {
                         if (mg_g.GetInst.pList[i].objectType == objectType.Cp || mg_g.GetInst.pList[i].objectType == objectType.Mo)
                         {
-                            if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.non && mg_g.GetInst.pList[i].team != p_ctr.team)
+                            if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                             {
                                 float targetDis = Vector3.Distance(new Vector3(tf.position.x, 0, tf.position.z), new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z));
                                 if (targetDis <= temp)
@@ -865,7 +865,7 @@ public class p_0 : Photon.MonoBehaviour {
             float dis = Mathf.Infinity;
             for (int i = 0; i < mg_g.GetInst.pList.Count; ++i)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.non && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 diff = new Vector3(tf.position.x, 0, tf.position.z) - new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
                     float dis2 = diff.magnitude;
@@ -902,7 +902,7 @@ public class p_0 : Photon.MonoBehaviour {
             {
                 if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp)
                 {
-                    if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.non && mg_g.GetInst.pList[i].team != p_ctr.team)
+                    if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                     {
                         Vector3 diff = new Vector3(tf.position.x, 0, tf.position.z) - new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
                         float dis2 = diff.magnitude;
@@ -926,7 +926,7 @@ public class p_0 : Photon.MonoBehaviour {
                 {
                     if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType != objectType.Cp)
                     {
-                        if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.non && mg_g.GetInst.pList[i].team != p_ctr.team)
+                        if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                         {
                             Vector3 diff = new Vector3(tf.position.x, 0, tf.position.z) - new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
                             float dis2 = diff.magnitude;
@@ -962,7 +962,7 @@ public class p_0 : Photon.MonoBehaviour {
             RaycastHit hit;
             for (int i = 0; i < mg_g.GetInst.pList.Count; ++i)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].team != Team.non && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 diff = new Vector3(tf.position.x, 0, tf.position.z) - new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
                     float dis2 = diff.magnitude;

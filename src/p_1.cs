@@ -259,7 +259,7 @@ public class p_1 : Photon.MonoBehaviour
             float resultTemp = atkTemp1 * (100f / (defTemp2 - defTemp1 + 100f)) * ((100f - defTemp3) * 0.01f);
 
             float resultTemp2 = 0f;
-            int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)skill_type.s_2]) - 1; //slTemp = 스킬 레벨
+            int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)2]) - 1; //slTemp = 스킬 레벨
             if(slTemp >= 0)
             {
                 float addTemp = Convert.ToSingle(p_ctr.p_sta.cLvFunc());
@@ -357,7 +357,7 @@ public class p_1 : Photon.MonoBehaviour
                 {
                     if (mg_g.GetInst.pList[i].objectType == objectType.Cp || mg_g.GetInst.pList[i].objectType == objectType.Mo)
                     {
-                        if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                        if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                         {
                             float targetDis = Vector3.Distance(new Vector3(tf.position.x, 0, tf.position.z), new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z));
                             if (targetDis <= rTemp)
@@ -403,7 +403,7 @@ public class p_1 : Photon.MonoBehaviour
         if (this.p_ctr.btnEnableCheck(2, p_ctr.Navi.enabled))
             return;
 
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)skill_type.s_1]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)1]) - 1;
         if (slTemp >= 0)
         {
             float discTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[2].rValue[slTemp]);
@@ -484,7 +484,7 @@ public class p_1 : Photon.MonoBehaviour
     IEnumerator Delay_s_1(p_ctr value, Vector3 value2)
     {
         yield return new WaitForSeconds(0.33f);
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)skill_type.s_1]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)1]) - 1;
         if (slTemp >= 0 && value != null && value != p_ctr)
         {
             float atkTemp1 = p_ctr.p_sta.cur_stat(3);
@@ -514,7 +514,7 @@ public class p_1 : Photon.MonoBehaviour
         if (this.p_ctr.btnEnableCheck(3, p_ctr.Navi.enabled))
             return;
 
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)skill_type.s_2]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)2]) - 1;
         if (slTemp >= 0)
         {
             float btn3TimeTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[3].cValue[slTemp]) * (1f - p_ctr.p_sta.cur_stat(7) * 0.01f);
@@ -550,7 +550,7 @@ public class p_1 : Photon.MonoBehaviour
         yield return new WaitForSeconds(0f);
         int hitCount = 0;
 
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)skill_type.s_2]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)2]) - 1;
         if(slTemp >= 0)
         {
             float rTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[3].rValue[slTemp]);
@@ -572,7 +572,7 @@ public class p_1 : Photon.MonoBehaviour
                     {
                         if (mg_g.GetInst.pList[i].objectType == objectType.Cp || mg_g.GetInst.pList[i].objectType == objectType.Mo)
                         {
-                            if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                            if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                             {
                                 float targetDis = Vector3.Distance(new Vector3(tf.position.x, 0, tf.position.z), new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z));
                                 if (targetDis <= rTemp)
@@ -657,7 +657,7 @@ public class p_1 : Photon.MonoBehaviour
         if (this.p_ctr.btnEnableCheck(4, true))
             return;
 
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)skill_type.s_3]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)3]) - 1;
         if (slTemp >= 0)
         {
             float btn4TimeTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[4].cValue[slTemp]) * (1f - p_ctr.p_sta.cur_stat(7) * 0.01f);
@@ -815,7 +815,7 @@ public class p_1 : Photon.MonoBehaviour
             float temp2 = float.PositiveInfinity;
             for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 v_1Temp = new Vector3(tf.position.x, 0f, tf.position.z);
                     Vector3 v_2Temp = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0f, mg_g.GetInst.pList[i].transform.position.z);
@@ -853,7 +853,7 @@ public class p_1 : Photon.MonoBehaviour
             float temp2 = float.PositiveInfinity;
             for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 v_1Temp = new Vector3(tf.position.x, 0f, tf.position.z);
                     Vector3 v_2Temp = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0f, mg_g.GetInst.pList[i].transform.position.z);
@@ -879,7 +879,7 @@ public class p_1 : Photon.MonoBehaviour
             {
                 for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
                 {
-                    if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Mo && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                    if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Mo && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                     {
                         Vector3 v_1Temp = new Vector3(tf.position.x, 0f, tf.position.z);
                         Vector3 v_2Temp = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0f, mg_g.GetInst.pList[i].transform.position.z);
@@ -918,7 +918,7 @@ public class p_1 : Photon.MonoBehaviour
             float temp2 = float.PositiveInfinity;
             for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 v_1Temp = new Vector3(tf.position.x, 0f, tf.position.z);
                     Vector3 v_2Temp = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0f, mg_g.GetInst.pList[i].transform.position.z);
@@ -944,7 +944,7 @@ public class p_1 : Photon.MonoBehaviour
             {
                 for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
                 {
-                    if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType != objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                    if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType != objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                     {
                         Vector3 v_1Temp = new Vector3(tf.position.x, 0f, tf.position.z);
                         Vector3 v_2Temp = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0f, mg_g.GetInst.pList[i].transform.position.z);
@@ -982,7 +982,7 @@ public class p_1 : Photon.MonoBehaviour
             float temp2 = float.PositiveInfinity;
             for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 v_1Temp = new Vector3(tf.position.x, 0f, tf.position.z);
                     Vector3 v_2Temp = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0f, mg_g.GetInst.pList[i].transform.position.z);

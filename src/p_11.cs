@@ -309,7 +309,7 @@ public class p_11 : Photon.MonoBehaviour
                     {
                         if (mg_g.GetInst.pList[j].objectType == objectType.Cp || mg_g.GetInst.pList[j].objectType == objectType.Mo)
                         {
-                            if (mg_g.GetInst.pList[j].team != team.na && mg_g.GetInst.pList[j].team != p_ctr.team)
+                            if (mg_g.GetInst.pList[j].team != teamType.None && mg_g.GetInst.pList[j].team != p_ctr.team)
                             {
                                 Vector3 tempDist = pDist;
                                 Vector3 temp2D = new Vector3(mg_g.GetInst.pList[j].transform.position.x, 0f, mg_g.GetInst.pList[j].transform.position.z);
@@ -836,7 +836,7 @@ public class p_11 : Photon.MonoBehaviour
                 {
                     if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive())
                     {
-                        if (mg_g.GetInst.pList[i].team != team.na && mg_g.GetInst.pList[i].team != p_ctr.team)
+                        if (mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                         {
                             Vector3 tempDist = new Vector3(tf.position.x, 0, tf.position.z);
                             Vector3 temp2D = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -877,7 +877,7 @@ public class p_11 : Photon.MonoBehaviour
                     {
                         if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive())
                         {
-                            if (mg_g.GetInst.pList[i].team != team.na && mg_g.GetInst.pList[i].team != p_ctr.team)
+                            if (mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                             {
                                 Vector3 tempDist = new Vector3(tf.position.x, 0, tf.position.z);
                                 Vector3 temp2D = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -910,7 +910,7 @@ public class p_11 : Photon.MonoBehaviour
                         {
                             if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive())
                             {
-                                if (mg_g.GetInst.pList[i].team != team.na && mg_g.GetInst.pList[i].team != p_ctr.team)
+                                if (mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                                 {
                                     Vector3 tempDist = new Vector3(tf.position.x, 0, tf.position.z);
                                     Vector3 temp2D = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -956,7 +956,7 @@ public class p_11 : Photon.MonoBehaviour
                     {
                         if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive())
                         {
-                            if (mg_g.GetInst.pList[i].team != team.na && mg_g.GetInst.pList[i].team != p_ctr.team)
+                            if (mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                             {
                                 Vector3 tempDist = new Vector3(tf.position.x, 0, tf.position.z);
                                 Vector3 temp2D = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -989,7 +989,7 @@ public class p_11 : Photon.MonoBehaviour
                         {
                             if (mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && mg_g.GetInst.pList[i].gameObject.GetActive())
                             {
-                                if (mg_g.GetInst.pList[i].team != team.na && mg_g.GetInst.pList[i].team != p_ctr.team)
+                                if (mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                                 {
                                     Vector3 tempDist = new Vector3(tf.position.x, 0, tf.position.z);
                                     Vector3 temp2D = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -1035,7 +1035,7 @@ public class p_11 : Photon.MonoBehaviour
                     {
                         if (mg_g.GetInst.pList[i].objectType == objectType.Cp)
                         {
-                            if (mg_g.GetInst.pList[i].team != team.na && mg_g.GetInst.pList[i].team != p_ctr.team)
+                            if (mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                             {
                                 Vector3 tempDist = new Vector3(tf.position.x, 0, tf.position.z);
                                 Vector3 temp2D = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);

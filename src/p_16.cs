@@ -550,7 +550,7 @@ public class p_16 : Photon.MonoBehaviour {
 					if(mg_g.GetInst.playerList[i].objectType==objectType.Cp){
 						if(mg_g.GetInst.playerList[i].mg_bar.bodySprite.alpha==1){
 							if(mg_g.GetInst.playerList[i].gameObject.GetActive()){
-								if(mg_g.GetInst.playerList[i].team!=teamCode.None && mg_g.GetInst.playerList[i].team!=p_ctr.team){
+								if(mg_g.GetInst.playerList[i].team!=teamType.None && mg_g.GetInst.playerList[i].team!=p_ctr.team){
 									Vector3 pos0=new Vector3(tf.position.x,0,tf.position.z);
 									Vector3 pos1=new Vector3(mg_g.GetInst.playerList[i].transform.position.x,0,mg_g.GetInst.playerList[i].transform.position.z);
 									
@@ -576,7 +576,7 @@ public class p_16 : Photon.MonoBehaviour {
 						if(mg_g.GetInst.pList[i].objectType==objectType.Mo){
 							if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha==1){
 								if(mg_g.GetInst.pList[i].gameObject.GetActive()){
-									if(mg_g.GetInst.pList[i].team!=teamCode.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
+									if(mg_g.GetInst.pList[i].team!=teamType.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
 										Vector3 pos0=new Vector3(tf.position.x,0,tf.position.z);
 										Vector3 pos1=new Vector3(mg_g.GetInst.pList[i].transform.position.x,0,mg_g.GetInst.pList[i].transform.position.z);
 										
@@ -659,7 +659,7 @@ public class p_16 : Photon.MonoBehaviour {
 				if(mg_g.GetInst.pList[i]!=null){
 					if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha==1){
 						if(mg_g.GetInst.pList[i].gameObject.GetActive()){
-							if(mg_g.GetInst.pList[i].team!=teamCode.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
+							if(mg_g.GetInst.pList[i].team!=teamType.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
 								Vector3 pos0=new Vector3(tf.position.x,0,tf.position.z);
 								Vector3 pos1=new Vector3(mg_g.GetInst.pList[i].transform.position.x,0,mg_g.GetInst.pList[i].transform.position.z);
 								
@@ -696,7 +696,7 @@ public class p_16 : Photon.MonoBehaviour {
 					if(mg_g.GetInst.pList[i].objectType==objectType.Cp){
 						if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha==1){
 							if(mg_g.GetInst.pList[i].gameObject.GetActive()){
-								if(mg_g.GetInst.pList[i].team!=teamCode.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
+								if(mg_g.GetInst.pList[i].team!=teamType.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
 									Vector3 pos0=new Vector3(tf.position.x,0,tf.position.z);
 									Vector3 pos1=new Vector3(mg_g.GetInst.pList[i].transform.position.x,0,mg_g.GetInst.pList[i].transform.position.z);
 									
@@ -725,7 +725,7 @@ public class p_16 : Photon.MonoBehaviour {
 						if(mg_g.GetInst.pList[i].objectType==objectType.Mo){
 							if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha==1){
 								if(mg_g.GetInst.pList[i].gameObject.GetActive()){
-									if(mg_g.GetInst.pList[i].team!=teamCode.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
+									if(mg_g.GetInst.pList[i].team!=teamType.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
 										Vector3 pos0=new Vector3(tf.position.x,0,tf.position.z);
 										Vector3 pos1=new Vector3(mg_g.GetInst.pList[i].transform.position.x,0,mg_g.GetInst.pList[i].transform.position.z);
 										
@@ -764,7 +764,7 @@ public class p_16 : Photon.MonoBehaviour {
 					if(mg_g.GetInst.pList[i].objectType==objectType.Cp){
 						if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha==1){
 							if(mg_g.GetInst.pList[i].gameObject.GetActive()){
-								if(mg_g.GetInst.pList[i].team!=teamCode.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
+								if(mg_g.GetInst.pList[i].team!=teamType.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
 									Vector3 pos0=new Vector3(tf.position.x,0,tf.position.z);
 									Vector3 pos1=new Vector3(mg_g.GetInst.pList[i].transform.position.x,0,mg_g.GetInst.pList[i].transform.position.z);
 									
@@ -792,7 +792,7 @@ public class p_16 : Photon.MonoBehaviour {
 						if(mg_g.GetInst.pList[i].objectType!=objectType.Cp){
 							if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha==1){
 								if(mg_g.GetInst.pList[i].gameObject.GetActive()){
-									if(mg_g.GetInst.pList[i].team!=teamCode.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
+									if(mg_g.GetInst.pList[i].team!=teamType.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
 										Vector3 pos0=new Vector3(tf.position.x,0,tf.position.z);
 										Vector3 pos1=new Vector3(mg_g.GetInst.pList[i].transform.position.x,0,mg_g.GetInst.pList[i].transform.position.z);
 										
@@ -832,7 +832,7 @@ public class p_16 : Photon.MonoBehaviour {
 					if(mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha==1){
 						if(mg_g.GetInst.pList[i].gameObject.GetActive()){
 							if(mg_g.GetInst.pList[i].objectType==objectType.Cp){
-								if(mg_g.GetInst.pList[i].team!=teamCode.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
+								if(mg_g.GetInst.pList[i].team!=teamType.None && mg_g.GetInst.pList[i].team!=p_ctr.team){
 
 									Vector3 pos0=new Vector3(tf.position.x,0,tf.position.z);
 									Vector3 pos1=new Vector3(mg_g.GetInst.pList[i].transform.position.x,0,mg_g.GetInst.pList[i].transform.position.z);

@@ -811,7 +811,7 @@ public class p_25 : Photon.MonoBehaviour
 			{
 				// An enemy qualifies when it is non-null, shown with a bodySprite alpha of exactly
 				// 1, active, on a real team and not on the caster's team.
-				if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+				if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
 				{
 					// Distances are measured on the ground plane, with y set to 0.
 					Vector3 tValue = new Vector3(tf.position.x, 0, tf.position.z);
@@ -853,7 +853,7 @@ public class p_25 : Photon.MonoBehaviour
 			{
 				// The search makes two passes. The nearest visible enemy Cp wins, and only when
 				// none qualifies is the nearest Mo taken, under the same checks.
-				if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+				if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
 				{
 					Vector3 tValue = new Vector3(tf.position.x, 0, tf.position.z);
 					Vector3 tValue2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -876,7 +876,7 @@ public class p_25 : Photon.MonoBehaviour
 			{
 				for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
 				{
-					if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Mo && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+					if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Mo && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
 					{
 						Vector3 tValue = new Vector3(tf.position.x, 0, tf.position.z);
 						Vector3 tValue2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -913,7 +913,7 @@ public class p_25 : Photon.MonoBehaviour
 			RaycastHit hit;
 			for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
 			{
-				if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+				if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
 				{
 					Vector3 tValue = new Vector3(tf.position.x, 0, tf.position.z);
 					Vector3 tValue2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -938,7 +938,7 @@ public class p_25 : Photon.MonoBehaviour
 			{
 				for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
 				{
-					if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType != objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+					if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType != objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
 					{
 						Vector3 tValue = new Vector3(tf.position.x, 0, tf.position.z);
 						Vector3 tValue2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -977,7 +977,7 @@ public class p_25 : Photon.MonoBehaviour
 			{
 				// Uses the same checks as the other searches, but only Cp objects are considered
 				// and there is no fallback.
-				if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].team != Team.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+				if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1 && GameObjectExtensions.GetActive(mg_g.GetInst.pList[i].gameObject) && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
 				{
 					Vector3 tValue = new Vector3(tf.position.x, 0, tf.position.z);
 					Vector3 tValue2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);

@@ -876,7 +876,7 @@ public class p_3 : Photon.MonoBehaviour
 
             for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != objectTeam.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 pos1 = new Vector3(tf.position.x, 0, tf.position.z);
                     Vector3 pos2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -909,7 +909,7 @@ public class p_3 : Photon.MonoBehaviour
 
             for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != objectTeam.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 pos1 = new Vector3(tf.position.x, 0, tf.position.z);
                     Vector3 pos2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -928,7 +928,7 @@ public class p_3 : Photon.MonoBehaviour
             {
                 for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
                 {
-                    if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Mo && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != objectTeam.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                    if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Mo && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                     {
                         Vector3 pos1 = new Vector3(tf.position.x, 0, tf.position.z);
                         Vector3 pos2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -962,7 +962,7 @@ public class p_3 : Photon.MonoBehaviour
 
             for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != objectTeam.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 pos1 = new Vector3(tf.position.x, 0, tf.position.z);
                     Vector3 pos2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -981,7 +981,7 @@ public class p_3 : Photon.MonoBehaviour
             {
                 for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
                 {
-                    if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType != objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != objectTeam.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                    if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].objectType != objectType.Cp && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                     {
                         Vector3 pos1 = new Vector3(tf.position.x, 0, tf.position.z);
                         Vector3 pos2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);
@@ -1015,7 +1015,7 @@ public class p_3 : Photon.MonoBehaviour
 
             for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
             {
-                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].team != objectTeam.none && mg_g.GetInst.pList[i].team != p_ctr.team)
+                if (mg_g.GetInst.pList[i] != null && mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f && mg_g.GetInst.pList[i].gameObject.GetActive() && mg_g.GetInst.pList[i].objectType == objectType.Cp && mg_g.GetInst.pList[i].team != teamType.None && mg_g.GetInst.pList[i].team != p_ctr.team)
                 {
                     Vector3 pos1 = new Vector3(tf.position.x, 0, tf.position.z);
                     Vector3 pos2 = new Vector3(mg_g.GetInst.pList[i].transform.position.x, 0, mg_g.GetInst.pList[i].transform.position.z);

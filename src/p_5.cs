@@ -403,7 +403,7 @@ public class p_5 : Photon.MonoBehaviour {
 			float dsTemp = float.PositiveInfinity;
 			
 			for (int i = 0; i < mg_g.GetInst.pList.Count; i++) {
-				if ((mg_g.GetInst.pList [i] != null) && (mg_g.GetInst.pList [i].objectType == objectType.Cp) && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f) && (mg_g.GetInst.pList [i].gameObject.GetActive ()) && (mg_g.GetInst.pList [i].team != team.NEUTRAL) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
+				if ((mg_g.GetInst.pList [i] != null) && (mg_g.GetInst.pList [i].objectType == objectType.Cp) && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f) && (mg_g.GetInst.pList [i].gameObject.GetActive ()) && (mg_g.GetInst.pList [i].team != teamType.None) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
 					Vector3 vTemp = new Vector3 (p_ctr.tf.position.x, 0.0f, p_ctr.tf.position.z) + p_ctr.tf.forward * sTemp;
 					Vector3 vTemp2 = new Vector3 (mg_g.GetInst.pList [i].transform.position.x, 0.0f, mg_g.GetInst.pList [i].transform.position.z);
 					float targetDis = Vector3.Distance (vTemp, vTemp2);
@@ -418,7 +418,7 @@ public class p_5 : Photon.MonoBehaviour {
 			
 			if (targetTemp == null) {
 				for (int i = 0; i < mg_g.GetInst.pList.Count; i++) {
-					if ((mg_g.GetInst.pList [i] != null) && (mg_g.GetInst.pList [i].objectType == objectType.Mo) && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f) && (mg_g.GetInst.pList [i].gameObject.GetActive ()) && (mg_g.GetInst.pList [i].team != team.NEUTRAL) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
+					if ((mg_g.GetInst.pList [i] != null) && (mg_g.GetInst.pList [i].objectType == objectType.Mo) && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f) && (mg_g.GetInst.pList [i].gameObject.GetActive ()) && (mg_g.GetInst.pList [i].team != teamType.None) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
 						Vector3 vTemp = new Vector3 (p_ctr.tf.position.x, 0.0f, p_ctr.tf.position.z) + p_ctr.tf.forward * sTemp;
 						Vector3 vTemp2 = new Vector3 (mg_g.GetInst.pList [i].transform.position.x, 0.0f, mg_g.GetInst.pList [i].transform.position.z);
 						float targetDis = Vector3.Distance (vTemp, vTemp2);
@@ -1007,7 +1007,7 @@ public class p_5 : Photon.MonoBehaviour {
 				if ((mg_g.GetInst.pList [i] != null)
 				    && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f)
 				    && (mg_g.GetInst.pList [i].gameObject.GetActive())
-				    && (mg_g.GetInst.pList [i].team != team.NEUTRAL) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
+				    && (mg_g.GetInst.pList [i].team != teamType.None) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
 					
 					Vector3 vTemp = new Vector3 (tf.position.x, 0.0f, tf.position.z);
 					Vector3 vTemp2 = new Vector3 (mg_g.GetInst.pList [i].transform.position.x, 0.0f, mg_g.GetInst.pList [i].transform.position.z);
@@ -1048,7 +1048,7 @@ public class p_5 : Photon.MonoBehaviour {
 				    && (mg_g.GetInst.pList [i].objectType == objectType.Cp)
 				    && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f)
 				    && (mg_g.GetInst.pList [i].gameObject.GetActive()) 
-				    && (mg_g.GetInst.pList [i].team != team.NEUTRAL) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
+				    && (mg_g.GetInst.pList [i].team != teamType.None) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
 					
 					Vector3 vTemp = new Vector3 (tf.position.x, 0.0f, tf.position.z);
 					Vector3 vTemp2 = new Vector3 (mg_g.GetInst.pList [i].transform.position.x, 0.0f, mg_g.GetInst.pList [i].transform.position.z);
@@ -1074,7 +1074,7 @@ public class p_5 : Photon.MonoBehaviour {
 					    && (mg_g.GetInst.pList [i].objectType == objectType.Mo)
 					    && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f)
 					    && (mg_g.GetInst.pList [i].gameObject.GetActive())
-					    && (mg_g.GetInst.pList [i].team != team.NEUTRAL) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
+					    && (mg_g.GetInst.pList [i].team != teamType.None) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
 						
 						Vector3 vTemp = new Vector3 (tf.position.x, 0.0f, tf.position.z);
 						Vector3 vTemp2 = new Vector3 (mg_g.GetInst.pList [i].transform.position.x, 0.0f, mg_g.GetInst.pList [i].transform.position.z);
@@ -1117,7 +1117,7 @@ public class p_5 : Photon.MonoBehaviour {
 				    && (mg_g.GetInst.pList [i].objectType == objectType.Cp)
 				    && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f)
 				    && (mg_g.GetInst.pList [i].gameObject.GetActive()) 
-				    && (mg_g.GetInst.pList [i].team != team.NEUTRAL) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
+				    && (mg_g.GetInst.pList [i].team != teamType.None) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
 					
 					Vector3 vTemp = new Vector3 (tf.position.x, 0.0f, tf.position.z);
 					Vector3 vTemp2 = new Vector3 (mg_g.GetInst.pList [i].transform.position.x, 0.0f, mg_g.GetInst.pList [i].transform.position.z);
@@ -1143,7 +1143,7 @@ public class p_5 : Photon.MonoBehaviour {
 					    && (mg_g.GetInst.pList [i].objectType != objectType.Cp)
 					    && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f)
 					    && (mg_g.GetInst.pList [i].gameObject.GetActive()) 
-					    && (mg_g.GetInst.pList [i].team != team.NEUTRAL) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
+					    && (mg_g.GetInst.pList [i].team != teamType.None) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
 						
 						Vector3 vTemp = new Vector3 (tf.position.x, 0.0f, tf.position.z);
 						Vector3 vTemp2 = new Vector3 (mg_g.GetInst.pList [i].transform.position.x, 0.0f, mg_g.GetInst.pList [i].transform.position.z);
@@ -1186,7 +1186,7 @@ public class p_5 : Photon.MonoBehaviour {
 				    && (mg_g.GetInst.pList [i].mg_bar.bodySprite.alpha == 1.0f)
 				    && (mg_g.GetInst.pList [i].gameObject.GetActive())
 				    && (mg_g.GetInst.pList [i].objectType == objectType.Cp)
-				    && (mg_g.GetInst.pList [i].team != team.NEUTRAL) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
+				    && (mg_g.GetInst.pList [i].team != teamType.None) && (mg_g.GetInst.pList [i].team != p_ctr.team)) {
 					
 					Vector3 vTemp = new Vector3 (tf.position.x, 0.0f, tf.position.z);
 					Vector3 vTemp2 = new Vector3 (mg_g.GetInst.pList [i].transform.position.x, 0.0f, mg_g.GetInst.pList [i].transform.position.z);

@@ -13,7 +13,7 @@ public class pb_10_0_d : MonoBehaviour {
     private List<p_ctr> targetList = new List<p_ctr>();
 
     void OnTriggerEnter(Collider coll) {
-        if(owner.control == false || team == teamType.MONSTER) { return; }
+        if(owner.control == false || team == teamType.None) { return; }
 
         if(coll.CompareTag("player") || coll.CompareTag("minion")) {
             p_ctr target = coll.transform.GetComponent<p_ctr>();
@@ -45,15 +45,15 @@ public class pb_10_0_d : MonoBehaviour {
     }
 
     void hitFunc(p_ctr target) {
-        if(team != teamType.MONSTER && team != target.team) {
+        if(team != teamType.None && team != target.team) {
             //ap
-            float ap = owner.p_sta.cur_stat((int)sType.AP);
+            float ap = owner.p_sta.cur_stat((int)3);
             //mr
-            float mr = owner.p_sta.cur_stat((int)sType.M_CRI);
+            float mr = owner.p_sta.cur_stat((int)11);
             //target m imun
-            float a_mimun = target.p_sta.cur_stat((int)sType.M_IMUN);
+            float a_mimun = target.p_sta.cur_stat((int)19);
             //target m def
-            float a_mDef = target.p_sta.cur_stat((int)sType.M_DEF);
+            float a_mDef = target.p_sta.cur_stat((int)5);
 
             //기본 데미지
             float def = 0f;
@@ -72,7 +72,7 @@ public class pb_10_0_d : MonoBehaviour {
             int soundtype = -1;
             if(hsw == false) {
                 hsw = true;
-                soundtype = (int)soundType.ABILITY_MAGIC;
+                soundtype = (int)133;
                 if(owner_p_10.qanim == 0 || owner_p_10.qanim == 0.3f) {
                     owner_p_10.qanim = 0.1f;
                 }
@@ -93,7 +93,7 @@ public class pb_10_0_d : MonoBehaviour {
                 float[] v_value = new float[2];
                 v_value[0] = power;
                 v_value[1] = 10 * power;
-                target.p_cc.ccFunc((int)ccType.SLOW, v_value, target, owner);
+                target.p_cc.ccFunc((int)5, v_value, target, owner);
                 owner_p_10.photonView.RPC("Sends_0_1_hit", PhotonTargets.All, target.view.viewID);                
             }
         }

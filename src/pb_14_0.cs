@@ -27,14 +27,14 @@ public class pb_14_0 : MonoBehaviour
         }
 
         if (!owner.control) return;
-        if (team == teamType.na) return;
+        if (team == teamType.None) return;
 
         if (collcheck) return;
 
         if (coll.CompareTag("player") || coll.CompareTag("minion"))
         {
             p_ctr targetp_ctr = coll.transform.GetComponent<p_ctr>();
-            if (targetp_ctr.team != teamType.na && team != targetp_ctr.team)
+            if (targetp_ctr.team != teamType.None && team != targetp_ctr.team)
             {
                 if (targetp_ctr.objectType != objectType.Tw && targetp_ctr.objectType != objectType.Nx)
                 {

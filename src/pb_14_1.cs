@@ -27,7 +27,7 @@ public class pb_14_1 : MonoBehaviour
         }
 
         if (!owner.control) return;
-        if (team == teamType.na) return;
+        if (team == teamType.None) return;
 
         if (coll.CompareTag("player") || coll.CompareTag("minion"))
         {
@@ -77,7 +77,7 @@ public class pb_14_1 : MonoBehaviour
 
     void hitFunc(p_ctr target)
     {
-        if (team != teamType.na)
+        if (team != teamType.None)
         {
             if (team != target.team)
             {

@@ -29,7 +29,7 @@ public class pb_14_3 : MonoBehaviour
         }
 
         if (!owner.control) return;
-        if (team == teamType.na) return;
+        if (team == teamType.None) return;
 
         if (coll.CompareTag("player") || coll.CompareTag("minion"))
         {
@@ -81,7 +81,7 @@ public class pb_14_3 : MonoBehaviour
 
     void hitFunc(p_ctr target)
     {
-        if (team != teamType.na)
+        if (team != teamType.None)
         {
             if (team != target.team)
             {

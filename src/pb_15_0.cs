@@ -29,7 +29,7 @@ public class pb_15_0 : MonoBehaviour {
 
     void OnTriggerEnter(Collider coll)
     {
-        if (!owner.control || team==teamType.na)
+        if (!owner.control || team==teamType.None)
         {
             return;
         }
@@ -87,7 +87,7 @@ public class pb_15_0 : MonoBehaviour {
 
     void hitFunc(p_ctr target)
     {
-        if (team != teamType.na && team != target.team)
+        if (team != teamType.None && team != target.team)
         {
 			float aMag = owner.p_sta.cur_stat(2);			//14:적힘
 

@@ -30,7 +30,7 @@ public class pb_15_3 : MonoBehaviour {
             removesw = true;
             return;
         }
-        if (!owner.control || team == teamType.na)
+        if (!owner.control || team == teamType.None)
         {
             return;
         }
@@ -97,7 +97,7 @@ public class pb_15_3 : MonoBehaviour {
 
     void hitFunc(p_ctr target)
     {
-        if (team != teamType.na && team != target.team)
+        if (team != teamType.None && team != target.team)
         {
 			float aMag = owner.p_sta.cur_stat_add(2);		//14:적힘
 

@@ -33,7 +33,7 @@ public class pb_16_0 : MonoBehaviour {
 			}
 		}
 
-		if (!owner.control || team == teamType.none) {
+		if (!owner.control || team == teamType.None) {
 			return;
 		}
 		if (coll.CompareTag ("player") || coll.CompareTag ("minion")) {
@@ -80,7 +80,7 @@ public class pb_16_0 : MonoBehaviour {
 
 	void hitFunc(p_ctr target){
 
-		if (team != teamType.none) {
+		if (team != teamType.None) {
 			if (team != target.team) {
 
 				// 스텟

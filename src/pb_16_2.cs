@@ -55,7 +55,7 @@ public class pb_16_2 : MonoBehaviour
 				this.removesw = true;
 			}
 		}
-		else if (this.owner.control && this.team != teamType.na)
+		else if (this.owner.control && this.team != teamType.None)
 		{
 			bool notHit = !this.collcheck;
 			if (notHit)
@@ -64,7 +64,7 @@ public class pb_16_2 : MonoBehaviour
 				if (isUnit)
 				{
 					p_ctr component = coll.transform.GetComponent<p_ctr>();
-					bool isEnemy = component.team != teamType.na && this.team != component.team;
+					bool isEnemy = component.team != teamType.None && this.team != component.team;
 					if (isEnemy)
 					{
 						// Units of objectType Tw or Nx are never hit.

@@ -15,11 +15,11 @@ public class pb_25_0 : MonoBehaviour {
   public BoxCollider collTemp;
 
   void OnTriggerEnter(Collider coll) {
-    if (!owner.control || team == teamType.na)
+    if (!owner.control || team == teamType.None)
       return;
     if (coll.CompareTag("player") || coll.CompareTag("minion")) {
       p_ctr code = coll.transform.GetComponent<p_ctr>();
-      if (code.team != teamType.na && team != code.team && code.objectType != objectType.Tw && code.objectType != objectType.Nx)
+      if (code.team != teamType.None && team != code.team && code.objectType != objectType.Tw && code.objectType != objectType.Nx)
         hitFunc(code);
     }
   }
@@ -44,7 +44,7 @@ public class pb_25_0 : MonoBehaviour {
   }
 
   public void destroyObj() {
-    StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)skill_list.s_1_0));
+    StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)84));
   }
 
   void hitFunc(p_ctr target) {
@@ -52,10 +52,10 @@ public class pb_25_0 : MonoBehaviour {
     // sList[1].
     int idx = mg_b.GetInst.d_int(owner.p_sta.spValue[0]) - 1;
     if (idx >= 0) {
-      float ad = owner.p_sta.cur_stat((int)Cur_stat.ad);
-      float pen = owner.p_sta.cur_stat((int)Cur_stat.a_pen);
-      float df = target.p_sta.cur_stat((int)Cur_stat.df);
-      float pow = target.p_sta.cur_stat((int)Cur_stat.s_def);
+      float ad = owner.p_sta.cur_stat((int)2);
+      float pen = owner.p_sta.cur_stat((int)10);
+      float df = target.p_sta.cur_stat((int)4);
+      float pow = target.p_sta.cur_stat((int)18);
       float bs = mg_b.GetInst.d_float(mg_ps.GetInst.ps[25].sList[1].value0[idx]);
       float bs2 = ad * mg_b.GetInst.d_float(mg_ps.GetInst.ps[25].sList[1].value1[idx]);
       // Example: bs 50 plus ad 100 × 0.5 gives 100; df 50 and pen 10 give 100/140; s_def 20 leaves

@@ -19,16 +19,16 @@ public class pb_25_1 : MonoBehaviour {
     // Touching an s_10_1-tagged object makes the controlling client broadcast one removal to all
     // clients. removesw blocks repeats until the object is disabled.
     if (coll.CompareTag("s_10_1") && owner != null && owner.control && removesw == false) {
-      owner.photonView.RPC("Sendremove_s_1", PhotonTargets.All, UID, (int)skill_list.s_1_1, tf.position);
+      owner.photonView.RPC("Sendremove_s_1", PhotonTargets.All, UID, (int)85, tf.position);
       removesw = true;
       return;
     }
 
-    if (!owner.control || team == teamType.na || collcheck)
+    if (!owner.control || team == teamType.None || collcheck)
       return;
     if (coll.CompareTag("player") || coll.CompareTag("minion")) {
       p_ctr code = coll.transform.GetComponent<p_ctr>();
-      if (code.team != teamType.na && team != code.team && code.objectType != objectType.Tw && code.objectType != objectType.Nx) {
+      if (code.team != teamType.None && team != code.team && code.objectType != objectType.Tw && code.objectType != objectType.Nx) {
         // collcheck ignores later contacts until the object is pooled and reset.
         collcheck = true;
         destroyObj();
@@ -63,7 +63,7 @@ public class pb_25_1 : MonoBehaviour {
     if (owner.control) {
       owner.photonView.RPC("Sends_1_hit", PhotonTargets.All, tf.position, tf.eulerAngles.y);
       owner.photonView.RPC("Sends_1_off", PhotonTargets.Others, UID);
-      StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)skill_list.s_1_1));
+      StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)85));
     }
   }
 }

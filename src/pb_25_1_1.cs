@@ -2,7 +2,7 @@ using UnityEngine;
 using Photon;
 using System.Collections.Generic;
 
-public class pb_25_1_1 : MonoBehaviour
+public class pb_25_1_1 : Photon.MonoBehaviour
 {
     public int UID;
     public Transform tf;
@@ -18,7 +18,7 @@ public class pb_25_1_1 : MonoBehaviour
     void OnTriggerEnter(Collider coll)
     {
         if (!owner.control) return;
-        if (team == teamType.na) return;
+        if (team == teamType.None) return;
 
         if (coll.CompareTag("player") ||
             coll.CompareTag("minion"))
@@ -34,7 +34,7 @@ public class pb_25_1_1 : MonoBehaviour
             }
 
             if (!find &&
-                tg.team != teamType.na && team != tg.team &&
+                tg.team != teamType.None && team != tg.team &&
                 tg.objectType != objectType.Tw && tg.objectType != objectType.Nx)
             {
                 targetList.Add(tg);

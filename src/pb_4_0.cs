@@ -26,13 +26,13 @@ public class pb_4_0 : MonoBehaviour
             owner.photonView.RPC("Sendremove_s_0", PhotonTargets.All, UID, 40, tf.position);
             removesw = true;
         }
-        else if (owner.control && team != teamType.na && !collcheck)
+        else if (owner.control && team != teamType.None && !collcheck)
         {
             if (coll.CompareTag("player") || coll.CompareTag("minion"))
             {
                 p_ctr hit_p = coll.transform.GetComponent<p_ctr>();
 
-                if (hit_p.team != teamType.na && team != hit_p.team && hit_p.objectType != objectType.Tw && hit_p.objectType != objectType.Nx)
+                if (hit_p.team != teamType.None && team != hit_p.team && hit_p.objectType != objectType.Tw && hit_p.objectType != objectType.Nx)
                 {
                     collcheck = true;
                     hitFunc(hit_p);

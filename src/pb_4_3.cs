@@ -22,7 +22,7 @@ public class pb_4_3 : MonoBehaviour
 
     void OnTriggerEnter(Collider coll)
     {
-        if (owner.control && team != teamType.na)
+        if (owner.control && team != teamType.None)
         {
             if (coll.CompareTag("player") || coll.CompareTag("minion"))
             {
@@ -82,7 +82,7 @@ public class pb_4_3 : MonoBehaviour
 
     void hitFunc(p_ctr hitTarget)
     {
-        if (team != teamType.na && team != hitTarget.team)
+        if (team != teamType.None && team != hitTarget.team)
         {
             // One is subtracted to index the per-level tables; a negative index skips all damage
             // and crowd control.

@@ -18,13 +18,13 @@ public class pb_6_3 : MonoBehaviour
 	void OnTriggerEnter(Collider coll)
 	{
 		// Only the client where owner.control is true records hits and sends RPCs.
-		if(owner.control == false || team == teamType.none)
+		if(owner.control == false || team == teamType.None)
 			return;
 
 		if(coll.CompareTag("player") || coll.CompareTag("minion"))
 		{
 			p_ctr hit = coll.transform.GetComponent<p_ctr>();
-			if(hit.team != teamType.none
+			if(hit.team != teamType.None
 				&& team != hit.team
 					&& hit.objectType != objectType.Tw
 						&& hit.objectType != objectType.Nx)

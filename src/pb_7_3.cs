@@ -51,7 +51,7 @@ public class pb_7_3 : MonoBehaviour
         // others.
         if (!owner.control) return;
 
-        if (team == teamType.none) return;
+        if (team == teamType.None) return;
         if (collsw == true) return;
         if (coll.CompareTag("player") || coll.CompareTag("minion"))
         {
@@ -189,7 +189,7 @@ public class pb_7_3 : MonoBehaviour
                     {
                         if (mg_g.GetInst.pList[a].mg_bar.bodySprite.alpha == 1.0f
                             && mg_g.GetInst.pList[a].gameObject.GetActive() == true
-                            && mg_g.GetInst.pList[a].team != teamType.none
+                            && mg_g.GetInst.pList[a].team != teamType.None
                             && mg_g.GetInst.pList[a].team != owner.team)
                         {
                             // Height is ignored: only x and z are compared, against a 2-unit

@@ -37,7 +37,7 @@ public class pb_9_0 : MonoBehaviour
         }
 
         if (owner.control == false) return;
-        if (team == teamType.none) return;
+        if (team == teamType.None) return;
         // collcheck limits the projectile to one hit per flight, even when several colliders enter
         // before it is pooled.
         if (collcheck == true) return;
@@ -46,7 +46,7 @@ public class pb_9_0 : MonoBehaviour
             p_ctr target = coll.transform.GetComponent<p_ctr>();
             // Only units that have a team, belong to the other team and are not of type Tw or Nx
             // take the hit.
-            if (target.team != teamType.none && team != target.team && target.objectType != objectType.Tw && target.objectType != objectType.Nx)
+            if (target.team != teamType.None && team != target.team && target.objectType != objectType.Tw && target.objectType != objectType.Nx)
             {
                 collcheck = true;
                 hitFunc(target);

@@ -33,7 +33,7 @@ public class ps_9_1 : MonoBehaviour {
 						     mg_g.GetInst.pList[i].objectType == objectType.Mo ) {
 							if ( mg_g.GetInst.pList[i].mg_bar.bodySprite.alpha == 1f &&
 							    mg_g.GetInst.pList[i].gameObject.GetActive () &&
-							    	mg_g.GetInst.pList[i].team != cType.TeamType.None && 
+							    	mg_g.GetInst.pList[i].team != teamType.None && 
 							    mg_g.GetInst.pList[i].team != p_9.p_ctr.team ) {
 								Vector3 pos0 = new Vector3 ( tf.position.x, 0f, tf.position.z );
 								Vector3 pos1 = new Vector3 ( mg_g.GetInst.pList[i].transform.position.x, 0f, mg_g.GetInst.pList[i].transform.position.z );

@@ -1,0 +1,1 @@
+public enum lineType { top, mid, bot }

@@ -1,0 +1,1 @@
+public enum objectType { Cp, Mo, Tw, Nx }

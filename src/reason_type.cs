@@ -1,0 +1,1 @@
+public enum reason_type { na, s_2_3 }

@@ -1,0 +1,1 @@
+public enum resourceType { None, Mana }
