@@ -126,6 +126,7 @@ namespace UnityEngine
 			pendingScene = null; building = depth = 0; inStep = false;
 			frame = 0; now = real = 0; dt = 0f; Time.timeScale = 1f;
 			PlayerPrefs.Reload();
+			PhotonNetwork.Reset();
 		}
 
 		internal static void Add(string line) { Log.Add(line); if (Echo) Console.WriteLine(line); }

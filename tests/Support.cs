@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the web server stand-in on a free loopback port and the game from its login scene.
+public class Play : IDisposable
+{
+	public GameServer Server = new GameServer();
+	public string Url;
+
+	public Play()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		Server.Start(port);
+		Url = "http://127.0.0.1:" + port + "/";
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
+		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+		Game.Start();
+	}
+
+	public List<string> Do(params string[] lines)
+	{
+		List<string> o = new List<string>();
+		foreach (string line in lines) o.AddRange(Game.Command(line));
+		return o;
+	}
+
+	public void Dispose() => Server.Stop();
+}
