@@ -48,6 +48,7 @@ public static class Game
 			case "type": Type(w[1], w[2], w.Length > 3 ? w[3] : "", output); Engine.Step(); break;
 			case "press": Send(w[1], "OnPress", new object[] { w.Length < 3 || w[2] != "false" }, output); Engine.Step(); break;
 			case "drag":
+				UICamera.lastEventPosition += new Vector2(float.Parse(w[2]), float.Parse(w[3]));
 				if (!Send(w[1], "OnDrag", new object[] { new Vector2(float.Parse(w[2]), float.Parse(w[3])) }, null)) Send(w[1], "OnDrag", new object[0], output);
 				Engine.Step(); break;
 			case "wait": Engine.Run(float.Parse(w[1])); break;
@@ -128,8 +129,13 @@ public static class Game
 		if (mg_msg.GetInst != null) o.Add("message: " + mg_msg.GetInst.lastMsg);
 		p_ctr me = mg_g.GetInst != null ? mg_g.GetInst.p_ctr : null;
 		if (me != null)
-			o.Add("champion " + me.name + ": hp " + me.p_sta.cur_stat(0).ToString("0") + ", mana " + me.p_sta.cur_stat(1).ToString("0")
-				+ ", level " + me.p_sta.cLvFunc() + ", gold " + mg_g.GetInst.hgFunc().ToString("0"));
+		{
+			// as p_sta.cur_stat/setHPbar/use_mana do: max minus damage taken plus healed; max minus mana used; gold counts from the start (sts)
+			float hp = me.p_sta.cur_stat(0), mana = me.p_sta.cur_stat(1);
+			float gold = mg_g.GetInst.stTemp > 0 ? mg_g.GetInst.hgFunc() : mg_b.GetInst.d_float(me.p_sta.ogStore) - mg_b.GetInst.d_float(me.p_sta.ugStore);
+			o.Add("champion " + (me.objectIndex.Length > 3 ? mg_b.GetInst.d_str(me.objectIndex) : me.objectIndex) + ": hp " + Mathf.Clamp(hp - me.p_sta.tValue_0 + me.p_sta.tValue_0_r, 0, hp).ToString("0") + "/" + hp.ToString("0")
+				+ ", mana " + Mathf.Clamp(mana - me.p_sta.umValue, 0, mana).ToString("0") + "/" + mana.ToString("0") + ", level " + me.p_sta.cLvFunc() + ", gold " + gold.ToString("0"));
+		}
 		for (; shown < Engine.Log.Count; shown++) o.Add("log: " + Engine.Log[shown]);
 		return o;
 	}

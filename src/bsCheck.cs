@@ -51,7 +51,7 @@ public class bsCheck : MonoBehaviour
                 {
                     if (bsCode.Length == 0)
                     {
-                        p_ctr.hideFunc(false);
+                        p_ctr.hideFunc(p_ctr.fowStateTemp);
                     }
                     else
                     {

@@ -382,7 +382,7 @@ public class p_sta : Photon.MonoBehaviour
             {
                 if (p_ctr.returnCoroutine != null)
                 {
-                    StopCoroutine(p_ctr.returnCoroutine);
+                    p_ctr.StopCoroutine(p_ctr.returnCoroutine);
                     p_ctr.returnCoroutine = null;
                     p_ctr.returnObj.SetActive(false);
                     p_ctr.photonView.RPC("Sendreturn_off", PhotonTargets.Others);
@@ -740,7 +740,7 @@ public class p_sta : Photon.MonoBehaviour
                 {
                     rootx(value3, typeValue);
 
-                    if (typeValue == (int)objectType.Mo)
+                    if (typeValue == (int)objectType.Cp)
                     {
                         rootks();
 
@@ -787,7 +787,7 @@ public class p_sta : Photon.MonoBehaviour
                     if (dis < 10f)
                     {
                         rootx(value3, typeValue);
-                        if (typeValue == (int)objectType.Mo)
+                        if (typeValue == (int)objectType.Cp)
                         {
                             rootas();
                         }
@@ -798,7 +798,7 @@ public class p_sta : Photon.MonoBehaviour
 
         if (PhotonNetwork.isMasterClient)
         {
-            if (typeValue == (int)objectType.Mo)
+            if (typeValue == (int)objectType.Cp)
             {
                 p_ctr target = mg_g.GetInst.searchTarget(value);
                 if (target != null)

@@ -87,7 +87,7 @@ public class pb_10_0_1 : MonoBehaviour {
             float[] v_value = new float[2];
             v_value[0] = power;
             v_value[1] = 10 * power;
-            target.p_cc.ccFunc((int)5, v_value, target, owner);
+            target.p_cc.ccFunc((int)1, v_value, target, owner);
 
             owner_p_10.photonView.RPC("Sends_0_1_hit", PhotonTargets.All, target.view.viewID);
         }

@@ -42,7 +42,6 @@ namespace UnityEngine
 		internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
 		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-		public byte[] data => Encoding.UTF8.GetBytes(new FormUrlEncodedContent(fields).ReadAsStringAsync().Result);
 	}
 
 	public class WWW : IDisposable

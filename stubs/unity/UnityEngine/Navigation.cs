@@ -11,7 +11,7 @@ namespace UnityEngine
         int last;
 
         public NavMeshAgent() { Physics.Hook(); }
-        public bool SetDestination(Vector3 target) { if (!isActiveAndEnabled) return false; destination = target; moving = true; last = Time.frameCount; return true; }
+        public bool SetDestination(Vector3 target) { if (!isActiveAndEnabled || float.IsNaN(target.x + target.y + target.z)) return false; destination = target; moving = true; last = Time.frameCount; return true; }
 
         internal void Step(float dt)
         {

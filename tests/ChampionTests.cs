@@ -1,0 +1,113 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Champion kits from the example's start (log in, find a match, pick, ready, spawn) against an enemy champion of the same kind placed
+// on the red team 2 units ahead; skills are levelled with mg_g.btnSp and pressed on the HUD (mg_rb on key0..key4).
+public class ChampionTests
+{
+	static (p_ctr me, p_ctr en) Spawn(Play p, int index)
+	{
+		p.Server.Data.Accounts["alice"] = new GameServer.Account { Id = "alice", Pass = "pw", Email = "a@b.c", Name = "Alice" };
+		p.Do("type lg lgInput[0] alice", "type lg lgInput[1] pw", "click lg Btn_lg_ok", "wait 1.5", "click rList enterTest matchButton", "wait 0.5",
+			"click mg_g champPick " + index, "click mg_g readyBtn", "wait 7");
+		p_ctr me = mg_g.GetInst.p_ctr;
+		Vector3 at = me.tf.position + new Vector3(0, 0, 2);
+		p_ctr en = PhotonNetwork.InstantiateSceneObject("Cp/cp_" + index, at, Quaternion.identity, 0, null).GetComponent<p_ctr>();
+		en.photonView.RPC("Sendci", PhotonTargets.All, 2, 0, at, "kr", 0, "", "");
+		p.Do("wait 1", "click mg_g btnSp 1", "click mg_g btnSp 2", "click mg_g btnSp 3", "click mg_g btnSp 4");
+		return (me, en);
+	}
+
+	// Presses a HUD slot and returns the damage the enemy took in the next second (or seconds).
+	static float Press(Play p, p_ctr en, int slot, float seconds = 1)
+	{
+		float before = en.p_sta.tValue_0;
+		p.Do("press key" + slot, "press key" + slot + " false", "wait " + seconds);
+		return en.p_sta.tValue_0 - before;
+	}
+
+	static void Buff(p_ctr c, int stat, float value) => c.photonView.RPC("Send_bf", PhotonTargets.All, 150, 99f, value, PhotonNetwork.time, stat);
+
+	[Theory]
+	[InlineData(0, 3, -1)] [InlineData(1, 1, 18)] [InlineData(2, 4, 19)] [InlineData(3, 3, 24)] [InlineData(4, 1, 40)] [InlineData(5, 1, 38)]
+	[InlineData(6, 3, 49)] [InlineData(7, 4, 74)] [InlineData(8, 3, 55)] [InlineData(9, 1, 71)] [InlineData(10, 1, 58)] [InlineData(11, 1, 57)]
+	[InlineData(14, 1, 29)] [InlineData(15, 1, 88)] [InlineData(16, 1, 67)] [InlineData(25, 4, 87)]
+	public void SkillFromItsPoolHitsAndStartsItsCooldown(int index, int slot, int pool)
+	{
+		using Play p = new Play();
+		(p_ctr me, p_ctr en) = Spawn(p, index);
+		float before = en.p_sta.tValue_0;
+		bool fromPool = pool < 0;   // p_0's spin has no pool
+		p.Do("press key" + slot, "press key" + slot + " false");
+		Assert.True(me.p_sta.btnTime[slot] > PhotonNetwork.time + 1);
+		for (int i = 0; i < 250; i++, Engine.Step())
+			fromPool |= pool >= 0 && Object.FindObjectsOfType<GameObject>().Any(g => g.name == mg_g.GetInst.sObjList[pool].name + "(Clone)");
+		Assert.True(en.p_sta.tValue_0 > before);
+		Assert.True(fromPool);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+	}
+
+	// p_0's basic attack: attack × critical × 100 / (armour − penetration + 100) × (100 − evasion) %; 60 attack on 25 armour gives 48.
+	[Theory]
+	[InlineData(false, 4, 75, 30)]   // armour 100
+	[InlineData(true, 10, 25, 60)]   // penetration cancels the armour
+	[InlineData(false, 18, 50, 24)]  // half evaded
+	[InlineData(true, 6, 100, 96)]   // always critical: double
+	public void BasicAttackDamage(bool mine, int stat, float value, float damage)
+	{
+		using Play p = new Play();
+		(p_ctr me, p_ctr en) = Spawn(p, 0);
+		Buff(mine ? me : en, stat, value);
+		Assert.Equal(damage, Press(p, en, 0));
+	}
+
+	[Fact]
+	public void LifestealHealsAShareOfTheDamage()
+	{
+		using Play p = new Play();
+		(p_ctr me, p_ctr en) = Spawn(p, 0);
+		Buff(me, 12, 50);
+		me.p_sta.func_Hit(100, me.view.viewID, -1);
+		Assert.Equal(48, Press(p, en, 0));
+		Assert.Equal(24, me.p_sta.tValue_0_r);   // of the 100 lost (a heal past full health is dropped)
+	}
+
+	[Fact]
+	public void ShieldTakesTheDamageUntilItBreaks()
+	{
+		using Play p = new Play();
+		(p_ctr me, p_ctr en) = Spawn(p, 0);
+		en.sd_onFunc(1, 100, 30);
+		Assert.Equal(0, Press(p, en, 0, 2));
+		Assert.Equal(0, Press(p, en, 0, 2));
+		Assert.Equal(44, Press(p, en, 0, 2));   // 4 left of the shield
+	}
+
+	[Fact]
+	public void CrowdControlBlocksTheButtons()
+	{
+		using Play p = new Play();
+		(p_ctr me, p_ctr en) = Spawn(p, 0);
+		me.p_cc.photonView.RPC("Sendcc_9", PhotonTargets.All, en.view.viewID, 5f);   // blind: no basic attack, skills still go
+		Assert.Equal(0, Press(p, en, 0));
+		Assert.Equal("실명 상태!", mg_msg.GetInst.lastMsg);
+		Assert.True(Press(p, en, 3, 4) > 0);
+		me.p_cc.photonView.RPC("Sendcc_4", PhotonTargets.All, en.view.viewID, 3f);   // rooted: nothing
+		Assert.Equal(0, Press(p, en, 0) + Press(p, en, 4));
+		p.Do("wait 1.5");
+		Assert.True(Press(p, en, 0) > 0);
+	}
+
+	[Theory]
+	[InlineData(20, 4.8)]
+	[InlineData(60, 3.6)]   // cooldown reduction stops at 40 %
+	public void CooldownReduction(float reduction, double cooldown)
+	{
+		using Play p = new Play();
+		(p_ctr me, p_ctr en) = Spawn(p, 0);
+		Buff(me, 7, reduction);
+		p.Do("press key1", "press key1 false");
+		Assert.Equal(cooldown, me.p_sta.btnTime[1] - PhotonNetwork.time, 1);
+	}
+}
