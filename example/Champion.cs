@@ -39,58 +39,16 @@ public static partial class Scenes
 		GameObject p = Engine.NewPrefab("cp_" + index);
 		Transform t = p.transform;
 		p.tag = "player";
-		p.layer = 10;
-		p.AddComponent<PhotonView>();
-		CapsuleCollider body = p.AddComponent<CapsuleCollider>();
-		body.center = new Vector3(0, 1, 0);
-		Rigidbody rigid = p.AddComponent<Rigidbody>();
-		rigid.isKinematic = true;
-		rigid.useGravity = false;
-		NavMeshAgent navi = p.AddComponent<NavMeshAgent>();
-		navi.speed = 3.4f;
-
-		p_ctr c = p.AddComponent<p_ctr>();
-		p_sta s = p.AddComponent<p_sta>();
-		p_cc cc = p.AddComponent<p_cc>();
+		p_ctr c = UnitBase(p, 3.4f, bar, 4, 2, 3, 2.5f, statBase, statLevel);   // skin 0 and skin 1 ("<index>_1")
+		p_sta s = c.p_sta;
+		p_cc cc = c.p_cc;
+		c.collTemp.center = new Vector3(0, 1, 0);
 		c.objectType = objectType.Cp;
 		c.resourceType = resourceType.Mana;
 		c.objectIndex = index.ToString();
 		c.uObjsw = true;
-		c.view = p.GetComponent<PhotonView>();
-		c.tf = t;
-		c.p_sta = s;
-		c.p_cc = cc;
-		c.rigid = rigid;
-		c.Navi = navi;
-		c.collTemp = body;
-		c.barObj = bar;
-		c.imsw = new bool[3];
 		c.cmAudioIndex = new int[2];
 		c.sList = new string[0];
-		c.bulletPosition = new Transform[4];
-		c.hitPosition = new Transform[4];
-		for (int i = 0; i < 4; i++)
-		{
-			c.bulletPosition[i] = Obj("bullet" + i, t).transform;
-			c.bulletPosition[i].localPosition = new Vector3(0, 1, 0.5f);
-			c.hitPosition[i] = Obj("hit" + i, t).transform;
-			c.hitPosition[i].localPosition = new Vector3(0, 1, 0);
-		}
-		c.objectList = new Animator[2];   // skin 0 and skin 1 ("<index>_1")
-		c.meshList = new SkinnedMeshRenderer[2];
-		for (int i = 0; i < 2; i++)
-		{
-			GameObject model = Obj("model" + i, t, i == 0);
-			c.objectList[i] = model.AddComponent<Animator>();
-			c.meshList[i] = model.AddComponent<SkinnedMeshRenderer>();
-		}
-		c.anim = c.objectList[0];
-		c.meshTemp = c.meshList[0];
-		c.shadowObj = Obj("shadow", t);
-		c.movePointObj = Obj("movePoint", t).transform;
-		c.targetPointObj = Obj("targetPoint", t).transform;
-		c.barPosition = Obj("barPosition", t).transform;
-		c.barPosition.localPosition = new Vector3(0, 2.5f, 0);
 		c.returnObj = Obj("recallEffect", t, false);
 
 		GameObject ts = Obj("ts", t);
@@ -117,22 +75,6 @@ public static partial class Scenes
 		bs.collTemp.isTrigger = true;
 		bs.collTemp.enabled = false;
 
-		GameObject sync = Obj("sSync", t);
-		sync.AddComponent<PhotonView>();
-		c.sSync = sync.AddComponent<sSync>();
-		c.sSync.p_ctr = c;
-
-		GameObject audio = Obj("audio", t);
-		c.cpAudio = audio.AddComponent<p_sound>();
-		c.cpAudio.audioList = new[] { audio.AddComponent<AudioSource>(), audio.AddComponent<AudioSource>(), audio.AddComponent<AudioSource>() };
-
-		s.p_ctr = c;
-		s.valuePosition = c.barPosition;
-		s.statInfo = new p_sta.statManager[statBase.Length];
-		for (int i = 0; i < statBase.Length; i++) s.statInfo[i] = new p_sta.statManager { b = statBase[i] };
-		s.statInfo_pl = (string[])statLevel.Clone();
-		s.statInfo_t = new string[statBase.Length];
-		for (int i = 0; i < statBase.Length; i++) s.statInfo_t[i] = "0";
 		s.lList = (string[])expTable.Clone();
 		s.spValue = new[] { "0", "0", "0", "0" };
 		s.mspValue = new[] { "5", "5", "5", "3" };
@@ -156,7 +98,6 @@ public static partial class Scenes
 		s.ivList = new p_sta.ivManager[6];
 		for (int i = 0; i < 6; i++) s.ivList[i] = new p_sta.ivManager();
 		s.tsObj = ts;
-		cc.p_ctr = c;
 		cc.ccType = new int[20];
 
 		Type type = typeof(mg_g).Assembly.GetType("p_" + index);
@@ -174,5 +115,83 @@ public static partial class Scenes
 		Kit(index, p, g, ps);
 		Engine.RegisterResource("Cp/" + p.name, p);
 		return p;
+	}
+
+	// The base a champion and a map unit share: body, movement, p_ctr + p_sta + p_cc, bullet/hit points, skin models, bar position, sync, sound and stats.
+	static p_ctr UnitBase(GameObject o, float speed, GameObject bar, int points, int skins, int sounds, float barHeight, string[] stats, string[] levels)
+	{
+		Transform t = o.transform;
+		o.layer = 10;
+		PhotonView view = o.AddComponent<PhotonView>();
+		CapsuleCollider body = o.AddComponent<CapsuleCollider>();
+		Rigidbody rigid = o.AddComponent<Rigidbody>();
+		rigid.isKinematic = true;
+		rigid.useGravity = false;
+		NavMeshAgent navi = o.AddComponent<NavMeshAgent>();
+		navi.speed = speed;
+		p_ctr c = o.AddComponent<p_ctr>();
+		p_sta s = o.AddComponent<p_sta>();
+		p_cc cc = o.AddComponent<p_cc>();
+		c.view = view;
+		c.tf = t;
+		c.p_sta = s;
+		c.p_cc = cc;
+		c.rigid = rigid;
+		c.Navi = navi;
+		c.collTemp = body;
+		c.barObj = bar;
+		c.imsw = new bool[3];
+		c.bulletPosition = new Transform[points];
+		c.hitPosition = new Transform[points];
+		for (int i = 0; i < points; i++)
+		{
+			string k = points > 1 ? i.ToString() : "";
+			c.bulletPosition[i] = Obj("bullet" + k, t).transform;
+			c.bulletPosition[i].localPosition = new Vector3(0, 1, 0.5f);
+			c.hitPosition[i] = Obj("hit" + k, t).transform;
+			c.hitPosition[i].localPosition = new Vector3(0, 1, 0);
+		}
+		Animator[] anims = new Animator[skins];
+		SkinnedMeshRenderer[] meshes = new SkinnedMeshRenderer[skins];
+		for (int i = 0; i < skins; i++)
+		{
+			GameObject model = Obj("model" + (skins > 1 ? i.ToString() : ""), t, i == 0);
+			anims[i] = model.AddComponent<Animator>();
+			meshes[i] = model.AddComponent<SkinnedMeshRenderer>();
+		}
+		if (skins > 1)
+		{
+			c.objectList = anims;
+			c.meshList = meshes;
+		}
+		c.anim = anims[0];
+		c.meshTemp = meshes[0];
+		c.shadowObj = Obj("shadow", t);
+		c.movePointObj = Obj("movePoint", t).transform;
+		c.targetPointObj = Obj("targetPoint", t).transform;
+		c.barPosition = Obj("barPosition", t).transform;
+		c.barPosition.localPosition = new Vector3(0, barHeight, 0);
+		GameObject sync = Obj("sSync", t);
+		sync.AddComponent<PhotonView>();
+		c.sSync = sync.AddComponent<sSync>();
+		c.sSync.p_ctr = c;
+		GameObject audio = Obj("audio", t);
+		c.cpAudio = audio.AddComponent<p_sound>();
+		c.cpAudio.audioList = new AudioSource[sounds];
+		for (int i = 0; i < sounds; i++) c.cpAudio.audioList[i] = audio.AddComponent<AudioSource>();
+
+		s.p_ctr = c;
+		s.valuePosition = c.barPosition;
+		s.statInfo = new p_sta.statManager[stats.Length];
+		s.statInfo_pl = new string[stats.Length];
+		s.statInfo_t = new string[stats.Length];
+		for (int i = 0; i < stats.Length; i++)
+		{
+			s.statInfo[i] = new p_sta.statManager { b = stats[i] };
+			s.statInfo_pl[i] = levels?[i] ?? "0";
+			s.statInfo_t[i] = "0";
+		}
+		cc.p_ctr = c;
+		return c;
 	}
 }

@@ -157,7 +157,7 @@ public static partial class Scenes
 			g.spObj[i] = Button("sp" + (i + 1), hud, Call(g, "btnSp", (i + 1).ToString()), false).gameObject;
 		}
 		g.bushViewTA = Tween<TweenAlpha>(Obj("bushView", hud), 0, 0, 0.5f);
-		g.rsObj = new[] { Obj("victory", hud, false), Obj("defeat", hud, false) };
+		g.rsObj = new[] { Obj("victory", null, false), Obj("defeat", null, false) };
 		Button("resultOk", g.rsObj[0].transform, new EventDelegate(g, "btn_rs_ok"));
 		Button("resultOk2", g.rsObj[1].transform, new EventDelegate(g, "btn_rs_ok"));
 		g.sInfoName = (string[])statNames.Clone();

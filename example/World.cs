@@ -9,6 +9,8 @@ public static partial class Scenes
 {
 	static partial void World(mg_g g)
 	{
+		Physics.IgnoreLayerCollision(11, 11);   // the project's layer matrix: a team's search triggers skip its own units
+		Physics.IgnoreLayerCollision(12, 12);
 		Transform map = Obj("map").transform;
 		List<momp> momps = new List<momp>();
 		List<tmp> tmps = new List<tmp>();
@@ -138,39 +140,10 @@ public static partial class Scenes
 		Transform t = o.transform;
 		t.position = pos;
 		o.tag = "minion";
-		o.layer = 10;
-		PhotonView view = o.AddComponent<PhotonView>();
-		Rigidbody rigid = o.AddComponent<Rigidbody>();
-		rigid.isKinematic = true;
-		rigid.useGravity = false;
-		NavMeshAgent navi = o.AddComponent<NavMeshAgent>();
-		navi.speed = 3;
-		p_ctr c = o.AddComponent<p_ctr>();
-		p_sta s = o.AddComponent<p_sta>();
-		p_cc cc = o.AddComponent<p_cc>();
+		p_ctr c = UnitBase(o, 3, MatchBar, 1, 1, 2, 2, stats, null);
+		p_sta s = c.p_sta;
 		c.objectType = type;
 		c.team = team;
-		c.view = view;
-		c.tf = t;
-		c.p_sta = s;
-		c.p_cc = cc;
-		c.rigid = rigid;
-		c.Navi = navi;
-		c.collTemp = o.AddComponent<CapsuleCollider>();
-		c.barObj = MatchBar;
-		c.imsw = new bool[3];
-		c.bulletPosition = new[] { Obj("bullet", t).transform };
-		c.bulletPosition[0].localPosition = new Vector3(0, 1, 0.5f);
-		c.hitPosition = new[] { Obj("hit", t).transform };
-		c.hitPosition[0].localPosition = new Vector3(0, 1, 0);
-		GameObject model = Obj("model", t);
-		c.anim = model.AddComponent<Animator>();
-		c.meshTemp = model.AddComponent<SkinnedMeshRenderer>();
-		c.shadowObj = Obj("shadow", t);
-		c.movePointObj = Obj("movePoint", t).transform;
-		c.targetPointObj = Obj("targetPoint", t).transform;
-		c.barPosition = Obj("barPosition", t).transform;
-		c.barPosition.localPosition = new Vector3(0, 2, 0);
 		c.fowColl = new CapsuleCollider[0];
 		if (radius > 0)
 		{
@@ -184,29 +157,14 @@ public static partial class Scenes
 			c.collObj = ts.AddComponent<m_m_ts>();
 			c.collObj.p_ctr = c;
 		}
-		GameObject sync = Obj("sSync", t);
-		sync.AddComponent<PhotonView>();
-		c.sSync = sync.AddComponent<sSync>();
-		c.sSync.p_ctr = c;
-		GameObject audio = Obj("audio", t);
-		c.cpAudio = audio.AddComponent<p_sound>();
-		c.cpAudio.audioList = new[] { audio.AddComponent<AudioSource>(), audio.AddComponent<AudioSource>() };
 		Fill(c);
 
-		s.p_ctr = c;
-		s.valuePosition = c.barPosition;
-		s.statInfo = new p_sta.statManager[22];
-		for (int i = 0; i < 22; i++) s.statInfo[i] = new p_sta.statManager { b = stats[i] };
-		s.statInfo_pl = new string[22];
-		s.statInfo_t = new string[22];
-		for (int i = 0; i < 22; i++) s.statInfo_pl[i] = s.statInfo_t[i] = "0";
 		s.txValue = new[] { "60", "2" };      // exp for the kill: bxValue + txValue[1] per txValue[0] seconds played
 		s.tgValue = new[] { "60", "1" };      // gold for the kill: bgValue + tgValue[1] per tgValue[0] seconds played
 		s.bxValue = "0";
 		s.bgValue = "0";
 		s.xStore = s.ogStore = s.ugStore = s.cStore = "0";
 		Fill(s);
-		cc.p_ctr = c;
 		g.pList.Add(c);
 		return c;
 	}

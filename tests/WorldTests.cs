@@ -224,7 +224,9 @@ public class WorldTests
 		p.Do("wait 0.5");
 		Assert.Equal("보상 오류", mg_msg.GetInst.lastMsg);
 		Assert.Equal(1, p.Server.Data.Accounts["alice"].Wins);
-		p.Do("click mg_rs Btn_continue", "click mg_g btn_rs_ok", "wait 2");
+		p.Do("click mg_rs Btn_continue");
+		Assert.True(mg_rs.GetInst.obj[3].activeSelf);
+		p.Do("click mg_g btn_rs_ok", "wait 2");
 		Assert.Null(PhotonNetwork.room);
 		Assert.Null(G.p_ctr);
 		Assert.Equal("1120", Label(p, "p_gold"));

@@ -46,6 +46,12 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2), AllLayers = -1;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        static HashSet<(int, int)> ignored = new HashSet<(int, int)>();   // the project's layer collision matrix
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); } else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
+        }
 
         internal static void Hook() { Engine.BeforeUpdate -= Tick; Engine.BeforeUpdate += Tick; }
 
@@ -96,7 +102,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < cs.Count; j++)
                 {
                     Collider a = cs[i], b = cs[j];
-                    if (!a.isTrigger && !b.isTrigger || (a.mid - b.mid).magnitude > a.reach + b.reach || a.gameObject == b.gameObject || rb[i] != null && rb[i] == rb[j] || !a.Overlaps(b)) continue;
+                    if (!a.isTrigger && !b.isTrigger || (a.mid - b.mid).magnitude > a.reach + b.reach || a.gameObject == b.gameObject || ignored.Contains((a.gameObject.layer, b.gameObject.layer)) || rb[i] != null && rb[i] == rb[j] || !a.Overlaps(b)) continue;
                     if (touching.Contains((b, a))) (a, b) = (b, a);
                     now.Add((a, b));
                     events.Add((a, b, touching.Remove((a, b)) ? "OnTriggerStay" : "OnTriggerEnter"));
