@@ -8,10 +8,7 @@ public class ChampionTests
 {
 	static (p_ctr me, p_ctr en) Spawn(Play p, int index)
 	{
-		p.Server.Data.Accounts["alice"] = new GameServer.Account { Id = "alice", Pass = "pw", Email = "a@b.c", Name = "Alice" };
-		p.Do("type lg lgInput[0] alice", "type lg lgInput[1] pw", "click lg Btn_lg_ok", "wait 1.5", "click rList enterTest matchButton", "wait 0.5",
-			"click mg_g champPick " + index, "click mg_g readyBtn", "wait 7");
-		p_ctr me = mg_g.GetInst.p_ctr;
+		p_ctr me = p.InMatch(index);
 		Vector3 at = me.tf.position + new Vector3(0, 0, 2);
 		p_ctr en = PhotonNetwork.InstantiateSceneObject("Cp/cp_" + index, at, Quaternion.identity, 0, null).GetComponent<p_ctr>();
 		en.photonView.RPC("Sendci", PhotonTargets.All, 2, 0, at, "kr", 0, "", "");

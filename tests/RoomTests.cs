@@ -16,10 +16,8 @@ public class RoomTests
 	static Play Room(Action<GameServer.Account> set = null)
 	{
 		Play p = new Play();
-		GameServer.Account a = new GameServer.Account { Id = "alice", Pass = "pw", Email = "a@mail.test", Name = "Alice" };
-		set?.Invoke(a);
-		p.Server.Data.Accounts["alice"] = a;
-		p.Do("type lg lgInput[0] alice", "type lg lgInput[1] pw", "click lg Btn_lg_ok", "wait 1.5", "click rList enterTest matchButton", "wait 0.5");
+		set?.Invoke(p.Alice);
+		p.InRoom();
 		return p;
 	}
 

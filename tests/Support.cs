@@ -25,6 +25,23 @@ public class Play : IDisposable
 		Game.Start();
 	}
 
+	// Alice logged in and in the room (her PI exists).
+	public GameServer.Account Alice = new GameServer.Account { Id = "alice", Pass = "pw", Email = "a@mail.test", Name = "Alice" };
+
+	public void InRoom()
+	{
+		Server.Data.Accounts["alice"] = Alice;
+		Do("type lg lgInput[0] alice", "type lg lgInput[1] pw", "click lg Btn_lg_ok", "wait 1.5", "click rList enterTest matchButton", "wait 0.5");
+	}
+
+	// Then the champion picked, ready, spawned and the clock running; returns it.
+	public p_ctr InMatch(int champion)
+	{
+		InRoom();
+		Do("click mg_g champPick " + champion, "click mg_g readyBtn", "wait 7");
+		return mg_g.GetInst.p_ctr;
+	}
+
 	public List<string> Do(params string[] lines)
 	{
 		List<string> o = new List<string>();

@@ -9,15 +9,6 @@ public class WorldTests
 	static mg_g G => mg_g.GetInst;
 	static double Clock => PhotonNetwork.time - G.stTemp;
 
-	// Logs in as Alice, enters a match, picks champion 6 and waits until the clock runs; returns her champion.
-	static p_ctr Spawn(Play p)
-	{
-		p.Server.Data.Accounts["alice"] = new GameServer.Account { Id = "alice", Pass = "pw", Email = "a@b.c", Name = "Alice" };
-		p.Do("type lg lgInput[0] alice", "type lg lgInput[1] pw", "click lg Btn_lg_ok", "wait 1.5", "click rList enterTest matchButton", "wait 0.5",
-			"click mg_g champPick 6", "click mg_g readyBtn", "wait 7");
-		return G.p_ctr;
-	}
-
 	// Another player's champion (blue 1, red 2) as their client would set it up.
 	static p_ctr Other(int team, Vector3 pos, string name)
 	{
@@ -52,7 +43,7 @@ public class WorldTests
 	public void MinionWavesSpawnTenSecondsAfterTheClockMarchAndFight()
 	{
 		using Play p = new Play();
-		Spawn(p);
+		p.InMatch(6);
 		mzen z = UnityEngine.Object.FindObjectOfType<mzen>();
 		Until(() => Minions().Length > 0, 20);
 		Assert.InRange(Clock, 10, 16);
@@ -75,7 +66,7 @@ public class WorldTests
 	public void JungleCampFightsBackGoesHomeWhenPulledDiesRespawnsAndGivesItsBuff()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		jzen j = UnityEngine.Object.FindObjectOfType<jzen>();
 		p_ctr buff = j.jObjList[1], mate = j.jObjList[0];
 		Until(() => buff.uObjsw && buff.tf.position.y == 0, 5);
@@ -103,7 +94,7 @@ public class WorldTests
 	public void TowerAndNexusShootEnemiesInSightAndATowerTurnsOnAChampionWhoHitsAChampion()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		p_ctr tower = Unit(objectType.Tw, teamType.Red), nexus = Unit(objectType.Nx, teamType.Red);
 		p_ctr bob = Other(2, new Vector3(10, 0, 4), "Bob");
 		Warp(me, new Vector3(10, 0, 10));
@@ -122,7 +113,7 @@ public class WorldTests
 	public void FogHidesEnemiesOutOfSightOrBehindWallsBushesHideDamageRevealsForTwoSeconds()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		p_ctr bob = Other(2, new Vector3(16, 0, -24), "Bob");
 		p.Do("wait 2");
 		Assert.True(Hidden(bob));
@@ -148,7 +139,7 @@ public class WorldTests
 	public void FountainHealsItsOwnTeamAndKillsTheOther()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		Warp(me, new Vector3(-16, 0, -26));
 		me.p_sta.func_Hit(300, me.view.viewID, -1);
 		p.Do("wait 0.5");
@@ -166,7 +157,7 @@ public class WorldTests
 	public void DeathCountsDownNamesKillerAndVictimAndRespawnsAtBase()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		Warp(me, new Vector3(11, 0, 11));
 		Until(() => !me.uObjsw, 5);
 		Assert.Equal(Unit(objectType.Tw, teamType.Red).name + " -> Alice", mg_msg.GetInst.msgLabel[2].text);
@@ -186,7 +177,7 @@ public class WorldTests
 	public void GoldAndExpRiseWithKillsAssistsAndTimeAndLevelsComeWithExp()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		float gold = G.hgFunc();
 		p.Do("wait 5");
 		Assert.Equal(gold + 10, G.hgFunc(), 0);
@@ -211,7 +202,7 @@ public class WorldTests
 	public void NexusFallPostsTheResultOnceShowsItAndLeadsBackToTheLobby()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		double played = Clock;
 		Unit(objectType.Nx, teamType.Red).p_sta.func_Hit(99999, me.view.viewID, -1);
 		p.Do("wait 5");
@@ -237,7 +228,7 @@ public class WorldTests
 	public void PassedSurrenderEndsTheMatchAsADefeat()
 	{
 		using Play p = new Play();
-		Spawn(p);
+		p.InMatch(6);
 		p.Do("click mg_srd srdRequest", "wait 10");
 		Assert.True(G.egsw);
 		Assert.False(Unit(objectType.Nx, teamType.Blue).gameObject.activeSelf);
@@ -249,7 +240,7 @@ public class WorldTests
 	public void DeadTimeGrowsWithLevelAndTimePlayed()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		me.p_sta.xStore = mg_b.GetInst.e(700);
 		G.stTemp = PhotonNetwork.time - 600;
 		me.p_sta.func_Hit(9999, me.view.viewID, -1);
@@ -264,7 +255,7 @@ public class WorldTests
 	public void LevelComesFromTheExpTable(int exp, int level, float bar)
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		me.p_sta.xStore = mg_b.GetInst.e(exp);
 		Assert.Equal(level, me.p_sta.cLvFunc());
 		Assert.Equal(bar, me.p_sta.expBarFunc(), 3);
@@ -275,7 +266,7 @@ public class WorldTests
 	public void KillBountyGrowsWithTimePlayed()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		p_ctr monster = UnityEngine.Object.FindObjectOfType<jzen>().jObjList[4];
 		Until(() => monster.uObjsw, 5);
 		G.stTemp = PhotonNetwork.time - 300;
@@ -290,7 +281,7 @@ public class WorldTests
 	public void TargetsAreTheNearestInSightAndBuildingsPreferMinions()
 	{
 		using Play p = new Play();
-		p_ctr me = Spawn(p);
+		p_ctr me = p.InMatch(6);
 		p_ctr[] red = G.pList.Where(c => c.objectType == objectType.Mo && c.team == teamType.Red && c.collObj != null).ToArray();
 		p_ctr blue = G.pList.First(c => c.objectType == objectType.Mo && c.team == teamType.Blue && c.collObj != null);
 		Warp(blue, new Vector3(5, 0, -24));
