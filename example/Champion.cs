@@ -1,5 +1,6 @@
 // The host's part: the champion prefabs, one common base a champion index; the champion class's own kit comes from Kit.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
@@ -14,6 +15,8 @@ public static partial class Scenes
 	static readonly string[] statBase = { "600", "300", "60", "0", "25", "30", "0", "0", "0.65", "340", "0", "0", "0", "0", "5", "3", "0", "0", "0", "0", "0", "0" };
 	static readonly string[] statLevel = { "80", "40", "3", "0", "3", "1", "0", "0", "0.02", "0", "0", "0", "0", "0", "0.5", "0.5", "0", "0", "0", "0", "0", "0" };
 	static readonly string[] expTable = { "0", "280", "660", "1140", "1720", "2400", "3180", "4060", "5040", "6120", "7300", "8580", "9960", "11440", "13020", "14700", "16480", "18360" };
+	// The game's animator controller: values of "state" to state names.
+	static readonly Dictionary<int, string> animatorStates = new Dictionary<int, string> { { 0, "idle" }, { 1, "run" }, { 2, "attack" }, { 10, "skill_0" }, { 11, "skill_1" }, { 12, "skill_2" }, { 13, "skill_3" }, { 21, "skill_1_1" }, { 22, "skill_2_1" }, { 99, "death" } };
 
 	// The overhead bar every unit instantiates: bar 0 hp, 1 mana, 2 gauge, 3 shield, 4 xp; barSprite 0/3 team colour, 4 flag; label 0 name, 1 level.
 	public static GameObject BarPrefab()
@@ -87,7 +90,7 @@ public static partial class Scenes
 		s.bxValue = "200";
 		s.bgValue = "300";
 		s.xStore = "0";
-		s.ogStore = "500";                    // starting gold
+		s.ogStore = "700";                    // starting gold
 		s.ugStore = "0";
 		s.cStore = "0";
 		s.scStore = new[] { "0", "0", "0" };
@@ -157,6 +160,7 @@ public static partial class Scenes
 		{
 			GameObject model = Obj("model" + (skins > 1 ? i.ToString() : ""), t, i == 0);
 			anims[i] = model.AddComponent<Animator>();
+			anims[i].runtimeAnimatorController = new RuntimeAnimatorController { states = animatorStates };
 			meshes[i] = model.AddComponent<SkinnedMeshRenderer>();
 		}
 		if (skins > 1)

@@ -9,7 +9,7 @@ public static partial class Scenes
 {
 	// Skill data, mg_ps.ps[N].sList[0..]: row 0 the passive and basic attack, rows 1..4 the skills (p_4's 5..7 its second casts), the
 	// same at all 5 levels: c cooldown, m mana, r range, 0..9 value0..value9, k range indicator (mg_rb rCode, 3 = aim at a spot).
-	// Missing: c 6, m 10, r 6, values 1, k none. mg_ps.Start encodes them.
+	// Missing: c 6, m 10, r 6, values 1, k none. mg_ps.Start encodes them. Each row's text (sIntro) names it with its cooldown, mana and range.
 	static readonly Dictionary<int, string[]> Skills = new Dictionary<int, string[]>
 	{
 		[0] = new[] { "0=5 2=1", "0=2 1=30 2=4 3=30 4=1.5", "3=3 4=30", "r=3 0=3 1=15 2=0.4 4=6 5=20", "r=4 1=150 2=30" },
@@ -21,12 +21,12 @@ public static partial class Scenes
 		[6] = new[] { "0=100 3=0.1", "0=60 1=0.5 2=20 3=0.1 4=50 5=20 6=2 7=5 8=0.2 9=50", "2=60 3=0.05", "1=60 2=0.05 3=0.3 7=30", "k=3 3=150 4=0.5" },
 		[7] = new[] { "", "0=60 1=0.6", "0=30", "0=40 1=0.5 3=20 4=0.1", "k=3 1=1.5 2=150 3=0.6" },
 		[8] = new[] { "", "k=3 1=60 2=0.5 3=1.5 4=30 5=20 6=0.2", "r=5 2=20 3=0.05", "k=3 1=60 2=0.5 3=1.5", "0=100 1=0.5" },
-		[9] = new[] { "", "m=20 0=8 1=60 2=30 3=1.5 4=300", "m=20 0=20 1=0.2", "m=20 0=20 1=5", "1=30" },
+		[9] = new[] { "", "m=20 0=8 1=60 2=30 3=1.5 4=300", "m=20 0=20 1=0.2", "m=20 0=20 1=5", "c=40 1=30" },
 		[10] = new[] { "", "0=60 1=0.6", "", "0=60 1=0.5 2=0.5 3=2", "0=150 1=0.6" },
 		[11] = new[] { "", "0=40 1=0.1 2=0.5", "0=20 1=0.2 2=20", "1=20 2=0.5", "2=20 3=40" },
 		[14] = new[] { "0=3 1=20", "0=60 1=0.6 2=0.3 3=2", "0=60 1=0.5", "1=60 2=0.5 3=0.3", "0=100 1=0.5 2=0.5" },
 		[15] = new[] { "", "", "0=60 1=0.5", "0=60 1=0.5", "1=30 2=100 3=0.5 4=0.01" },
-		[16] = new[] { "0=10 1=0.1", "0=40 1=0.4", "0=40 1=0.4", "0=60 1=0.5", "0=100 1=0.6" },
+		[16] = new[] { "0=10 1=0.1", "0=40 1=0.4", "c=14 0=40 1=0.4", "0=60 1=0.5", "0=100 1=0.6" },
 		[25] = new[] { "", "0=60 1=0.6", "0=40 1=0.5", "", "0=3 1=80 2=0.5 3=0.5" },
 	};
 
@@ -43,7 +43,7 @@ public static partial class Scenes
 
 	static partial void Kit(int index, GameObject prefab, mg_g g, mg_ps ps)
 	{
-		ps.ps[index] = new mg_ps.sLv { sList = Array.ConvertAll(Skills[index], Row) };
+		ps.ps[index] = new mg_ps.sLv { sList = Skills[index].Select(Row).ToArray() };
 		Assembly game = typeof(p_ctr).Assembly;
 		p_ctr p = prefab.GetComponent<p_ctr>();
 		Component champ = prefab.GetComponent(game.GetType("p_" + index));
@@ -77,13 +77,14 @@ public static partial class Scenes
 		}
 	}
 
-	static mg_ps.sInfo Row(string line)
+	static mg_ps.sInfo Row(string line, int row)
 	{
 		Dictionary<string, string> v = new Dictionary<string, string>();
 		foreach (string kv in line.Split(' ', StringSplitOptions.RemoveEmptyEntries)) v[kv.Split('=')[0]] = kv.Split('=')[1];
 		string[] L(string key, string missing) => Enumerable.Repeat(v.TryGetValue(key, out string s) ? s : missing, 5).ToArray();
 		return new mg_ps.sInfo
 		{
+			sIntro = (row == 0 ? "패시브와 기본 공격" : "스킬 " + row) + ": 재사용 대기시간 " + L("c", "6")[0] + "초, 마나 " + L("m", "10")[0] + ", 사거리 " + L("r", "6")[0],
 			nValue = "", mValue = L("m", "10"), cValue = L("c", "6"), rValue = L("r", "6"), rCode = int.Parse(v.TryGetValue("k", out string k) ? k : "999"),
 			value0 = L("0", "1"), value1 = L("1", "1"), value2 = L("2", "1"), value3 = L("3", "1"), value4 = L("4", "1"),
 			value5 = L("5", "1"), value6 = L("6", "1"), value7 = L("7", "1"), value8 = L("8", "1"), value9 = L("9", "1"),

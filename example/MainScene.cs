@@ -16,11 +16,14 @@ public static partial class Scenes
 	static partial void Lobby();
 	static partial void Match();
 
+	// The game's web server address (the scene's mg_url.baseURL), from the host's setting.
+	public static string ServerUrl = "";
+
 	// The managers every scene holds: value encoding, web requests and messages.
 	static void Common()
 	{
 		Add<mg_b>("mg_b");
-		Add<mg_url>("mg_url");
+		Add<mg_url>("mg_url").baseURL = ServerUrl;
 		GameObject msg = Obj("mg_msg");
 		msg.AddComponent<PhotonView>();
 		Fill(msg.AddComponent<mg_msg>(), 3);

@@ -18,8 +18,8 @@ public static partial class Scenes
 		("1", "루비 수정", "400", new[] { "0" }, new[] { "150" }, new string[0], null),
 		("2", "롱소드", "350", new[] { "2", "14" }, new[] { "10", "1" }, new string[0], null),
 		("20", "생명의 검", "1100", new[] { "0", "2" }, new[] { "300", "25" }, new[] { "1", "2" }, null),
-		("9", "도란의 반지", "450", new[] { "0", "3" }, new[] { "100", "15" }, new string[0], "도란 계열 아이템은 하나만 가질 수 있습니다."),
-		("4", "사냥꾼의 마체테", "300", new[] { "14" }, new[] { "5" }, new string[0], "몬스터에게서 얻는 경험치 2배"),
+		("9", "견습생의 반지", "450", new[] { "0", "3" }, new[] { "100", "15" }, new string[0], "시작 아이템은 하나만 가질 수 있습니다."),
+		("4", "사냥용 칼", "300", new[] { "14" }, new[] { "5" }, new string[0], "몬스터에게서 얻는 경험치 2배"),
 	};
 
 	static readonly string[] statNames = { "체력", "마나", "공격력", "주문력", "방어력", "마법 저항력", "치명타", "쿨다운 감소", "공격 속도", "이동 속도",
@@ -57,6 +57,7 @@ public static partial class Scenes
 	static partial void Match()
 	{
 		Transform hud = Obj("hud").transform;
+		hud.localScale = Vector3.one * (2f / Screen.height);   // NGUI's root: a unit a pixel under the UI camera
 
 		// cameras: the game camera follows cmr_ctr (enabled at the start of the match); the UI camera for NGUI positions
 		GameObject cmr = Obj("cmr");

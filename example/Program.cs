@@ -10,7 +10,7 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		if (args.Length > 0) Environment.SetEnvironmentVariable("GAME_SERVER_URL", args[0]);
+		Scenes.ServerUrl = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "";
 		Game.Start();
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -53,6 +53,7 @@ public static class Game
 				Engine.Step(); break;
 			case "wait": Engine.Run(float.Parse(w[1])); break;
 			case "show": output.AddRange(Show()); break;
+			case "enemy": Other(int.Parse(w[1]), new Vector3(float.Parse(w[2]), 0, float.Parse(w[3])), 2, "Enemy"); Engine.Step(); break;
 			default: output.Add("unknown command: " + w[0]); break;
 		}
 		return output;
@@ -76,7 +77,8 @@ public static class Game
 			MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(x => x.Name == method);
 			if (m == null) continue;
 			object[] a = m.GetParameters().Select(p => Arg(p.ParameterType, arg)).ToArray();
-			m.Invoke(c, a);
+			if (a.Contains(null)) output.Add("no object " + arg);
+			else Engine.Call(c, method, a);   // what the handler throws goes to the log, as in a frame
 			return;
 		}
 		output.Add("no method " + method + " on " + obj);
@@ -88,7 +90,7 @@ public static class Game
 		if (t == typeof(int)) return int.Parse(arg);
 		if (t == typeof(float)) return float.Parse(arg);
 		if (t == typeof(bool)) return arg == "true";
-		GameObject g = Find(arg);
+		GameObject g = arg == null ? null : Find(arg);
 		if (t == typeof(GameObject)) return g;
 		return g?.GetComponent(t);
 	}
@@ -120,23 +122,37 @@ public static class Game
 		output.Add("no field " + field + " on " + obj);
 	}
 
-	// What a player would see: the active labels, the last message, the champion's numbers, and the new log lines.
+	// Another player's champion (blue 1, red 2) as the network brings it: their client's Sendci and Sendon, and its death message.
+	public static p_ctr Other(int champion, Vector3 pos, int team, string name)
+	{
+		p_ctr c = PhotonNetwork.InstantiateSceneObject("Cp/cp_" + champion, pos, Quaternion.identity, 0, null).GetComponent<p_ctr>();
+		c.gameObject.AddComponent<otherClient>().p_ctr = c;
+		Engine.Step();
+		c.photonView.RPC("Sendci", PhotonTargets.All, team, 0, pos, "kr", 0, "spell_0", "spell_1");
+		c.photonView.RPC("Sendon", PhotonTargets.All, name);
+		return c;
+	}
+
+	// What a player would see: the active labels and the new log lines.
 	public static List<string> Show()
 	{
 		List<string> o = new List<string>();
 		foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (l.gameObject.activeInHierarchy && l.enabled && l.alpha > 0 && !string.IsNullOrEmpty(l.text)) o.Add(l.gameObject.name + ": " + l.text);
-		if (mg_msg.GetInst != null) o.Add("message: " + mg_msg.GetInst.lastMsg);
-		p_ctr me = mg_g.GetInst != null ? mg_g.GetInst.p_ctr : null;
-		if (me != null)
-		{
-			// as p_sta.cur_stat/setHPbar/use_mana do: max minus damage taken plus healed; max minus mana used; gold counts from the start (sts)
-			float hp = me.p_sta.cur_stat(0), mana = me.p_sta.cur_stat(1);
-			float gold = mg_g.GetInst.stTemp > 0 ? mg_g.GetInst.hgFunc() : mg_b.GetInst.d_float(me.p_sta.ogStore) - mg_b.GetInst.d_float(me.p_sta.ugStore);
-			o.Add("champion " + (me.objectIndex.Length > 3 ? mg_b.GetInst.d_str(me.objectIndex) : me.objectIndex) + ": hp " + Mathf.Clamp(hp - me.p_sta.tValue_0 + me.p_sta.tValue_0_r, 0, hp).ToString("0") + "/" + hp.ToString("0")
-				+ ", mana " + Mathf.Clamp(mana - me.p_sta.umValue, 0, mana).ToString("0") + "/" + mana.ToString("0") + ", level " + me.p_sta.cLvFunc() + ", gold " + gold.ToString("0"));
-		}
 		for (; shown < Engine.Log.Count; shown++) o.Add("log: " + Engine.Log[shown]);
 		return o;
+	}
+}
+
+// The other player's client, as far as this one sees it: when their champion's hp runs out, it sends the death as p_sta.setHPbar does for its own.
+public class otherClient : MonoBehaviour
+{
+	public p_ctr p_ctr;
+
+	void Update()
+	{
+		p_sta s = p_ctr.p_sta;
+		if (p_ctr.uObjsw && p_ctr.mg_bar != null && p_ctr.mg_bar.bar[0].value <= 0)
+			p_ctr.photonView.RPC("SendDie", PhotonTargets.All, s.tValue_0_last_id, s.tValue_0_last_time, 0, s.tValue_0, s.tValue_0_r);
 	}
 }

@@ -15,6 +15,7 @@ public static partial class Scenes
 		List<momp> momps = new List<momp>();
 		List<tmp> tmps = new List<tmp>();
 		List<nmp> nmps = new List<nmp>();
+		mg_build build = Obj("mg_build", map).AddComponent<mg_build>();
 
 		// projectiles in the shared pools: minion bolts 0/1, nexus 2/3, tower 4/5, jungle 13..15
 		string[] shots = { "m_rb_0", "m_rb_0", "b_nb_0", "b_nb_0", "b_tb_0", "b_tb_0", "", "", "", "", "", "", "", "j_r_bb_0", "j_gb_0", "j_e_bb_0" };
@@ -40,6 +41,9 @@ public static partial class Scenes
 			p_ctr nx = Unit("nexus" + t, objectType.Nx, team, new Vector3(20 * side, 0, 20 * side), map, Stats(3000, 150, 20), 4, g);
 			Skill(nx.gameObject.AddComponent<b_n>(), "6");
 			p_ctr tw = Unit("tower" + t, objectType.Tw, team, new Vector3(14 * side, 0, 14 * side), map, Stats(1500, 150, 20), 4, g);
+			nx.objectName = Side(team) + " 넥서스";
+			tw.objectName = Side(team) + " 포탑";
+			build.barList.Add(new mg_build.barClass { p_ctr = nx, target = new[] { tw } });   // the nexus's body shows once its tower has fallen
 			b_t bt = tw.gameObject.AddComponent<b_t>();
 			Skill(bt, "6");
 			bt.targetLine = tw.gameObject.AddComponent<LineRenderer>();
@@ -71,6 +75,7 @@ public static partial class Scenes
 			{
 				p_ctr m = Unit("minion" + k + "_" + n, objectType.Mo, team, mz.zPosList[k].position, map, Stats(ranged ? 300 : 450, ranged ? 23 : 12, 0), 2, g);
 				m.objectIndex = mz.zObjInfo[k].objectIndex;
+				m.objectName = Side(team) + (ranged ? " 원거리 미니언" : " 근거리 미니언");
 				m.line = lineType.mid;
 				m.p_sta.bxValue = "60";
 				m.p_sta.bgValue = "20";
@@ -98,6 +103,7 @@ public static partial class Scenes
 			Vector3 pos = camp < 5 ? new Vector3(-6 - 4 * camp, 0, 10) : new Vector3(6 + 4 * (camp - 5), 0, -10);
 			p_ctr j = jungle.jObjList[i] = Unit("monster" + i, objectType.Mo, teamType.Mob, pos + new Vector3(i % 2 == 0 ? -0.75f : 0.75f, 0, 0), map, Stats(400, 15, 10), 0, g);
 			j.p_sta.groupCode = "camp" + camp;
+			j.objectName = "정글 몬스터";
 			j.p_sta.bxValue = "100";
 			j.p_sta.bgValue = "40";
 			Skill(j.gameObject.AddComponent(typeof(mg_g).Assembly.GetType(kinds[i % 6])), i % 6 == 0 || i % 6 == 2 || i % 6 == 4 ? "4" : "1.5");
@@ -123,6 +129,8 @@ public static partial class Scenes
 		MatchMap.nmpList = MatchMp.nmpList = nmps.ToArray();
 	}
 
+	static string Side(teamType team) => team == teamType.Blue ? "블루" : "레드";
+
 	// hp, attack, armour; attack speed 1, move speed 300
 	static string[] Stats(int hp, int atk, int armour)
 	{
@@ -144,6 +152,7 @@ public static partial class Scenes
 		p_sta s = c.p_sta;
 		c.objectType = type;
 		c.team = team;
+		c.collTemp.center = new Vector3(0, 1, 0);   // the body centred as a champion's
 		c.fowColl = new CapsuleCollider[0];
 		if (radius > 0)
 		{

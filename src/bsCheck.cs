@@ -51,7 +51,7 @@ public class bsCheck : MonoBehaviour
                 {
                     if (bsCode.Length == 0)
                     {
-                        p_ctr.hideFunc(p_ctr.fowStateTemp);
+                        p_ctr.hideFunc(p_ctr.fowStateTemp && p_ctr.hideLock2 == 0);
                     }
                     else
                     {

@@ -5,7 +5,6 @@ public class mg_msg : Photon.MonoBehaviour
     public static mg_msg GetInst = null;
 
     public UILabel[] msgLabel;          // 0 : 일반 메시지, 1 : 보상 메시지, 2 : 킬 메시지
-    public string lastMsg = string.Empty;
 
     void Awake()
     {
@@ -24,7 +23,6 @@ public class mg_msg : Photon.MonoBehaviour
 
     void show(int index, string value)
     {
-        lastMsg = value;
         msgLabel[index].text = value;
         msgLabel[index].alpha = 1;
     }

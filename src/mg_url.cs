@@ -17,9 +17,6 @@ public class mg_url : MonoBehaviour
     void Awake()
     {
         GetInst = this;
-
-        string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        if (url != null) baseURL = url;
     }
 
     public class urlHelper

@@ -269,7 +269,7 @@ public class p_16 : Photon.MonoBehaviour {
 		// 패시브 +
 		int nCode=mg_b.GetInst.d_int(p_ctr.p_sta.spValue[1])-1;
 		if(nCode>=0){
-			float durationTime=mg_b.GetInst.d_float(mg_ps.GetInst.ps[8].sList[2].cValue[nCode])*(1f-(p_ctr.p_sta.cur_stat(7)*0.01f));
+			float durationTime=mg_b.GetInst.d_float(mg_ps.GetInst.ps[16].sList[2].cValue[nCode])*(1f-(p_ctr.p_sta.cur_stat(7)*0.01f));
 			p_ctr.p_sta.btnTime[2]=PhotonNetwork.time+durationTime;
 			StartCoroutine(p_ctr.p_sta.coolView(2, durationTime));
 		}

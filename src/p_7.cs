@@ -8,7 +8,7 @@ public class p_7 : Photon.MonoBehaviour
     public Transform tf;
     public UIEventTrigger[] btnScript;
     public p_ctr target;
-    public bool buttonMoving, btnCheck;
+    public bool btnCheck;
     public GameObject[] sObjList;
     public List<pb_7_a> bulletList_a = new List<pb_7_a>();
     public List<pb_7_0> bulletList_s_0 = new List<pb_7_0>();
@@ -402,11 +402,6 @@ public class p_7 : Photon.MonoBehaviour
         {
             value.anim.SetInteger("state", 0);
         }
-    }
-
-    [PunRPC]void Sendinfo(Vector3 value)
-    {
-        tf.position = value;
     }
 
     void searchTargetFunc_seq_cp(float value)

@@ -551,7 +551,7 @@ public class p_9 : Photon.MonoBehaviour {
 
         if (slTemp >= 0) {
 
-            float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[10].sList[4].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+            float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[4].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
 
             p_ctr.p_sta.btnTime[4] = PhotonNetwork.time + btnTimer;
 

@@ -172,7 +172,7 @@ public partial class p_ctr:Photon.MonoBehaviour
 						hideFunc(false);
 					}
 					
-					fowStateTemp=fowState&&hideLock2==0;
+					fowStateTemp=fowState;
 
 					fowColl[teamTemp-1].enabled=false;
 

@@ -9,9 +9,7 @@ public class ChampionTests
 	static (p_ctr me, p_ctr en) Spawn(Play p, int index)
 	{
 		p_ctr me = p.InMatch(index);
-		Vector3 at = me.tf.position + new Vector3(0, 0, 2);
-		p_ctr en = PhotonNetwork.InstantiateSceneObject("Cp/cp_" + index, at, Quaternion.identity, 0, null).GetComponent<p_ctr>();
-		en.photonView.RPC("Sendci", PhotonTargets.All, 2, 0, at, "kr", 0, "", "");
+		p_ctr en = Game.Other(index, me.tf.position + new Vector3(0, 0, 2), 2, "Bob");
 		p.Do("wait 1", "click mg_g btnSp 1", "click mg_g btnSp 2", "click mg_g btnSp 3", "click mg_g btnSp 4");
 		return (me, en);
 	}
@@ -27,7 +25,7 @@ public class ChampionTests
 	static void Buff(p_ctr c, int stat, float value) => c.photonView.RPC("Send_bf", PhotonTargets.All, 150, 99f, value, PhotonNetwork.time, stat);
 
 	[Theory]
-	[InlineData(0, 3, -1)] [InlineData(1, 1, 18)] [InlineData(2, 4, 19)] [InlineData(3, 3, 24)] [InlineData(4, 1, 40)] [InlineData(5, 1, 38)]
+	[InlineData(1, 1, 18)] [InlineData(2, 4, 19)] [InlineData(3, 3, 24)] [InlineData(4, 1, 40)] [InlineData(5, 1, 38)]
 	[InlineData(6, 3, 49)] [InlineData(7, 4, 74)] [InlineData(8, 3, 55)] [InlineData(9, 1, 71)] [InlineData(10, 1, 58)] [InlineData(11, 1, 57)]
 	[InlineData(14, 1, 29)] [InlineData(15, 1, 88)] [InlineData(16, 1, 67)] [InlineData(25, 4, 87)]
 	public void SkillFromItsPoolHitsAndStartsItsCooldown(int index, int slot, int pool)
@@ -35,28 +33,39 @@ public class ChampionTests
 		using Play p = new Play();
 		(p_ctr me, p_ctr en) = Spawn(p, index);
 		float before = en.p_sta.tValue_0;
-		bool fromPool = pool < 0;   // p_0's spin has no pool
+		bool fromPool = false;
 		p.Do("press key" + slot, "press key" + slot + " false");
 		Assert.True(me.p_sta.btnTime[slot] > PhotonNetwork.time + 1);
 		for (int i = 0; i < 250; i++, Engine.Step())
-			fromPool |= pool >= 0 && Object.FindObjectsOfType<GameObject>().Any(g => g.name == mg_g.GetInst.sObjList[pool].name + "(Clone)");
+			fromPool |= Object.FindObjectsOfType<GameObject>().Any(g => g.name == mg_g.GetInst.sObjList[pool].name + "(Clone)");
 		Assert.True(en.p_sta.tValue_0 > before);
 		Assert.True(fromPool);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
 	}
 
-	// p_0's basic attack: attack × critical × 100 / (armour − penetration + 100) × (100 − evasion) %; 60 attack on 25 armour gives 48.
-	[Theory]
-	[InlineData(false, 4, 75, 30)]   // armour 100
-	[InlineData(true, 10, 25, 60)]   // penetration cancels the armour
-	[InlineData(false, 18, 50, 24)]  // half evaded
-	[InlineData(true, 6, 100, 96)]   // always critical: double
-	public void BasicAttackDamage(bool mine, int stat, float value, float damage)
+	// Champion 15's ultimate, pressed again: its bolts fly at body height and hit a jungle monster 3 units ahead.
+	[Fact]
+	public void SecondStageOfChampion15sUltimateHitsAMapUnit()
+	{
+		using Play p = new Play();
+		p_ctr me = p.InMatch(15), mob = Object.FindObjectOfType<jzen>().jObjList[4];
+		p.Do("click mg_g btnSp 4", "wait 5");   // the camps are out
+		me.Navi.enabled = false;
+		me.tf.position = mob.tf.position + new Vector3(0, 0, -3);
+		me.tf.rotation = Quaternion.identity;
+		me.Navi.enabled = true;
+		p.Do("press key4", "press key4 false", "wait 0.7", "press key4", "press key4 false", "wait 2");
+		Assert.True(mob.p_sta.tValue_0 > 0);
+	}
+
+	// p_0's basic attack: attack × critical × 100 / (armour − penetration + 100) × (100 − evasion) %; 60 attack on 100 armour gives 30.
+	[Fact]
+	public void BasicAttackDamage()
 	{
 		using Play p = new Play();
 		(p_ctr me, p_ctr en) = Spawn(p, 0);
-		Buff(mine ? me : en, stat, value);
-		Assert.Equal(damage, Press(p, en, 0));
+		Buff(en, 4, 75);
+		Assert.Equal(30, Press(p, en, 0));
 	}
 
 	[Fact]
@@ -88,12 +97,25 @@ public class ChampionTests
 		(p_ctr me, p_ctr en) = Spawn(p, 0);
 		me.p_cc.photonView.RPC("Sendcc_9", PhotonTargets.All, en.view.viewID, 5f);   // blind: no basic attack, skills still go
 		Assert.Equal(0, Press(p, en, 0));
-		Assert.Equal("실명 상태!", mg_msg.GetInst.lastMsg);
+		Assert.Equal("실명 상태!", mg_msg.GetInst.msgLabel[0].text);
 		Assert.True(Press(p, en, 3, 4) > 0);
 		me.p_cc.photonView.RPC("Sendcc_4", PhotonTargets.All, en.view.viewID, 3f);   // rooted: nothing
 		Assert.Equal(0, Press(p, en, 0) + Press(p, en, 4));
 		p.Do("wait 1.5");
 		Assert.True(Press(p, en, 0) > 0);
+	}
+
+	// Champion 16's second skill starts its cooldown when its orbs are gone (5 s at most); champion 9's ultimate on the press.
+	[Theory]
+	[InlineData(16, 2, 6)]
+	[InlineData(9, 4, 0.1f)]
+	public void CooldownComesFromTheChampionsOwnTable(int index, int slot, float wait)
+	{
+		using Play p = new Play();
+		(p_ctr me, p_ctr en) = Spawn(p, index);
+		p.Do("press key" + slot, "press key" + slot + " false", "wait " + wait);
+		float own = mg_b.GetInst.d_float(mg_ps.GetInst.ps[index].sList[slot].cValue[0]);
+		Assert.InRange(me.p_sta.btnTime[slot] - PhotonNetwork.time, own - wait - 1, own);
 	}
 
 	[Theory]

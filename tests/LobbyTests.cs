@@ -8,7 +8,7 @@ using Xunit;
 // The login scene and the lobby, each job from the start against the web server stand-in.
 public class LobbyTests
 {
-	static string Msg => mg_msg.GetInst.lastMsg;
+	static string Msg => mg_msg.GetInst.msgLabel[0].text;
 	static string Text(string name) => Game.Find(name).GetComponent<UILabel>().text;
 	static string B64(string s) => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(s));
 
@@ -140,7 +140,7 @@ public class LobbyTests
 	{
 		using Play p = Lobby();
 		p.Do("click mg_attend btn_attend", "wait 0.1");
-		Assert.Equal("[출석 보너스] 100 골드를 획득하였습니다.", Msg);
+		Assert.Equal("[출석 보너스] 100 골드를 획득하였습니다.", mg_msg.GetInst.msgLabel[1].text);
 		Assert.True(mg_main.GetInst.displayList[4].activeSelf);
 		Assert.True(Game.Find("attend0_done") != null && Game.Find("attend1_done") == null);
 		Assert.Equal("1100", Text("p_gold"));

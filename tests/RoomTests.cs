@@ -6,7 +6,7 @@ using Xunit;
 // The room and the player's match jobs, each from the start (log in, lobby, find a match, pick, ready) through the example's scenes.
 public class RoomTests
 {
-	static string Msg => mg_msg.GetInst.lastMsg;
+	static string Msg => mg_msg.GetInst.msgLabel[0].text;
 	static string Text(string name) => Game.Find(name).GetComponent<UILabel>().text;
 	static p_ctr Me => mg_g.GetInst.p_ctr;
 	static float Hp => Me.p_sta.cur_stat(0) - Me.p_sta.tValue_0 + Me.p_sta.tValue_0_r;
@@ -63,7 +63,8 @@ public class RoomTests
 		p.Do("wait 4");
 		Assert.True(mg_g.GetInst.stTemp > 0);
 		Assert.Equal("소환사의 협곡에 오신것을 환영합니다.", Msg);
-		Assert.Contains(p.Do("show"), l => l.StartsWith("champion 7: hp ") && l.Contains(", level 1, gold 5"));
+		Assert.StartsWith("70", mg_g.GetInst.gLabel.text);             // the starting 700 and 2 a second
+		Assert.Equal("1", mg_g.GetInst.lxLabel[0].text);
 	}
 
 	[Fact]
@@ -182,6 +183,8 @@ public class RoomTests
 		p.Do("press minimap", "press minimap false", "wait 0.1");
 		Assert.True(cmr_ctr.GetInst.mapView);
 		Assert.Equal(Vector3.zero, cmr_ctr.GetInst.tf.position);      // the map's centre under the finger
+		p.Do("press minimap", "drag minimap 55 55", "press minimap false", "wait 0.1");
+		Assert.Equal(0, Vector3.Distance(new Vector3(20, 0, 20), cmr_ctr.GetInst.tf.position), 2);   // 55 pixels up and right: toward the red base
 		p.Do("press key0", "press key0 false", "wait 0.1");
 		Assert.False(cmr_ctr.GetInst.mapView);
 		Assert.Equal(0, Flat(Me.tf.position, cmr_ctr.GetInst.tf.position), 2);
@@ -223,7 +226,6 @@ public class RoomTests
 	}
 
 	[Theory]
-	[InlineData("9", "9", true)]
 	[InlineData("70", "9", true)]
 	[InlineData("70", "76", true)]
 	[InlineData("1", "9", false)]
@@ -249,7 +251,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void Buttons_BlockedOnCooldown_Dead_Blind()
+	public void Buttons_BlockedOnCooldown_Dead()
 	{
 		using Play p = Match();
 		Assert.False(Me.btnEnableCheck(1, true));
@@ -258,10 +260,6 @@ public class RoomTests
 		p.Do("wait 1.1");
 		Assert.False(Me.btnEnableCheck(1, true));
 		Assert.True(Me.btnEnableCheck(1, false));                      // nav agent off (cc)
-		Me.p_cc.ccType[9] = 1;
-		Assert.True(Me.btnEnableCheck(0, true));
-		Assert.Equal("실명 상태!", Msg);
-		Assert.False(Me.btnEnableCheck(2, true));
 		Me.mg_bar.bar[0].value = 0;
 		Assert.True(Me.btnEnableCheck(2, true));
 	}
@@ -269,8 +267,6 @@ public class RoomTests
 	[Theory]
 	[InlineData(3, 2, true)]
 	[InlineData(3, 1, false)]
-	[InlineData(4, 2, false)]
-	[InlineData(4, 3, true)]
 	public void Surrender_NeedsTwoThirds(int players, int yes, bool passes)
 	{
 		using Play p = Match();

@@ -20,7 +20,7 @@ public class Play : IDisposable
 		l.Stop();
 		Server.Start(port);
 		Url = "http://127.0.0.1:" + port + "/";
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
+		Scenes.ServerUrl = Url;
 		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
 		Game.Start();
 	}

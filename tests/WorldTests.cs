@@ -9,22 +9,9 @@ public class WorldTests
 	static mg_g G => mg_g.GetInst;
 	static double Clock => PhotonNetwork.time - G.stTemp;
 
-	// Another player's champion (blue 1, red 2) as their client would set it up.
-	static p_ctr Other(int team, Vector3 pos, string name)
-	{
-		p_ctr c = PhotonNetwork.InstantiateSceneObject("Cp/cp_6", Vector3.zero, Quaternion.identity, 0, null).GetComponent<p_ctr>();
-		Engine.Step();
-		c.photonView.RPC("Sendci", PhotonTargets.All, team, 0, pos, "kr", 0, "spell_0", "spell_1");
-		c.photonView.RPC("Sendon", PhotonTargets.All, name);
-		return c;
-	}
-
-	// A champion of another player falls: the hit, then their client's death message.
-	static void Kill(p_ctr victim, p_ctr killer)
-	{
-		victim.p_sta.func_Hit(9999, killer.view.viewID, -1);
-		Engine.Call(victim.p_sta, "SendDie", killer.view.viewID, PhotonNetwork.time, 0, victim.p_sta.tValue_0, victim.p_sta.tValue_0_r, new PhotonMessageInfo(PhotonNetwork.player, PhotonNetwork.time, victim.photonView));
-	}
+	// Another player's champion (blue 1, red 2), as the example brings it (their client sends its death).
+	static p_ctr Other(int team, Vector3 pos, string name) => Game.Other(6, pos, team, name);
+	static void Kill(p_ctr victim, p_ctr killer) => victim.p_sta.func_Hit(9999, killer.view.viewID, -1);
 
 	static void Warp(p_ctr c, Vector3 pos) { c.Navi.enabled = false; c.tf.position = pos; c.Navi.enabled = true; }
 	static p_ctr Unit(objectType t, teamType team) => G.pList.First(c => c.objectType == t && c.team == team);
@@ -110,6 +97,19 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void NexusBarShowsOnceItsTowerHasFallen()
+	{
+		using Play p = new Play();
+		p_ctr me = p.InMatch(6);
+		p_ctr nexus = Unit(objectType.Nx, teamType.Red);
+		p.Do("wait 2");
+		Assert.Equal(0, nexus.mg_bar.bodySprite.alpha);
+		Unit(objectType.Tw, teamType.Red).p_sta.func_Hit(9999, me.view.viewID, -1);
+		p.Do("wait 2.1");
+		Assert.Equal(1, nexus.mg_bar.bodySprite.alpha);
+	}
+
+	[Fact]
 	public void FogHidesEnemiesOutOfSightOrBehindWallsBushesHideDamageRevealsForTwoSeconds()
 	{
 		using Play p = new Play();
@@ -160,7 +160,7 @@ public class WorldTests
 		p_ctr me = p.InMatch(6);
 		Warp(me, new Vector3(11, 0, 11));
 		Until(() => !me.uObjsw, 5);
-		Assert.Equal(Unit(objectType.Tw, teamType.Red).name + " -> Alice", mg_msg.GetInst.msgLabel[2].text);
+		Assert.Equal("레드 포탑 -> Alice", mg_msg.GetInst.msgLabel[2].text);
 		Assert.True(cmr_ctr.GetInst.dEffect.enabled);
 		int left = int.Parse(Label(p, "deathTime"));
 		Assert.InRange(left, 12, 13);
@@ -213,7 +213,7 @@ public class WorldTests
 		Assert.Equal("골드 +120", Label(p, "rewardGold"));
 		mg_rs.GetInst.Sendrs(1, PhotonNetwork.room.maxPlayers, played);
 		p.Do("wait 0.5");
-		Assert.Equal("보상 오류", mg_msg.GetInst.lastMsg);
+		Assert.Equal("보상 오류", mg_msg.GetInst.msgLabel[0].text);
 		Assert.Equal(1, p.Server.Data.Accounts["alice"].Wins);
 		p.Do("click mg_rs Btn_continue");
 		Assert.True(mg_rs.GetInst.obj[3].activeSelf);

@@ -11,7 +11,6 @@ using System.Threading;
 public partial class GameServer
 {
     public State Data = new State();
-    public Func<DateTime> Now = () => DateTime.Now;
     readonly string stateFile;
     readonly object gate = new object();
     HttpListener listener;

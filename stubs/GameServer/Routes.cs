@@ -89,9 +89,9 @@ public partial class GameServer
                 }
             case "attend":
                 {
-                    if (acc.LastAttend == Day(Now())) return Row("already_attend", E(0), E(acc.Days));
+                    if (acc.LastAttend == Day(DateTime.Now)) return Row("already_attend", E(0), E(acc.Days));
                     int gold = AttendGold(acc.Days % 28);
-                    acc.Days++; acc.Gold += gold; acc.LastAttend = Day(Now());
+                    acc.Days++; acc.Gold += gold; acc.LastAttend = Day(DateTime.Now);
                     Save();
                     return Row("attend_complete", E(gold), E(acc.Days));
                 }
@@ -149,7 +149,7 @@ public partial class GameServer
         if (!Regex.IsMatch(email, @"^[^@\s]+@[^@\s]+\.[^@\s]+$")) return Row("invalid_email");
         if (Data.Accounts.ContainsKey(id)) return Row("exist_id");
         if (Data.Accounts.Values.Any(a => a.Name == name)) return Row("exist_name");
-        if (Data.RegDay != Day(Now())) { Data.RegDay = Day(Now()); Data.RegCount = 0; }
+        if (Data.RegDay != Day(DateTime.Now)) { Data.RegDay = Day(DateTime.Now); Data.RegCount = 0; }
         if (Data.RegCount >= RegisterPerDay) return Row("not_more_register");
         Data.RegCount++;
         Data.Accounts[id] = new Account { Id = id, Pass = pw, Email = email, Name = name };

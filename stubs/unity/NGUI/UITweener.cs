@@ -6,7 +6,7 @@ public abstract class UITweener : MonoBehaviour
 {
 	public float delay = 0f, duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
-	public float tweenFactor;
+	float tweenFactor;
 	float dir = 1f, startTime;
 	bool started;
 
@@ -25,8 +25,6 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	public void Play(bool forward) { dir = forward ? 1f : -1f; if (!enabled) { started = false; enabled = true; } }
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 	public void ResetToBeginning() { started = false; tweenFactor = dir < 0f ? 1f : 0f; OnUpdate(tweenFactor); }
 }
 
@@ -45,10 +43,9 @@ public class TweenColor : UITweener
 public class TweenPosition : UITweener
 {
 	public Vector3 from, to;
-	public bool worldSpace;
 	protected override void OnUpdate(float f)
 	{
 		Vector3 p = Vector3.Lerp(from, to, f);
-		if (worldSpace) transform.position = p; else transform.localPosition = p;
+		transform.localPosition = p;
 	}
 }

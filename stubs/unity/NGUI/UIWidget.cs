@@ -4,7 +4,7 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public int width = 100, height = 100;
+	public int height = 100;
 	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
 }
 

@@ -94,7 +94,7 @@ public static class PhotonNetwork
 	static GameObject Spawn(string op, string prefabName, Vector3 position, Quaternion rotation)
 	{
 		if (room == null) { Debug.LogError("Failed to " + op + " prefab: " + prefabName + ". Client should be in a room."); return null; }
-		GameObject prefab = Resources.Load(prefabName) as GameObject;
+		GameObject prefab = Engine.Resource(prefabName) as GameObject;
 		if (prefab == null) { Debug.LogError("Failed to " + op + " prefab: " + prefabName + ". Verify the Prefab is in a Resources folder (and not in a subfolder)"); return null; }
 		PhotonView[] views = prefab.GetComponentsInChildren<PhotonView>(true);
 		int[] ids = new int[views.Length], owners = new int[views.Length];

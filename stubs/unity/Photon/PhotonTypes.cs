@@ -17,9 +17,7 @@ public class PhotonPlayer
 public struct PhotonMessageInfo
 {
 	public readonly PhotonPlayer sender;
-	public readonly double timestamp;
-	public readonly PhotonView photonView;
-	public PhotonMessageInfo(PhotonPlayer sender, double timestamp, PhotonView view) { this.sender = sender; this.timestamp = timestamp; photonView = view; }
+	public PhotonMessageInfo(PhotonPlayer sender) { this.sender = sender; }
 }
 
 public class RoomOptions

@@ -26,7 +26,7 @@ public class PhotonView : MonoBehaviour
 
 	void Execute(string methodName, object[] args)
 	{
-		PhotonMessageInfo info = new PhotonMessageInfo(PhotonNetwork.player, PhotonNetwork.time, this);
+		PhotonMessageInfo info = new PhotonMessageInfo(PhotonNetwork.player);
 		bool named = false, called = false;
 		foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
 		{

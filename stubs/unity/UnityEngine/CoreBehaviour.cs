@@ -42,12 +42,7 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == (object)this) routine.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in Engine.routines) if (c.owner == (object)this) c.done = true; }
 
-		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Inv { mb = this, method = methodName, at = Engine.now + time, repeat = -1 });
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Inv { mb = this, method = methodName, at = Engine.now + time, repeat = repeatRate });
-		public void CancelInvoke() { foreach (Engine.Inv i in Engine.invokes) if (i.mb == (object)this) i.done = true; }
-		public void CancelInvoke(string methodName) { foreach (Engine.Inv i in Engine.invokes) if (i.mb == (object)this && i.method == methodName) i.done = true; }
-		public bool IsInvoking() => Engine.invokes.Exists(i => i.mb == (object)this && !i.done);
-		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.mb == (object)this && !i.done && i.method == methodName);
+		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Inv { mb = this, method = methodName, at = Engine.now + time });
 
 	}
 
@@ -59,8 +54,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
@@ -69,17 +62,14 @@ namespace UnityEngine
 		internal bool done;
 		internal int frame, mode;
 		internal double wakeAt;
-		internal Coroutine waitFor;
 
-		internal bool Ready(bool endOfFrame)
+		internal bool Ready()
 		{
 			if (done) return false;
-			if (endOfFrame) return mode == 2;
 			switch (mode)
 			{
 				case 0: return frame < Engine.frame;
 				case 1: return frame < Engine.frame && Engine.now + 1e-6 >= wakeAt;
-				case 3: return waitFor.done;
 				default: return false;
 			}
 		}
@@ -103,8 +93,6 @@ namespace UnityEngine
 				frame = Engine.frame;
 				if (y is IEnumerator inner) { stack.Push(inner); continue; }
 				if (y is WaitForSeconds w) { mode = 1; wakeAt = Engine.now + w.seconds; }
-				else if (y is WaitForEndOfFrame) mode = 2;
-				else if (y is Coroutine c) { if (c.done) { mode = 0; } else { mode = 3; waitFor = c; } }
 				else mode = 0;
 				return;
 			}

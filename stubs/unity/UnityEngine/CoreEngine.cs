@@ -1,20 +1,19 @@
-// Stand-in for the Unity engine's player loop (stub-only host API Engine), Time, Debug, Application, Resources and SceneManager: only what src/ and the stand-ins call.
+// Stand-in for the Unity engine's player loop (stub-only host API Engine), Time, Debug, Application and SceneManager: only what src/ and the stand-ins call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal class Inv { public MonoBehaviour mb; public string method; public double at; public float repeat; public bool done; }
+		internal class Inv { public MonoBehaviour mb; public string method; public double at; public bool done; }
 
 		internal static int nextId, frame, building, depth;
-		internal static double now, real;
+		internal static double now;
 		internal static float dt;
 		internal static bool inStep;
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -24,7 +23,6 @@ namespace UnityEngine
 		static List<(Object obj, double at)> timed = new List<(Object, double)>();
 		static List<Object> pending = new List<Object>();
 		static string pendingScene;
-		internal static List<string> sceneOrder = new List<string>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
@@ -32,7 +30,6 @@ namespace UnityEngine
 
 		public static event Action BeforeUpdate;
 		public static List<string> Log = new List<string>();
-		public static bool Echo, Rethrow;
 
 		public static void Step(float dt = 0.02f)
 		{
@@ -42,23 +39,21 @@ namespace UnityEngine
 				frame++;
 				Engine.dt = dt * Time.timeScale;
 				now += Engine.dt;
-				real += dt;
 				BeforeUpdate?.Invoke();
 				MonoBehaviour[] snap = monos.ToArray();
 				foreach (MonoBehaviour m in snap) if (m.live && !m.started) { m.started = true; Message(m, "Start"); }
 				foreach (MonoBehaviour m in snap) if (m.live && m.started) Message(m, "Update");
-				RunRoutines(false);
+				RunRoutines();
 				foreach (Inv i in invokes.ToArray())
 				{
 					if (i.done) continue;
 					if (Object.Dead(i.mb)) { i.done = true; continue; }
 					if (now + 1e-6 < i.at) continue;
-					if (i.repeat > 0f) i.at += i.repeat; else i.done = true;
+					i.done = true;
 					if (!Message(i.mb, i.method)) Add("Error: Trying to Invoke method: " + i.mb.GetType().Name + "." + i.method + " couldn't be called.");
 				}
 				foreach (var t in timed.ToArray()) if (now + 1e-6 >= t.at) { timed.Remove(t); pending.Add(t.obj); }
 				foreach (MonoBehaviour m in snap) if (m.live && m.started) Message(m, "LateUpdate");
-				RunRoutines(true);
 			}
 			finally { inStep = false; }
 			Flush();
@@ -77,12 +72,12 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) Step(dt);
 		}
 
-		static void RunRoutines(bool endOfFrame)
+		static void RunRoutines()
 		{
 			foreach (Coroutine c in routines.ToArray())
 			{
 				if (!c.done && (Object.Dead(c.owner) || c.owner.dying)) c.done = true;
-				if (c.Ready(endOfFrame)) c.Advance();
+				if (c.Ready()) c.Advance();
 			}
 			routines.RemoveAll(c => c.done);
 		}
@@ -107,12 +102,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static void Broadcast(string method, params object[] args)
-		{
-			foreach (MonoBehaviour m in Behaviours()) if (m.live && !m.destroyed) Call(m, method, args);
-		}
-
-		public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneOrder.Add(name); scenes[name] = build; }
+		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 		public static void RegisterResource(string path, Object obj) => resources[path] = obj;
 		internal static Object Resource(string path) => resources.TryGetValue(path, out Object o) && !Object.Dead(o) ? o : null;
 
@@ -122,20 +112,16 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }
 			objects.Clear(); monos.Clear(); routines.Clear(); invokes.Clear(); timed.Clear(); pending.Clear();
-			scenes.Clear(); sceneOrder.Clear(); resources.Clear(); Log.Clear();
+			scenes.Clear(); resources.Clear(); Log.Clear();
 			pendingScene = null; building = depth = 0; inStep = false;
-			frame = 0; now = real = 0; dt = 0f; Time.timeScale = 1f;
+			frame = 0; now = 0; dt = 0f; Time.timeScale = 1f;
 			PlayerPrefs.Reload();
 			PhotonNetwork.Reset();
 		}
 
-		internal static void Add(string line) { Log.Add(line); if (Echo) Console.WriteLine(line); }
+		internal static void Add(string line) => Log.Add(line);
 
-		internal static void Exception(Exception e)
-		{
-			Add("Exception: " + e);
-			if (Rethrow) ExceptionDispatchInfo.Capture(e).Throw();
-		}
+		internal static void Exception(Exception e) => Add("Exception: " + e);
 
 		internal static IEnumerable<T> Live<T>() where T : Object
 		{
@@ -404,8 +390,6 @@ namespace UnityEngine
 		public static float time => (float)Engine.now;
 		public static float deltaTime => Engine.dt;
 		public static float timeScale { get; set; } = 1f;
-		public static float realtimeSinceStartup => (float)Engine.real;
-		public static int frameCount => Engine.frame;
 	}
 
 	public static class Debug
@@ -423,13 +407,6 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 		public static void OpenURL(string url) => Engine.Add("OpenURL " + url);
 	}
-
-	public static class Resources
-	{
-		public static Object Load(string path) => Engine.Resource(path);
-		public static T Load<T>(string path) where T : Object => Engine.Resource(path) as T;
-		public static Object Load(string path, Type systemTypeInstance) { Object o = Engine.Resource(path); return systemTypeInstance.IsInstanceOfType(o) ? o : null; }
-	}
 }
 
 namespace UnityEngine.SceneManagement
@@ -437,10 +414,5 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
-		public static void LoadScene(int sceneBuildIndex)
-		{
-			if (sceneBuildIndex >= 0 && sceneBuildIndex < Engine.sceneOrder.Count) Engine.LoadScene(Engine.sceneOrder[sceneBuildIndex]);
-			else Engine.Add("Error: Scene with build index " + sceneBuildIndex + " couldn't be loaded.");
-		}
 	}
 }

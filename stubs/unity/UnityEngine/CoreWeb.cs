@@ -48,16 +48,12 @@ namespace UnityEngine
 	{
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		byte[] body = new byte[0];
-		public string url { get; }
 		public string error { get; }
-		public bool isDone => true;
-		public byte[] bytes => body;
 		public string text => Encoding.UTF8.GetString(body);
 
 		public WWW(string url) : this(url, (WWWForm)null) { }
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			try
 			{
 				var req = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);

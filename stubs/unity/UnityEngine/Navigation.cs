@@ -11,12 +11,12 @@ namespace UnityEngine
         int last;
 
         public NavMeshAgent() { Physics.Hook(); }
-        public bool SetDestination(Vector3 target) { if (!isActiveAndEnabled || float.IsNaN(target.x + target.y + target.z)) return false; destination = target; moving = true; last = Time.frameCount; return true; }
+        public bool SetDestination(Vector3 target) { if (!isActiveAndEnabled || float.IsNaN(target.x + target.y + target.z)) return false; destination = target; moving = true; last = Engine.frame; return true; }
 
         internal void Step(float dt)
         {
-            if (last < Time.frameCount - 1) { moving = false; destination = transform.position; }  // was off: the path is gone
-            last = Time.frameCount;
+            if (last < Engine.frame - 1) { moving = false; destination = transform.position; }  // was off: the path is gone
+            last = Engine.frame;
             v = Vector3.zero;
             if (!moving) return;
             var d = destination - transform.position; d.y = 0;
