@@ -82,10 +82,11 @@ public static partial class Scenes
 		Dictionary<string, string> v = new Dictionary<string, string>();
 		foreach (string kv in line.Split(' ', StringSplitOptions.RemoveEmptyEntries)) v[kv.Split('=')[0]] = kv.Split('=')[1];
 		string[] L(string key, string missing) => Enumerable.Repeat(v.TryGetValue(key, out string s) ? s : missing, 5).ToArray();
+		string[] c = L("c", "6"), m = L("m", "10"), r = L("r", "6");
 		return new mg_ps.sInfo
 		{
-			sIntro = (row == 0 ? "패시브와 기본 공격" : "스킬 " + row) + ": 재사용 대기시간 " + L("c", "6")[0] + "초, 마나 " + L("m", "10")[0] + ", 사거리 " + L("r", "6")[0],
-			nValue = "", mValue = L("m", "10"), cValue = L("c", "6"), rValue = L("r", "6"), rCode = int.Parse(v.TryGetValue("k", out string k) ? k : "999"),
+			sIntro = (row == 0 ? "패시브와 기본 공격" : "스킬 " + row) + ": 재사용 대기시간 " + c[0] + "초, 마나 " + m[0] + ", 사거리 " + r[0],
+			nValue = "", mValue = m, cValue = c, rValue = r, rCode = int.Parse(v.TryGetValue("k", out string k) ? k : "999"),
 			value0 = L("0", "1"), value1 = L("1", "1"), value2 = L("2", "1"), value3 = L("3", "1"), value4 = L("4", "1"),
 			value5 = L("5", "1"), value6 = L("6", "1"), value7 = L("7", "1"), value8 = L("8", "1"), value9 = L("9", "1"),
 		};

@@ -50,10 +50,8 @@ public class ChampionTests
 		using Play p = new Play();
 		p_ctr me = p.InMatch(15), mob = Object.FindObjectOfType<jzen>().jObjList[4];
 		p.Do("click mg_g btnSp 4", "wait 5");   // the camps are out
-		me.Navi.enabled = false;
-		me.tf.position = mob.tf.position + new Vector3(0, 0, -3);
+		Play.Warp(me, mob.tf.position + new Vector3(0, 0, -3));
 		me.tf.rotation = Quaternion.identity;
-		me.Navi.enabled = true;
 		p.Do("press key4", "press key4 false", "wait 0.7", "press key4", "press key4 false", "wait 2");
 		Assert.True(mob.p_sta.tValue_0 > 0);
 	}

@@ -42,6 +42,9 @@ public class Play : IDisposable
 		return mg_g.GetInst.p_ctr;
 	}
 
+	// A unit put somewhere else, its nav agent off while it moves.
+	public static void Warp(p_ctr c, Vector3 pos) { c.Navi.enabled = false; c.tf.position = pos; c.Navi.enabled = true; }
+
 	public List<string> Do(params string[] lines)
 	{
 		List<string> o = new List<string>();

@@ -13,7 +13,6 @@ public class WorldTests
 	static p_ctr Other(int team, Vector3 pos, string name) => Game.Other(6, pos, team, name);
 	static void Kill(p_ctr victim, p_ctr killer) => victim.p_sta.func_Hit(9999, killer.view.viewID, -1);
 
-	static void Warp(p_ctr c, Vector3 pos) { c.Navi.enabled = false; c.tf.position = pos; c.Navi.enabled = true; }
 	static p_ctr Unit(objectType t, teamType team) => G.pList.First(c => c.objectType == t && c.team == team);
 	static float Hp(p_ctr c) => c.mg_bar.bar[0].value;
 	static bool Hidden(p_ctr c) => !c.meshTemp.enabled && c.mg_bar.bodySprite.alpha < 0.1f;
@@ -57,13 +56,13 @@ public class WorldTests
 		jzen j = UnityEngine.Object.FindObjectOfType<jzen>();
 		p_ctr buff = j.jObjList[1], mate = j.jObjList[0];
 		Until(() => buff.uObjsw && buff.tf.position.y == 0, 5);
-		Warp(me, buff.initPos + new Vector3(0, 0, -2));
+		Play.Warp(me, buff.initPos + new Vector3(0, 0, -2));
 		buff.p_sta.func_Hit(50, me.view.viewID, -1);
 		p.Do("wait 4");
 		Assert.Same(me, buff.target);
 		Assert.Same(me, mate.target);
 		Assert.True(Hp(me) < 1);
-		Warp(me, buff.initPos + new Vector3(0, 0, -12));
+		Play.Warp(me, buff.initPos + new Vector3(0, 0, -12));
 		Until(() => buff.target == null && buff.tf.position == buff.initPos && Hp(buff) == 1, 8);
 		float xp = mg_b.GetInst.d_float(me.p_sta.xStore), atk = me.p_sta.cur_stat(2);
 		buff.p_sta.func_Hit(9999, me.view.viewID, -1);
@@ -84,14 +83,14 @@ public class WorldTests
 		p_ctr me = p.InMatch(6);
 		p_ctr tower = Unit(objectType.Tw, teamType.Red), nexus = Unit(objectType.Nx, teamType.Red);
 		p_ctr bob = Other(2, new Vector3(10, 0, 4), "Bob");
-		Warp(me, new Vector3(10, 0, 10));
+		Play.Warp(me, new Vector3(10, 0, 10));
 		p.Do("wait 2");
 		Assert.Null(tower.target);
 		bob.p_sta.func_Hit(10, me.view.viewID, -1);
 		p.Do("wait 2");
 		Assert.Same(me, tower.target);
 		Assert.True(Hp(me) < 0.7f);
-		Warp(me, new Vector3(21, 0, 17));
+		Play.Warp(me, new Vector3(21, 0, 17));
 		Until(() => nexus.target == me, 3);
 		Until(() => Hp(me) < 0.5f, 3);
 	}
@@ -117,9 +116,9 @@ public class WorldTests
 		p_ctr bob = Other(2, new Vector3(16, 0, -24), "Bob");
 		p.Do("wait 2");
 		Assert.True(Hidden(bob));
-		Warp(me, new Vector3(16, 0, -16));
+		Play.Warp(me, new Vector3(16, 0, -16));
 		Until(() => !Hidden(bob), 1);
-		Warp(me, new Vector3(5, 0, -24));
+		Play.Warp(me, new Vector3(5, 0, -24));
 		Until(() => Hidden(bob), 3);
 		bob.p_sta.func_Hit(10, me.view.viewID, -1);
 		p.Do("wait 0.5");
@@ -127,10 +126,10 @@ public class WorldTests
 		p.Do("wait 1");
 		Assert.False(Hidden(bob));
 		Until(() => Hidden(bob), 2);
-		Warp(me, new Vector3(26, 0, -16));
-		Warp(bob, new Vector3(26, 0, -19));
+		Play.Warp(me, new Vector3(26, 0, -16));
+		Play.Warp(bob, new Vector3(26, 0, -19));
 		Until(() => !Hidden(bob), 1);
-		Warp(bob, new Vector3(26, 0, -24));
+		Play.Warp(bob, new Vector3(26, 0, -24));
 		p.Do("wait 1");
 		Assert.True(Hidden(bob));
 	}
@@ -140,14 +139,14 @@ public class WorldTests
 	{
 		using Play p = new Play();
 		p_ctr me = p.InMatch(6);
-		Warp(me, new Vector3(-16, 0, -26));
+		Play.Warp(me, new Vector3(-16, 0, -26));
 		me.p_sta.func_Hit(300, me.view.viewID, -1);
 		p.Do("wait 0.5");
 		Assert.Equal(0.5f, Hp(me), 2);
-		Warp(me, new Vector3(-26, 0, -26));
+		Play.Warp(me, new Vector3(-26, 0, -26));
 		p.Do("wait 0.5");
 		Assert.Equal(1, Hp(me));
-		Warp(me, new Vector3(26, 0, 26));
+		Play.Warp(me, new Vector3(26, 0, 26));
 		p.Do("wait 0.5");
 		Assert.Equal(0, Hp(me));
 		Assert.False(me.uObjsw);
@@ -158,7 +157,7 @@ public class WorldTests
 	{
 		using Play p = new Play();
 		p_ctr me = p.InMatch(6);
-		Warp(me, new Vector3(11, 0, 11));
+		Play.Warp(me, new Vector3(11, 0, 11));
 		Until(() => !me.uObjsw, 5);
 		Assert.Equal("레드 포탑 -> Alice", mg_msg.GetInst.msgLabel[2].text);
 		Assert.True(cmr_ctr.GetInst.dEffect.enabled);
@@ -284,15 +283,15 @@ public class WorldTests
 		p_ctr me = p.InMatch(6);
 		p_ctr[] red = G.pList.Where(c => c.objectType == objectType.Mo && c.team == teamType.Red && c.collObj != null).ToArray();
 		p_ctr blue = G.pList.First(c => c.objectType == objectType.Mo && c.team == teamType.Blue && c.collObj != null);
-		Warp(blue, new Vector3(5, 0, -24));
-		Warp(red[0], new Vector3(10, 0, -24));
-		Warp(red[1], new Vector3(5, 0, -17));
+		Play.Warp(blue, new Vector3(5, 0, -24));
+		Play.Warp(red[0], new Vector3(10, 0, -24));
+		Play.Warp(red[1], new Vector3(5, 0, -17));
 		blue.collObj.collObjList.AddRange(new[] { red[0], red[1] });
 		Run(blue.collObj.tFunc());
 		Assert.Same(red[1], blue.target);
 		p_ctr tower = Unit(objectType.Tw, teamType.Blue);
 		p_ctr bob = Other(2, tower.tf.position + new Vector3(1, 0, 0), "Bob");
-		Warp(red[0], tower.tf.position + new Vector3(0, 0, 3));
+		Play.Warp(red[0], tower.tf.position + new Vector3(0, 0, 3));
 		tower.collObj.collObjList.AddRange(new[] { bob, red[0] });
 		Run(tower.collObj.tFunc2());
 		Assert.Same(red[0], tower.target);
