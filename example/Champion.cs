@@ -60,11 +60,12 @@ public static partial class Scenes
 		c.collObj = ts.AddComponent<m_m_ts>();
 		c.collObj.p_ctr = c;
 
-		// vision colliders of the blue ("b") and red ("r") side
+		// vision colliders of the blue ("b", layer 14) and red ("r", layer 15) side
 		c.fowColl = new CapsuleCollider[2];
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject f = Obj(i == 0 ? "b" : "r", t);
+			f.layer = 14 + i;
 			c.fowColl[i] = f.AddComponent<CapsuleCollider>();
 			c.fowColl[i].isTrigger = true;
 			c.fowColl[i].radius = 6;

@@ -26,7 +26,8 @@ public static partial class Scenes
 		mg_main m = main.AddComponent<mg_main>();
 		string[] panels = { "home", "panel_1", "ranking", "store", "attend", "champInfo", "rune" };
 		m.displayList = new GameObject[7];
-		for (int i = 0; i < 7; i++) m.displayList[i] = Obj(panels[i], lobby, i == 0);
+		Transform screen = Obj("lobbyScreen", lobby).transform;   // what rList hides when a match is found: the panels, the profile bar and the match button
+		for (int i = 0; i < 7; i++) m.displayList[i] = Obj(panels[i], screen, i == 0);
 		Transform P(int i) => m.displayList[i].transform;
 
 		mg_notice nt = Obj("mg_notice", lobby).AddComponent<mg_notice>();
@@ -52,7 +53,7 @@ public static partial class Scenes
 			rk.xpList[i].sprite = new UISprite[0];
 		}
 
-		Transform bar = Obj("profile", lobby).transform;
+		Transform bar = Obj("profile", screen).transform;
 		mg_profile pf = bar.gameObject.AddComponent<mg_profile>();
 		string[] pl = { "p_level", "p_name", "p_gold", "p_ruby", "p_exp", "p_record" };
 		pf.pLabel = new UILabel[6];
@@ -136,7 +137,8 @@ public static partial class Scenes
 			tb.runeInfo.Add(d);
 		}
 
-		Obj("rList", lobby).AddComponent<rList>().lObj = Obj("matchButton", lobby);
+		Obj("rList", lobby).AddComponent<rList>().lObj = screen.gameObject;
+		Obj("matchButton", screen);
 		Obj("escMenu", lobby).AddComponent<escMenu>().menuObj = Obj("escMenuPanel", lobby, false);
 		Obj("gChat", lobby).AddComponent<gChat>().chatLabel = L("chat", lobby);
 	}

@@ -11,6 +11,11 @@ public static partial class Scenes
 	{
 		Physics.IgnoreLayerCollision(11, 11);   // the project's layer matrix: a team's search triggers skip its own units
 		Physics.IgnoreLayerCollision(12, 12);
+		for (int l = 0; l < 32; l++)              // a side's vision (14 blue, 15 red) meets only the other side's
+		{
+			Physics.IgnoreLayerCollision(14, l, l != 15);
+			Physics.IgnoreLayerCollision(15, l, l != 14);
+		}
 		Transform map = Obj("map").transform;
 		List<momp> momps = new List<momp>();
 		List<tmp> tmps = new List<tmp>();

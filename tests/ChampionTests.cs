@@ -32,6 +32,7 @@ public class ChampionTests
 	{
 		using Play p = new Play();
 		(p_ctr me, p_ctr en) = Spawn(p, index);
+		p.Do("wait 1");   // the enemy is in sight once its side's first sight check has run
 		float before = en.p_sta.tValue_0;
 		bool fromPool = false;
 		p.Do("press key" + slot, "press key" + slot + " false");

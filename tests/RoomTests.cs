@@ -38,6 +38,7 @@ public class RoomTests
 		Assert.Equal(teamType.Blue, pi.team);
 		Assert.Equal(0, pi.posIndex);
 		Assert.True(mg_g.GetInst.waitObj[1].activeSelf);
+		Assert.DoesNotContain(Game.Show(), l => l.StartsWith("p_record") || l.StartsWith("notice"));   // the lobby's screen is hidden
 		p.Do("wait 1");
 		Assert.Equal("Alice", Text("name0"));
 		Assert.Equal("spell_3", pi.spell_1);

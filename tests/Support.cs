@@ -31,7 +31,7 @@ public class Play : IDisposable
 	public void InRoom()
 	{
 		Server.Data.Accounts["alice"] = Alice;
-		Do("type lg lgInput[0] alice", "type lg lgInput[1] pw", "click lg Btn_lg_ok", "wait 1.5", "click rList enterTest matchButton", "wait 0.5");
+		Do("type lg lgInput[0] alice", "type lg lgInput[1] pw", "click lg Btn_lg_ok", "wait 1.5", "click rList enterTest lobbyScreen", "wait 0.5");
 	}
 
 	// Then the champion picked, ready, spawned and the clock running; returns it.

@@ -113,9 +113,10 @@ public class WorldTests
 	{
 		using Play p = new Play();
 		p_ctr me = p.InMatch(6);
-		p_ctr bob = Other(2, new Vector3(16, 0, -24), "Bob");
+		p_ctr bob = Other(2, new Vector3(16, 0, -24), "Bob"), carl = Other(2, new Vector3(10, 0, 10), "Carl");
 		p.Do("wait 2");
 		Assert.True(Hidden(bob));
+		Assert.True(Hidden(carl));   // beside its own tower: only the other side's sight shows it
 		Play.Warp(me, new Vector3(16, 0, -16));
 		Until(() => !Hidden(bob), 1);
 		Play.Warp(me, new Vector3(5, 0, -24));
