@@ -82,14 +82,14 @@ public class PI : Photon.MonoBehaviour {
 	}
 
 	void OnDestroy(){
-		if (posIndex == 999)
+		if (posIndex == 999 || mg_g.GetInst.searchPI() == null || mg_g.GetInst.searchPI().team != team)
 			return;
-		mg_g.GetInst.tLabel_name [posIndex].text = string.Empty;
-		mg_g.GetInst.tLabel_name [posIndex].color = readyColor [0];
-		mg_g.GetInst.tLabel_type [posIndex].text = string.Empty;
-		mg_g.GetInst.tSprite_icon [posIndex].spriteName = string.Empty;
-		mg_g.GetInst.tSprite_icon [posIndex].alpha = 0.2f;
-		mg_g.GetInst.tSprite_border [posIndex].color = readyColor [0];
+		mg_g.GetInst.tLabel_name [teamPosIndex].text = string.Empty;
+		mg_g.GetInst.tLabel_name [teamPosIndex].color = readyColor [0];
+		mg_g.GetInst.tLabel_type [teamPosIndex].text = string.Empty;
+		mg_g.GetInst.tSprite_icon [teamPosIndex].spriteName = string.Empty;
+		mg_g.GetInst.tSprite_icon [teamPosIndex].alpha = 0.2f;
+		mg_g.GetInst.tSprite_border [teamPosIndex].color = readyColor [0];
 	}
 		
 	[PunRPC]
@@ -169,7 +169,7 @@ public class PI : Photon.MonoBehaviour {
 		champPick = value4;
 		teamPosIndex = value5;
 		if(mg_g.GetInst.searchPI() != null && mg_g.GetInst.searchPI().team == team){
-			mg_g.GetInst.tSprite_icon [teamPosIndex].spriteName = mg_b.GetInst.d_str (champPick);
+			mg_g.GetInst.tSprite_icon [teamPosIndex].spriteName = mg_b.GetInst.d_str (champPick) + "_0";
 		}
 	}
 
@@ -202,8 +202,8 @@ public class PI : Photon.MonoBehaviour {
 						}
 						mg_g.GetInst.tSprite_spell_1[num].spriteName = mg_g.GetInst.piList[i].spell_1;
 						mg_g.GetInst.tSprite_spell_2[num].spriteName = mg_g.GetInst.piList[i].spell_2;
-					}
 						mg_g.GetInst.tSprite_icon [num].alpha = 1;
+					}
 				}
 			}
 		}
