@@ -200,7 +200,7 @@ public class b_n : Photon.MonoBehaviour
 		{
 			if(tmp != mg_g.GetInst.p_ctr)
 			{
-				tmp.p_sta.func_Hit(mg_g.GetInst.p_ctr.p_sta.cur_stat(2), p_ctr.view.viewID, -1, reason_type.na, true, 1f);
+				tmp.p_sta.func_Hit(p_ctr.p_sta.cur_stat(2), p_ctr.view.viewID, -1, reason_type.na, true, 1f);
 			}
 		}
 	}
