@@ -160,8 +160,11 @@ public class b_t : Photon.MonoBehaviour
 				{
 					if(targetLine.enabled)
 					{
-						p_ctr.target = null;
-						p_ctr.photonView.RPC("Sendtarget", PhotonTargets.All, Vector3.zero, 0);
+						if(PhotonNetwork.isMasterClient)
+						{
+							p_ctr.target = null;
+							p_ctr.photonView.RPC("Sendtarget", PhotonTargets.All, Vector3.zero, 0);
+						}
 						targetLine.enabled = false;
 					}
 				}
