@@ -516,7 +516,7 @@ public class mg_g : Photon.MonoBehaviour
                 length2 = i + 1;
             }
         }
-        if (length2 > 0)
+        if (length2 < length)
         {
             GetInst.lxLabel[0].text = length2.ToString();
             GetInst.lxLabel[1].text = Mathf.Round(f0).ToString();
@@ -536,7 +536,7 @@ public class mg_g : Photon.MonoBehaviour
             cpAudioPlay(p_ctr, 63);
         }
 
-        pBar[3].value = (f0 - mg_b.GetInst.d_float(GetInst.p_ctr.p_sta.lList[length2 - 1])) / (f1 - mg_b.GetInst.d_float(GetInst.p_ctr.p_sta.lList[length2 - 1]));
+        pBar[3].value = length2 < length ? (f0 - mg_b.GetInst.d_float(GetInst.p_ctr.p_sta.lList[length2 - 1])) / (f1 - mg_b.GetInst.d_float(GetInst.p_ctr.p_sta.lList[length2 - 1])) : 1f;
 
         spEnable();
     }
