@@ -29,8 +29,8 @@ public class mg_mp : MonoBehaviour {
 					}
 				}
 				for(int i=0;i<pmpList.GetLength(0);i++){
-					if(pmpList[i].gameObject.GetActive() && pmpList[i].p_ctr.mg_bar.bar[0].value > 0f){
-						if(pmpList[i].target != null){
+					if(pmpList[i].gameObject.GetActive()){
+						if(pmpList[i].target != null && pmpList[i].p_ctr.mg_bar.bar[0].value > 0f){
 							if(pmpList[i].sprite.alpha == 0f){
 								pmpList[i].sprite.alpha = 1f;
 							}
