@@ -110,6 +110,9 @@ public class mg_pick : MonoBehaviour {
         for (int i = 0; i < borderList.GetLength(0); i++) {
             borderList[i].alpha = 0;
         }
+        for (int i = 1; i < skinList.GetLength(0); i++) {
+            skinList[i].spriteName = "";
+        }
         skinList[0].spriteName = champ + "_0";
         borderList[0].alpha = 1;
         setSkinState(0);
