@@ -129,6 +129,10 @@ public class mg_rs : MonoBehaviour
             {
                 pi_list_a[i].gameObject.SetActive(false);
             }
+            else
+            {
+                pi_list_a[i].gameObject.SetActive(true);
+            }
 
             for (int j = 0; j < pi_list_a[i].bLabel.GetLength(0); j++) //botton 내부 정보 갱신
             {
@@ -290,7 +294,7 @@ public class mg_rs : MonoBehaviour
 
         for (int i = 0; i < mg_g.GetInst.pList.Count; i++)
         {
-            if (PhotonNetwork.isMasterClient)
+            if (PhotonNetwork.isMasterClient && mg_g.GetInst.pList[i] != null)
             {
                 PhotonNetwork.RemoveRPCs(mg_g.GetInst.pList[i].view);
             }
