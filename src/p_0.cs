@@ -535,9 +535,12 @@ public class p_0 : Photon.MonoBehaviour {
                 p_ctr.p_sta.statInfo[temp].incValue[i] = mg_b.GetInst.e(value3);
                 p_ctr.p_sta.statInfo[temp].incTime[i] = value4 + value2;
                 float temp1 = (float)p_ctr.p_sta.cur_stat(18);
-                StopCoroutine(crt_offs_1);
-                crt_offs_1 = offs_1(value, value2);
-                StartCoroutine(crt_offs_1);
+                if (p_ctr.control)
+                {
+                    StopCoroutine(crt_offs_1);
+                    crt_offs_1 = offs_1(value, value2);
+                    StartCoroutine(crt_offs_1);
+                }
             }
         }
         if (!sw)
@@ -546,8 +549,11 @@ public class p_0 : Photon.MonoBehaviour {
             p_ctr.p_sta.statInfo[temp].incCode.Add(value);
             p_ctr.p_sta.statInfo[temp].incTime.Add(value4 + value2);
             float temp1 = (float)p_ctr.p_sta.cur_stat(18);
-            crt_offs_1 = offs_1(value, value2);
-            StartCoroutine(crt_offs_1);
+            if (p_ctr.control)
+            {
+                crt_offs_1 = offs_1(value, value2);
+                StartCoroutine(crt_offs_1);
+            }
         }
 
         temp = 19;
@@ -560,9 +566,12 @@ public class p_0 : Photon.MonoBehaviour {
                 p_ctr.p_sta.statInfo[temp].incValue[i] = mg_b.GetInst.e(value3);
                 p_ctr.p_sta.statInfo[temp].incTime[i] = value4 + value2;
                 float temp1 = (float)p_ctr.p_sta.cur_stat(19);
-                StopCoroutine(crt_offs_1_2);
-                crt_offs_1_2 = offs_1_2(value, value2);
-                StartCoroutine(crt_offs_1_2);
+                if (p_ctr.control)
+                {
+                    StopCoroutine(crt_offs_1_2);
+                    crt_offs_1_2 = offs_1_2(value, value2);
+                    StartCoroutine(crt_offs_1_2);
+                }
             }
         }
         if (!sw)
@@ -571,8 +580,11 @@ public class p_0 : Photon.MonoBehaviour {
             p_ctr.p_sta.statInfo[temp].incCode.Add(value);
             p_ctr.p_sta.statInfo[temp].incTime.Add(value4 + value2);
             float temp1 = (float)p_ctr.p_sta.cur_stat(19);
-            crt_offs_1_2 = offs_1_2(value, value2);
-            StartCoroutine(crt_offs_1_2);
+            if (p_ctr.control)
+            {
+                crt_offs_1_2 = offs_1_2(value, value2);
+                StartCoroutine(crt_offs_1_2);
+            }
         }
     }
 
@@ -709,16 +721,17 @@ public class p_0 : Photon.MonoBehaviour {
                         }
                     }
                 }
+                float bonusTemp = temp9;
                 if (p_ctrTemp.Count > 1)
                 {
-                    temp9 = 0;
+                    bonusTemp = 0;
                 }
                 bool onceHitSound = false;
                 for (int i = 0; i < p_ctrTemp.Count; i++)
                 {
                     float temp6 = p_ctrTemp[i].p_sta.cur_stat(4);
                     float temp7 = p_ctrTemp[i].p_sta.cur_stat(18);
-                    float rs = (temp3 + temp2 * temp4) * (100 / (temp6 - temp5 + 100)) * ((100 - temp7) * 0.01f) * (1.0f + temp9 * 0.01f);
+                    float rs = (temp3 + temp2 * temp4) * (100 / (temp6 - temp5 + 100)) * ((100 - temp7) * 0.01f) * (1.0f + bonusTemp * 0.01f);
                     int soundTemp = 6;
                     if(onceHitSound){
                         soundTemp = -1;
