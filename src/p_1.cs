@@ -423,6 +423,8 @@ public class p_1 : Photon.MonoBehaviour
     void Sends_1(Vector3 value, int value2)
     {
         p_ctr temp = mg_g.GetInst.searchTarget(value2);
+        if (temp == null)
+            return;
 
         mg_g.GetInst.cpAudioPlay(p_ctr, 29);
 
@@ -488,10 +490,10 @@ public class p_1 : Photon.MonoBehaviour
         if (slTemp >= 0 && value != null && value != p_ctr)
         {
             float atkTemp1 = p_ctr.p_sta.cur_stat(3);
-            float value0 = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[1].value0[slTemp]);
-            float value1 = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[1].value1[slTemp]);
+            float value0 = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[2].value0[slTemp]);
+            float value1 = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[2].value1[slTemp]);
 
-            float cleTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[1].value2[slTemp]);
+            float cleTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[2].value2[slTemp]);
 
             float defTemp1 = p_ctr.p_sta.cur_stat(11);
             float defTemp2 = value.p_sta.cur_stat(5);
@@ -594,11 +596,11 @@ public class p_1 : Photon.MonoBehaviour
                     float resultTemp = (value1 + atkTemp1 * value2) * (100f / (defTemp2 - defTemp1 + 100f)) * ((100f - defTemp3) * 0.01f);
 
                     int soundTemp = 6;
-                    onceHitSound = true;
                     if (onceHitSound)
                     {
                         soundTemp = -1;
                     }
+                    onceHitSound = true;
                     p_ctrTemp[i].p_sta.func_Hit(resultTemp, p_ctr.view.viewID, soundTemp, reason_type.na, true, 1f);
                 }
                 hitCount++;
