@@ -582,7 +582,7 @@ public class p_10 : Photon.MonoBehaviour {
         {
             p_ctr.animLock = false;
             p_ctr.anim.SetTime(0.0d);
-            if (UIJoystick.GetInst().mPressed == true)
+            if (value.control && UIJoystick.GetInst().mPressed == true)
             {
                 value.anim.SetInteger("state", 1);
                 p_ctr.anim.Play("run");
