@@ -317,7 +317,7 @@ public class p_11 : Photon.MonoBehaviour
                                 if (cDis <= searchRange && cDis < tDis)
                                 {
                                     RaycastHit hit;
-                                    if (Physics.Raycast(tempDist, temp2D - tempDist, out hit, searchRange))
+                                    if (Physics.Raycast(tempDist, temp2D - tempDist, out hit, searchRange) && !hit.collider.CompareTag("Wall"))
                                     {
                                         bool overlap = false;
                                         for (int k = 0; k < s0List.Count; k++)
@@ -476,6 +476,10 @@ public class p_11 : Photon.MonoBehaviour
                 }
 
             }
+            else if (p_ctr.control)
+            {
+                photonView.RPC("Sends_0_off", PhotonTargets.All, new Vector3((value.tf.position - value.tf.forward).x, 0, (value.tf.position - value.tf.forward).z));
+            }
         }
         else
         {
@@ -533,6 +537,10 @@ public class p_11 : Photon.MonoBehaviour
                     p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, 25, 0.25f, 100f, PhotonNetwork.time, 19);
                 }
             }
+            else if (p_ctr.control)
+            {
+                photonView.RPC("Sends_0_off", PhotonTargets.All, new Vector3(pos.x, 0, pos.z));
+            }
         }
         else
         {
@@ -589,6 +597,10 @@ public class p_11 : Photon.MonoBehaviour
                     p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, 24, 0.25f, 100f, PhotonNetwork.time, 18);
                     p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, 25, 0.25f, 100f, PhotonNetwork.time, 19);
                 }
+            }
+            else if (p_ctr.control)
+            {
+                photonView.RPC("Sends_0_off", PhotonTargets.All, new Vector3(pos.x, 0, pos.z));
             }
         }
         else
