@@ -298,6 +298,7 @@ public class p_25 : Photon.MonoBehaviour
 			{
 				StartCoroutine(mg_g.GetInst.poolOff(bulletList_a[i].gameObject, 0f, index));
 				bulletList_a.RemoveAt(i);
+				i--;
 			}
 		}
 		// Whether or not a match was found, an object from pool slot 64 appears at pos and goes
