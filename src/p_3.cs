@@ -155,7 +155,7 @@ public class p_3 : Photon.MonoBehaviour
             {
                 photonView.RPC("Sends_p", PhotonTargets.All, 9, 99999f, vTemp2, PhotonNetwork.time);
             }
-            else if (!hpUpTemp)
+            else if (!hpUpTemp || (!sObjList[3].GetActive() && hpUpTempValue.Equals(vTemp2_str)))
             {
                 photonView.RPC("Sends_p", PhotonTargets.All, 9, 99999f, vTemp, PhotonNetwork.time);
             }
