@@ -395,7 +395,7 @@ public class p_4 : Photon.MonoBehaviour {
 
         if(p_ctr.control)
         {
-                if (Vector3.Distance(p_ctr.tf.position, value.tf.position) < 2.5f)
+                if (value != null && Vector3.Distance(p_ctr.tf.position, value.tf.position) < 2.5f)
                 {
                     int spLevelTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[0]) - 1;
                     if (spLevelTemp >= 0)
