@@ -109,7 +109,10 @@ public class p_5 : Photon.MonoBehaviour {
 						scriptTemp.owner = p_ctr;
 						scriptTemp.owner_p_5 = this;
 						scriptTemp.target = mg_g.GetInst.pList [i];
-						scriptTemp.setInit(PhotonNetwork.time + 15.0f, Random.Range(0, 4));
+						double tTemp = PhotonNetwork.time + 15.0f;
+						int dirTemp = Random.Range(0, 4);
+						scriptTemp.setInit(tTemp, dirTemp);
+						photonView.RPC("Sends_p", PhotonTargets.Others, mg_g.GetInst.pList [i].view.viewID, tTemp, scriptTemp.UID, dirTemp);
 						if(p_ctr.control){
 							pList.Add(scriptTemp);
 						}
