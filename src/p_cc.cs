@@ -157,7 +157,7 @@ public class p_cc : Photon.MonoBehaviour
 	[PunRPC]
 	void Sendoffcc_5(int value)
 	{
-		for(int i = 0; i < p_ctr.p_sta.statInfo[9].decCode.Count; i++)
+		for(int i = p_ctr.p_sta.statInfo[9].decCode.Count - 1; i >= 0; i--)
 		{
 			if(p_ctr.p_sta.statInfo[9].decCode[i] == value)
 			{
