@@ -269,7 +269,7 @@ public partial class p_ctr:Photon.MonoBehaviour
 
 						Vector3 pos=UIJoystick.GetInst().target.position-UIJoystick.GetInst().dirObj.position;
 						float dis=pos.magnitude;
-						Vector3 dir=pos/dis;
+						Vector3 dir=dis>0?pos/dis:Vector3.zero;
 						targetPos+=new Vector3(dir.x,0,dir.y)*2.5f;
 
 						func_move(targetPos);
@@ -1103,7 +1103,7 @@ public partial class p_ctr:Photon.MonoBehaviour
 
 	[PunRPC]void Sendoff_bf(int value,int value2)
 	{
-		for(int a=0;a<this.p_sta.statInfo[value2].incCode.Count;a++)
+		for(int a=this.p_sta.statInfo[value2].incCode.Count-1;a>=0;a--)
 		{
 			if(this.p_sta.statInfo[value2].incCode[a]==value)
 			{
@@ -1172,7 +1172,7 @@ public partial class p_ctr:Photon.MonoBehaviour
 	
 	[PunRPC]void Sendoff_dbf(int value,int value2)
 	{
-		for(int a=0;a<this.p_sta.statInfo[value2].decCode.Count;a++)
+		for(int a=this.p_sta.statInfo[value2].decCode.Count-1;a>=0;a--)
 		{
 			if(this.p_sta.statInfo[value2].decCode[a]==value)
 			{
