@@ -40,7 +40,7 @@ public class pb_3_a : MonoBehaviour {
 		}
 	}
 
-	void Start(){
+	void OnEnable(){
 		StartCoroutine( delay() );
 	}
 	
