@@ -31,7 +31,7 @@ public class pb_3_e : MonoBehaviour {
 		}
 	}
 
-	void Start(){
+	void OnEnable(){
 		StartCoroutine( delay() );
 	}
 	
