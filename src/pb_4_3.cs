@@ -95,9 +95,9 @@ public class pb_4_3 : MonoBehaviour
 
                 float pen = owner.p_sta.cur_stat(10);
 
-                float def = target.p_sta.cur_stat(4);
-                float redcu = target.p_sta.cur_stat(18);
-                // Mitigation reads def and redcu from the marked target. With def 50, pen 10 and
+                float def = hitTarget.p_sta.cur_stat(4);
+                float redcu = hitTarget.p_sta.cur_stat(18);
+                // Mitigation reads def and redcu from the unit that was hit. With def 50, pen 10 and
                 // redcu 20, the base is scaled by 100/140 and then by 0.8.
                 float damageLast = (spDamage + spDamage_plus) * (100f / (def - pen + 100f)) * ((100f - redcu) * 0.01f);
 
@@ -107,7 +107,7 @@ public class pb_4_3 : MonoBehaviour
                     // value2 acts as a percent of cur_stat(0): 1000 with a value of 5 gives 50,
                     // about 28.6 after the same scaling.
                     float spDamage2_max = hp * mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[4].value2[spLv]) * 0.01f;
-                    float damageLast2 = spDamage2_max * (100f / (def - pen + 100f)) * ((100f - redcu) * 0.01f);
+                    float damageLast2 = spDamage2_max * (100f / (target.p_sta.cur_stat(4) - pen + 100f)) * ((100f - target.p_sta.cur_stat(18)) * 0.01f);
                     target.p_sta.func_Hit(damageLast2, owner.view.viewID, 89, reason_type.na, true, 1f);
                 }
 
