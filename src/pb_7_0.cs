@@ -32,7 +32,7 @@ public class pb_7_0 : MonoBehaviour
 		}
 	}
 	//
-	void Start ()
+	void OnEnable ()
 	{
 		StartCoroutine(delay());
 	}
