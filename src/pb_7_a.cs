@@ -32,7 +32,7 @@ public class pb_7_a : MonoBehaviour
 		}
 	}
 	//
-	void Start ()
+	void OnEnable ()
 	{
 		StartCoroutine(delay());
 	}
