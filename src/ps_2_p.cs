@@ -112,7 +112,7 @@ public class ps_2_p : MonoBehaviour {
 			// bar between them; a = 10 ends the waits early.
 			for(int a = 0; a < 10; a++){
 				yield return new WaitForSeconds(0.1f);
-				if(target.mg_bar.bar[0].value <= 0){
+				if(target == null || target.mg_bar.bar[0].value <= 0){
 					roop = false;
 					a = 10;
 					hitFunc_off();
