@@ -475,7 +475,7 @@ public class mg_g : Photon.MonoBehaviour
         {
             return;
         }
-        if(sprite.spriteName.Equals(tSprite_icon[p_Pi.posIndex].spriteName))
+        if(sprite.spriteName.Equals(tSprite_icon[p_Pi.teamPosIndex].spriteName))
         {
             return;
         }
