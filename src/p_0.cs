@@ -756,7 +756,7 @@ public class p_0 : Photon.MonoBehaviour {
             p_ctr.animLock = false;
             p_ctr.rotLock = false;
             p_ctr.anim.SetTime(0);
-            if (UIJoystick.GetInst().mPressed)
+            if (value.control && UIJoystick.GetInst().mPressed)
             {
                 value.anim.SetInteger("state", 1);
                 p_ctr.anim.Play("run");

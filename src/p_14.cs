@@ -436,7 +436,7 @@ public class p_14 : Photon.MonoBehaviour {
         if (value.anim.GetInteger("state") == state) {
             p_ctr.animLock = false;
             p_ctr.anim.SetTime(0);
-            if (UIJoystick.GetInst().mPressed == true) {
+            if (value.control && UIJoystick.GetInst().mPressed == true) {
                 value.anim.SetInteger("state", 1);
                 p_ctr.anim.Play("run");
             } else {

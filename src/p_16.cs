@@ -413,7 +413,7 @@ public class p_16 : Photon.MonoBehaviour {
 		if(value.anim.GetInteger("state")==state){
 			p_ctr.animLock=false;
 			p_ctr.anim.SetTime(0);
-			if(UIJoystick.GetInst().mPressed){
+			if(value.control && UIJoystick.GetInst().mPressed){
 				value.anim.SetInteger("state",1);
 				p_ctr.anim.Play("run");
 			}else{

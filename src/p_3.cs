@@ -676,7 +676,7 @@ public class p_3 : Photon.MonoBehaviour
             p_ctr.animLock = false;
             p_ctr.anim.SetTime(0);
 
-            if (UIJoystick.GetInst().mPressed)
+            if (value.control && UIJoystick.GetInst().mPressed)
             {
                 value.anim.SetInteger("state", 1);
                 p_ctr.anim.Play("run");

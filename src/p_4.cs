@@ -821,7 +821,7 @@ public class p_4 : Photon.MonoBehaviour {
         {
             p_ctr.animLock = false;
             p_ctr.anim.SetTime(0);
-            if (UIJoystick.GetInst().mPressed)
+            if (value.control && UIJoystick.GetInst().mPressed)
             {
                 value.anim.SetInteger("state", (int)1);
                 p_ctr.anim.Play("run");

@@ -835,7 +835,7 @@ public class p_5 : Photon.MonoBehaviour {
 			
 			p_ctr.anim.SetTime (0.0);
 			
-			if(UIJoystick.GetInst().mPressed){
+			if(value.control && UIJoystick.GetInst().mPressed){
 				value.anim.SetInteger("state", 1);
 				p_ctr.anim.Play ("run");
 			}

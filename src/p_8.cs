@@ -675,7 +675,7 @@ public class p_8 : Photon.MonoBehaviour {
         {
             p_ctr.animLock = false;
             p_ctr.anim.SetTime(0f);
-            if (UIJoystick.GetInst().mPressed) {
+            if (value.control && UIJoystick.GetInst().mPressed) {
                 value.anim.SetInteger("state", 1);
                 p_ctr.anim.Play("run");
             }

@@ -524,7 +524,7 @@ public class p_9 : Photon.MonoBehaviour {
 
             p_ctr.anim.SetTime(0);
 
-            if (true == UIJoystick.GetInst().mPressed) {
+            if (value.control && true == UIJoystick.GetInst().mPressed) {
                 value.anim.SetInteger("state", (int)1);
                 p_ctr.anim.Play("run");
             } else {
