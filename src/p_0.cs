@@ -181,7 +181,7 @@ public class p_0 : Photon.MonoBehaviour {
 
     public void Sendps_off(int value)
     {
-        for (int i = 0; i < p_ctr.p_sta.statInfo[14].incCode.Count; i++)
+        for (int i = p_ctr.p_sta.statInfo[14].incCode.Count - 1; i >= 0; i--)
         {
             if (p_ctr.p_sta.statInfo[14].incCode[i] == value)
             {
@@ -475,7 +475,7 @@ public class p_0 : Photon.MonoBehaviour {
     [PunRPC]
     void Sendoffs_0(int value)
     {
-        for (int i = 0; i < p_ctr.p_sta.statInfo[9].incCode.Count; i++)
+        for (int i = p_ctr.p_sta.statInfo[9].incCode.Count - 1; i >= 0; i--)
         {
             if (p_ctr.p_sta.statInfo[9].incCode[i] == value)
             {
@@ -605,7 +605,7 @@ public class p_0 : Photon.MonoBehaviour {
     {
         sObjList[1].SetActive(false);
         int temp = 18;
-        for (int i = 0; i < p_ctr.p_sta.statInfo[temp].incCode.Count; i++)
+        for (int i = p_ctr.p_sta.statInfo[temp].incCode.Count - 1; i >= 0; i--)
         {
             if (p_ctr.p_sta.statInfo[temp].incCode[i] == value)
             {
@@ -622,7 +622,7 @@ public class p_0 : Photon.MonoBehaviour {
     {
         sObjList[1].SetActive(false);
         int temp = 19;
-        for (int i = 0; i < p_ctr.p_sta.statInfo[temp].incCode.Count; i++)
+        for (int i = p_ctr.p_sta.statInfo[temp].incCode.Count - 1; i >= 0; i--)
         {
             if (p_ctr.p_sta.statInfo[temp].incCode[i] == value)
             {

@@ -760,7 +760,7 @@ public class p_1 : Photon.MonoBehaviour
     {
         sObjList[1].SetActive(false);
         int incType = 18;
-        for (int i = 0; i < p_ctr.p_sta.statInfo[incType].incCode.Count; i++)
+        for (int i = p_ctr.p_sta.statInfo[incType].incCode.Count - 1; i >= 0; i--)
         {
             if (p_ctr.p_sta.statInfo[incType].incCode[i] == value)
             {
@@ -777,7 +777,7 @@ public class p_1 : Photon.MonoBehaviour
     {
         sObjList[1].SetActive(false);
         int incType = 19;
-        for (int i = 0; i < p_ctr.p_sta.statInfo[incType].incCode.Count; i++)
+        for (int i = p_ctr.p_sta.statInfo[incType].incCode.Count - 1; i >= 0; i--)
         {
             if (p_ctr.p_sta.statInfo[incType].incCode[i] == value)
             {

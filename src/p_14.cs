@@ -129,7 +129,7 @@ public class p_14 : Photon.MonoBehaviour {
 
     [PunRPC]
     void Sendoffs_p(int value) {
-        for (int i = 0; i < p_ctr.p_sta.statInfo[8].incCode.Count; i++) {
+        for (int i = p_ctr.p_sta.statInfo[8].incCode.Count - 1; i >= 0; i--) {
             if (p_ctr.p_sta.statInfo[8].incCode[i] == value) {
                 p_ctr.p_sta.statInfo[8].incCode.RemoveAt(i);
                 p_ctr.p_sta.statInfo[8].incValue.RemoveAt(i);

@@ -284,7 +284,7 @@ public class p_8 : Photon.MonoBehaviour {
     [PunRPC]
     void Sendoffs_p(int value)
     {
-        for (int i = 0; i < p_ctr.p_sta.statInfo[9].incCode.Count; i++)
+        for (int i = p_ctr.p_sta.statInfo[9].incCode.Count - 1; i >= 0; i--)
         {
             if (p_ctr.p_sta.statInfo[9].incCode[i] == value)
             {
