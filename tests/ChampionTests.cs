@@ -104,6 +104,21 @@ public class ChampionTests
 		Assert.True(Press(p, en, 0) > 0);
 	}
 
+	// A pooled shot that reaches no target goes back to its pool each time it is taken out.
+	[Theory]
+	[InlineData(3, 22)] [InlineData(3, 24)] [InlineData(7, 72)] [InlineData(7, 73)]
+	public void ShotThatMissesGoesBackToItsPoolEveryTime(int index, int pool)
+	{
+		using Play p = new Play();
+		p.InMatch(index);
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject shot = mg_g.GetInst.sObjPool[pool].poolTemp.NewItem(mg_g.GetInst.sObjList[pool]);
+			p.Do("wait 1.5");
+			Assert.False(shot.activeSelf);
+		}
+	}
+
 	// Champion 16's second skill starts its cooldown when its orbs are gone (5 s at most); champion 9's ultimate on the press.
 	[Theory]
 	[InlineData(16, 2, 6)]

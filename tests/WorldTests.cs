@@ -196,6 +196,11 @@ public class WorldTests
 		Assert.Equal("1/0/1", G.pLabel[4].text);
 		Assert.Equal(new[] { "2", "400", "660" }, G.lxLabel.Select(l => l.text));
 		Assert.Equal(hp + 80, me.p_sta.cur_stat(0));
+		me.p_sta.xStore = mg_b.GetInst.e(18300);   // past the last level's exp: MAX and a full bar
+		Kill(Other(2, new Vector3(-20, 0, -20), "Dan"), me);
+		p.Do("wait 0.2");
+		Assert.Equal(new[] { "18", "MAX" }, new[] { G.lxLabel[0].text, G.lxLabel[2].text });
+		Assert.Equal(1, G.pBar[3].value);
 	}
 
 	[Fact]
