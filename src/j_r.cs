@@ -95,7 +95,7 @@ public class j_r : Photon.MonoBehaviour
 														, Vector3.zero
 														, 0);
 								//navimove back initPos
-								photonView.RPC("Senddes", PhotonTargets.All, (Vector3)tf.position);
+								photonView.RPC("Senddes", PhotonTargets.All, tf.position);
 								p_ctr.p_sta.photonView.RPC("Sendreset", PhotonTargets.All);
 							}
 							else
@@ -206,7 +206,7 @@ public class j_r : Photon.MonoBehaviour
 														, Vector3.zero
 														, 0);
 					//navimove back initPos
-					photonView.RPC("Senddes", PhotonTargets.All, (Vector3)tf.position);
+					photonView.RPC("Senddes", PhotonTargets.All, tf.position);
 					p_ctr.p_sta.photonView.RPC("Sendreset", PhotonTargets.All);
 
 				}

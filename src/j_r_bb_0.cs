@@ -20,9 +20,9 @@ public class j_r_bb_0 : MonoBehaviour
             return;
         }
 
-        float rs = owner.p_ctr.p_sta.cur_stat((int)2);
-        float temp1 = target.p_sta.cur_stat((int)4);
-        float temp2 = target.p_sta.cur_stat((int)18);
+        float rs = owner.p_ctr.p_sta.cur_stat(2);
+        float temp1 = target.p_sta.cur_stat(4);
+        float temp2 = target.p_sta.cur_stat(18);
         float result = rs * (100 / (temp1 + 100)) * ((100 - temp2) * 0.01f);
 
         target.p_sta.func_Hit(result, owner.p_ctr.view.viewID, -1, reason_type.na, true, 1f);

@@ -139,11 +139,11 @@ public class m_m : Photon.MonoBehaviour
 										{
 											desIndex = mRootList.GetLength(0) - 1;
 										}
-										photonView.RPC("Senddes", PhotonTargets.All, (Vector3)tf.position, mzenIndex, desIndex);
+										photonView.RPC("Senddes", PhotonTargets.All, tf.position, mzenIndex, desIndex);
 									}
 									else
 									{
-										photonView.RPC("Senddes", PhotonTargets.All, (Vector3)tf.position, mzenIndex, desIndex);
+										photonView.RPC("Senddes", PhotonTargets.All, tf.position, mzenIndex, desIndex);
 									}
 								}
 

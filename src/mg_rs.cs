@@ -104,21 +104,21 @@ public class mg_rs : MonoBehaviour
 
         for (int i = 0; i < mg_g.GetInst.playerList.Count; i++)
         {
-            if (p_stat[0] < mg_g.GetInst.playerList[i].p_sta.pData[(int)0])
+            if (p_stat[0] < mg_g.GetInst.playerList[i].p_sta.pData[0])
             {
-                p_stat[0] = mg_g.GetInst.playerList[i].p_sta.pData[(int)0];
+                p_stat[0] = mg_g.GetInst.playerList[i].p_sta.pData[0];
             }
-            if (p_stat[1] < mg_g.GetInst.playerList[i].p_sta.pData[(int)1])
+            if (p_stat[1] < mg_g.GetInst.playerList[i].p_sta.pData[1])
             {
-                p_stat[1] = mg_g.GetInst.playerList[i].p_sta.pData[(int)1];
+                p_stat[1] = mg_g.GetInst.playerList[i].p_sta.pData[1];
             }
-            if (p_stat[2] < mg_g.GetInst.playerList[i].p_sta.pData[(int)2])
+            if (p_stat[2] < mg_g.GetInst.playerList[i].p_sta.pData[2])
             {
-                p_stat[2] = mg_g.GetInst.playerList[i].p_sta.pData[(int)2];
+                p_stat[2] = mg_g.GetInst.playerList[i].p_sta.pData[2];
             }
-            if (p_stat[3] < mg_g.GetInst.playerList[i].p_sta.pData[(int)3])
+            if (p_stat[3] < mg_g.GetInst.playerList[i].p_sta.pData[3])
             {
-                p_stat[3] = mg_g.GetInst.playerList[i].p_sta.pData[(int)3];
+                p_stat[3] = mg_g.GetInst.playerList[i].p_sta.pData[3];
             }
         }
 
@@ -173,26 +173,26 @@ public class mg_rs : MonoBehaviour
 
                     pi_list_a[i].dObj.SetActive(true);
 
-                    pi_list_a[i].dLabel[0].text = mg_g.GetInst.playerList[j].p_sta.pData[(int)0].ToString("#0");
-                    pi_list_a[i].dLabel[1].text = mg_g.GetInst.playerList[j].p_sta.pData[(int)1].ToString("#0");
-                    pi_list_a[i].dLabel[2].text = mg_g.GetInst.playerList[j].p_sta.pData[(int)2].ToString("#0");
-                    pi_list_a[i].dLabel[3].text = mg_g.GetInst.playerList[j].p_sta.pData[(int)3].ToString("#0");
+                    pi_list_a[i].dLabel[0].text = mg_g.GetInst.playerList[j].p_sta.pData[0].ToString("#0");
+                    pi_list_a[i].dLabel[1].text = mg_g.GetInst.playerList[j].p_sta.pData[1].ToString("#0");
+                    pi_list_a[i].dLabel[2].text = mg_g.GetInst.playerList[j].p_sta.pData[2].ToString("#0");
+                    pi_list_a[i].dLabel[3].text = mg_g.GetInst.playerList[j].p_sta.pData[3].ToString("#0");
 
-                    if (mg_g.GetInst.playerList[j].p_sta.pData[(int)0] > 0 && p_stat[0] > 0)
+                    if (mg_g.GetInst.playerList[j].p_sta.pData[0] > 0 && p_stat[0] > 0)
                     {
-                        pi_list_a[i].dBar[0].value = mg_g.GetInst.playerList[j].p_sta.pData[(int)0] / p_stat[0];
+                        pi_list_a[i].dBar[0].value = mg_g.GetInst.playerList[j].p_sta.pData[0] / p_stat[0];
                     }
-                    if (mg_g.GetInst.playerList[j].p_sta.pData[(int)1] > 0 && p_stat[1] > 0)
+                    if (mg_g.GetInst.playerList[j].p_sta.pData[1] > 0 && p_stat[1] > 0)
                     {
-                        pi_list_a[i].dBar[1].value = mg_g.GetInst.playerList[j].p_sta.pData[(int)1] / p_stat[1];
+                        pi_list_a[i].dBar[1].value = mg_g.GetInst.playerList[j].p_sta.pData[1] / p_stat[1];
                     }
-                    if (mg_g.GetInst.playerList[j].p_sta.pData[(int)2] > 0 && p_stat[2] > 0)
+                    if (mg_g.GetInst.playerList[j].p_sta.pData[2] > 0 && p_stat[2] > 0)
                     {
-                        pi_list_a[i].dBar[2].value = mg_g.GetInst.playerList[j].p_sta.pData[(int)2] / p_stat[2];
+                        pi_list_a[i].dBar[2].value = mg_g.GetInst.playerList[j].p_sta.pData[2] / p_stat[2];
                     }
-                    if (mg_g.GetInst.playerList[j].p_sta.pData[(int)3] > 0 && p_stat[3] > 0)
+                    if (mg_g.GetInst.playerList[j].p_sta.pData[3] > 0 && p_stat[3] > 0)
                     {
-                        pi_list_a[i].dBar[3].value = mg_g.GetInst.playerList[j].p_sta.pData[(int)3] / p_stat[3];
+                        pi_list_a[i].dBar[3].value = mg_g.GetInst.playerList[j].p_sta.pData[3] / p_stat[3];
                     }
 
                     j = mg_g.GetInst.playerList.Count;
@@ -251,26 +251,26 @@ public class mg_rs : MonoBehaviour
 
                     pi_list_e[i].dObj.SetActive(true);
 
-                    pi_list_e[i].dLabel[0].text = mg_g.GetInst.playerList[j].p_sta.pData[(int)0].ToString("#0");
-                    pi_list_e[i].dLabel[1].text = mg_g.GetInst.playerList[j].p_sta.pData[(int)1].ToString("#0");
-                    pi_list_e[i].dLabel[2].text = mg_g.GetInst.playerList[j].p_sta.pData[(int)2].ToString("#0");
-                    pi_list_e[i].dLabel[3].text = mg_g.GetInst.playerList[j].p_sta.pData[(int)3].ToString("#0");
+                    pi_list_e[i].dLabel[0].text = mg_g.GetInst.playerList[j].p_sta.pData[0].ToString("#0");
+                    pi_list_e[i].dLabel[1].text = mg_g.GetInst.playerList[j].p_sta.pData[1].ToString("#0");
+                    pi_list_e[i].dLabel[2].text = mg_g.GetInst.playerList[j].p_sta.pData[2].ToString("#0");
+                    pi_list_e[i].dLabel[3].text = mg_g.GetInst.playerList[j].p_sta.pData[3].ToString("#0");
 
-                    if (mg_g.GetInst.playerList[j].p_sta.pData[(int)0] > 0 && p_stat[0] > 0)
+                    if (mg_g.GetInst.playerList[j].p_sta.pData[0] > 0 && p_stat[0] > 0)
                     {
-                        pi_list_e[i].dBar[0].value = mg_g.GetInst.playerList[j].p_sta.pData[(int)0] / p_stat[0];
+                        pi_list_e[i].dBar[0].value = mg_g.GetInst.playerList[j].p_sta.pData[0] / p_stat[0];
                     }
-                    if (mg_g.GetInst.playerList[j].p_sta.pData[(int)1] > 0 && p_stat[1] > 0)
+                    if (mg_g.GetInst.playerList[j].p_sta.pData[1] > 0 && p_stat[1] > 0)
                     {
-                        pi_list_e[i].dBar[1].value = mg_g.GetInst.playerList[j].p_sta.pData[(int)1] / p_stat[1];
+                        pi_list_e[i].dBar[1].value = mg_g.GetInst.playerList[j].p_sta.pData[1] / p_stat[1];
                     }
-                    if (mg_g.GetInst.playerList[j].p_sta.pData[(int)2] > 0 && p_stat[2] > 0)
+                    if (mg_g.GetInst.playerList[j].p_sta.pData[2] > 0 && p_stat[2] > 0)
                     {
-                        pi_list_e[i].dBar[2].value = mg_g.GetInst.playerList[j].p_sta.pData[(int)2] / p_stat[2];
+                        pi_list_e[i].dBar[2].value = mg_g.GetInst.playerList[j].p_sta.pData[2] / p_stat[2];
                     }
-                    if (mg_g.GetInst.playerList[j].p_sta.pData[(int)3] > 0 && p_stat[3] > 0)
+                    if (mg_g.GetInst.playerList[j].p_sta.pData[3] > 0 && p_stat[3] > 0)
                     {
-                        pi_list_e[i].dBar[3].value = mg_g.GetInst.playerList[j].p_sta.pData[(int)3] / p_stat[3];
+                        pi_list_e[i].dBar[3].value = mg_g.GetInst.playerList[j].p_sta.pData[3] / p_stat[3];
                     }
 
                     j = mg_g.GetInst.playerList.Count;

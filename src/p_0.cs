@@ -154,7 +154,7 @@ public class p_0 : Photon.MonoBehaviour {
         {
             int incCode = 4;
             float tempTa = mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[0].value2[temp]);
-            float incValue = (float)mg_g.GetInst.p_ctr.p_sta.cur_stat(0) * tempTa * 0.01f;
+            float incValue = mg_g.GetInst.p_ctr.p_sta.cur_stat(0) * tempTa * 0.01f;
             Sendps(incCode, incValue);
         }
     }
@@ -224,7 +224,7 @@ public class p_0 : Photon.MonoBehaviour {
 
         if (target != null)
         {
-            float temp = 1.0f / (float)p_ctr.p_sta.cur_stat(8);
+            float temp = 1.0f / p_ctr.p_sta.cur_stat(8);
             p_ctr.p_sta.btnTime[0] = PhotonNetwork.time + temp;
             StartCoroutine(p_ctr.p_sta.coolView(0, temp));
 
@@ -391,7 +391,7 @@ public class p_0 : Photon.MonoBehaviour {
         int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[0]) - 1;
         if (slTemp >= 0)
         {
-            float tempFloat = mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[1].cValue[slTemp]) * (1.0f - (float)p_ctr.p_sta.cur_stat(7) * 0.01f);
+            float tempFloat = mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[1].cValue[slTemp]) * (1.0f - p_ctr.p_sta.cur_stat(7) * 0.01f);
             p_ctr.p_sta.btnTime[1] = PhotonNetwork.time + tempFloat;
             StartCoroutine(p_ctr.p_sta.coolView(1, tempFloat));
             int value = 1;
@@ -424,7 +424,7 @@ public class p_0 : Photon.MonoBehaviour {
                 sw = true;
                 p_ctr.p_sta.statInfo[9].incValue[i] = mg_b.GetInst.e(value3);
                 p_ctr.p_sta.statInfo[9].incTime[i] = value5 + value2;
-                p_ctr.Navi.speed = (float)p_ctr.p_sta.cur_stat(9);
+                p_ctr.Navi.speed = p_ctr.p_sta.cur_stat(9);
                 if(p_ctr.control){
                     if(crt_offs_0!=null){
                         StopCoroutine(crt_offs_0);
@@ -445,7 +445,7 @@ public class p_0 : Photon.MonoBehaviour {
             p_ctr.p_sta.statInfo[9].incValue.Add(mg_b.GetInst.e(value3));
             p_ctr.p_sta.statInfo[9].incCode.Add(value);
             p_ctr.p_sta.statInfo[9].incTime.Add(value5 + value2);
-            p_ctr.Navi.speed = (float)p_ctr.p_sta.cur_stat(9);
+            p_ctr.Navi.speed = p_ctr.p_sta.cur_stat(9);
             if (p_ctr.control)
             {
                 if (crt_offs_0 != null)
@@ -484,7 +484,7 @@ public class p_0 : Photon.MonoBehaviour {
                 p_ctr.p_sta.statInfo[9].incTime.RemoveAt(i);
             }
         }
-        p_ctr.Navi.speed = (float)p_ctr.p_sta.cur_stat(9);
+        p_ctr.Navi.speed = p_ctr.p_sta.cur_stat(9);
     }
 
     public IEnumerator offs_0_2(float time)
@@ -509,7 +509,7 @@ public class p_0 : Photon.MonoBehaviour {
         int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[1]) - 1;
         if (slTemp >= 0)
         {
-            float tempFloat = mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[2].cValue[slTemp]) * (1.0f - (float)p_ctr.p_sta.cur_stat(7) * 0.01f);
+            float tempFloat = mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[2].cValue[slTemp]) * (1.0f - p_ctr.p_sta.cur_stat(7) * 0.01f);
             p_ctr.p_sta.btnTime[2] = PhotonNetwork.time + tempFloat;
             StartCoroutine(p_ctr.p_sta.coolView(2, tempFloat));
             int value = 3;
@@ -534,7 +534,7 @@ public class p_0 : Photon.MonoBehaviour {
                 sw = true;
                 p_ctr.p_sta.statInfo[temp].incValue[i] = mg_b.GetInst.e(value3);
                 p_ctr.p_sta.statInfo[temp].incTime[i] = value4 + value2;
-                float temp1 = (float)p_ctr.p_sta.cur_stat(18);
+                float temp1 = p_ctr.p_sta.cur_stat(18);
                 if (p_ctr.control)
                 {
                     StopCoroutine(crt_offs_1);
@@ -548,7 +548,7 @@ public class p_0 : Photon.MonoBehaviour {
             p_ctr.p_sta.statInfo[temp].incValue.Add(mg_b.GetInst.e(value3));
             p_ctr.p_sta.statInfo[temp].incCode.Add(value);
             p_ctr.p_sta.statInfo[temp].incTime.Add(value4 + value2);
-            float temp1 = (float)p_ctr.p_sta.cur_stat(18);
+            float temp1 = p_ctr.p_sta.cur_stat(18);
             if (p_ctr.control)
             {
                 crt_offs_1 = offs_1(value, value2);
@@ -565,7 +565,7 @@ public class p_0 : Photon.MonoBehaviour {
                 sw = true;
                 p_ctr.p_sta.statInfo[temp].incValue[i] = mg_b.GetInst.e(value3);
                 p_ctr.p_sta.statInfo[temp].incTime[i] = value4 + value2;
-                float temp1 = (float)p_ctr.p_sta.cur_stat(19);
+                float temp1 = p_ctr.p_sta.cur_stat(19);
                 if (p_ctr.control)
                 {
                     StopCoroutine(crt_offs_1_2);
@@ -579,7 +579,7 @@ public class p_0 : Photon.MonoBehaviour {
             p_ctr.p_sta.statInfo[temp].incValue.Add(mg_b.GetInst.e(value3));
             p_ctr.p_sta.statInfo[temp].incCode.Add(value);
             p_ctr.p_sta.statInfo[temp].incTime.Add(value4 + value2);
-            float temp1 = (float)p_ctr.p_sta.cur_stat(19);
+            float temp1 = p_ctr.p_sta.cur_stat(19);
             if (p_ctr.control)
             {
                 crt_offs_1_2 = offs_1_2(value, value2);
@@ -614,7 +614,7 @@ public class p_0 : Photon.MonoBehaviour {
                 p_ctr.p_sta.statInfo[temp].incTime.RemoveAt(i);
             }
         }
-        float temp1 = (float)p_ctr.p_sta.cur_stat(18);
+        float temp1 = p_ctr.p_sta.cur_stat(18);
     }
 
     [PunRPC]
@@ -631,7 +631,7 @@ public class p_0 : Photon.MonoBehaviour {
                 p_ctr.p_sta.statInfo[temp].incTime.RemoveAt(i);
             }
         }
-        float temp1 = (float)p_ctr.p_sta.cur_stat(19);
+        float temp1 = p_ctr.p_sta.cur_stat(19);
     }
 
     public void btn_3()
@@ -643,7 +643,7 @@ public class p_0 : Photon.MonoBehaviour {
         int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[2]) - 1;
         if (slTemp >= 0)
         {
-            float tempFloat = mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[3].cValue[slTemp]) * (1.0f - (float)p_ctr.p_sta.cur_stat(7) * 0.01f);
+            float tempFloat = mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[3].cValue[slTemp]) * (1.0f - p_ctr.p_sta.cur_stat(7) * 0.01f);
             p_ctr.p_sta.btnTime[3] = PhotonNetwork.time + tempFloat;
             StartCoroutine(p_ctr.p_sta.coolView(3, tempFloat));
             if (p_ctr.anim.GetInteger("state") != 12)
@@ -789,7 +789,7 @@ public class p_0 : Photon.MonoBehaviour {
             searchTargetFuncs_cp(mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[4].rValue[slTemp]));
             if (target != null)
             {
-                float tempFloat = mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[4].cValue[slTemp]) * (1.0f - (float)p_ctr.p_sta.cur_stat(7) * 0.01f);
+                float tempFloat = mg_b.GetInst.d_float(mg_ps.GetInst.ps[0].sList[4].cValue[slTemp]) * (1.0f - p_ctr.p_sta.cur_stat(7) * 0.01f);
                 p_ctr.p_sta.btnTime[4] = PhotonNetwork.time + tempFloat;
                 StartCoroutine(p_ctr.p_sta.coolView(4, tempFloat));
                 photonView.RPC("Sends_3", PhotonTargets.All, target.view.viewID, tf.position, target.tf.position);

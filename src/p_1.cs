@@ -259,7 +259,7 @@ public class p_1 : Photon.MonoBehaviour
             float resultTemp = atkTemp1 * (100f / (defTemp2 - defTemp1 + 100f)) * ((100f - defTemp3) * 0.01f);
 
             float resultTemp2 = 0f;
-            int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)2]) - 1; //slTemp = 스킬 레벨
+            int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[2]) - 1; //slTemp = 스킬 레벨
             if(slTemp >= 0)
             {
                 float addTemp = Convert.ToSingle(p_ctr.p_sta.cLvFunc());
@@ -403,7 +403,7 @@ public class p_1 : Photon.MonoBehaviour
         if (this.p_ctr.btnEnableCheck(2, p_ctr.Navi.enabled))
             return;
 
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)1]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[1]) - 1;
         if (slTemp >= 0)
         {
             float discTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[2].rValue[slTemp]);
@@ -486,7 +486,7 @@ public class p_1 : Photon.MonoBehaviour
     IEnumerator Delay_s_1(p_ctr value, Vector3 value2)
     {
         yield return new WaitForSeconds(0.33f);
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)1]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[1]) - 1;
         if (slTemp >= 0 && value != null && value != p_ctr)
         {
             float atkTemp1 = p_ctr.p_sta.cur_stat(3);
@@ -516,7 +516,7 @@ public class p_1 : Photon.MonoBehaviour
         if (this.p_ctr.btnEnableCheck(3, p_ctr.Navi.enabled))
             return;
 
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)2]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[2]) - 1;
         if (slTemp >= 0)
         {
             float btn3TimeTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[3].cValue[slTemp]) * (1f - p_ctr.p_sta.cur_stat(7) * 0.01f);
@@ -552,7 +552,7 @@ public class p_1 : Photon.MonoBehaviour
         yield return new WaitForSeconds(0f);
         int hitCount = 0;
 
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)2]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[2]) - 1;
         if(slTemp >= 0)
         {
             float rTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[3].rValue[slTemp]);
@@ -659,7 +659,7 @@ public class p_1 : Photon.MonoBehaviour
         if (this.p_ctr.btnEnableCheck(4, true))
             return;
 
-        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[(int)3]) - 1;
+        int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[3]) - 1;
         if (slTemp >= 0)
         {
             float btn4TimeTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[1].sList[4].cValue[slTemp]) * (1f - p_ctr.p_sta.cur_stat(7) * 0.01f);

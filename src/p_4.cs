@@ -87,7 +87,7 @@ public class p_4 : Photon.MonoBehaviour {
     public void psFunc()
     {
         float percent = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[0].value1[0]);
-        p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, (int)10, 2f, percent, PhotonNetwork.time, 8);
+        p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, 10, 2f, percent, PhotonNetwork.time, 8);
         photonView.RPC(nameof(Sends_p), PhotonTargets.All);
     }
     [PunRPC]void Sends_p()
@@ -121,7 +121,7 @@ public class p_4 : Photon.MonoBehaviour {
         searchTargetFunc_seq_cp(2.3f);
         if (target != null)
         {
-            float cool = 1f / p_ctr.p_sta.cur_stat((int)8);
+            float cool = 1f / p_ctr.p_sta.cur_stat(8);
             p_ctr.p_sta.btnTime[0] = PhotonNetwork.time + cool;
             StartCoroutine(p_ctr.p_sta.coolView(0, cool));
 
@@ -166,9 +166,9 @@ public class p_4 : Photon.MonoBehaviour {
         {
             float criDmgTemp = p_ctr.criCheck(p_ctr, temp);
             float temp2 = p_ctr.p_sta.cur_stat(2) * criDmgTemp;
-            float temp5 = p_ctr.p_sta.cur_stat((int)10);
-            float temp6 = temp.p_sta.cur_stat((int)4);
-            float temp7 = temp.p_sta.cur_stat((int)18);
+            float temp5 = p_ctr.p_sta.cur_stat(10);
+            float temp6 = temp.p_sta.cur_stat(4);
+            float temp7 = temp.p_sta.cur_stat(18);
 
             float rs = temp2 * (100f / (temp6 - temp5 + 100f)) * ((100f - temp7) * 0.01f);
 
@@ -177,7 +177,7 @@ public class p_4 : Photon.MonoBehaviour {
 
             if (temp.objectType != objectType.Tw && temp.objectType != objectType.Nx)
             {
-                float haTemp = rs * p_ctr.p_sta.cur_stat((int)12) * 0.01f;
+                float haTemp = rs * p_ctr.p_sta.cur_stat(12) * 0.01f;
 
                 //Sucking
                 if (haTemp > 0)
@@ -239,7 +239,7 @@ public class p_4 : Photon.MonoBehaviour {
 
             if(spLevelTemp >= 0)
             {
-                float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[1].cValue[spLevelTemp]) * (1f - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+                float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[1].cValue[spLevelTemp]) * (1f - p_ctr.p_sta.cur_stat(7) * 0.01f);
                 p_ctr.p_sta.btnTime[1] = PhotonNetwork.time + cool;
                 StartCoroutine(p_ctr.p_sta.coolView(1, cool));
 
@@ -259,8 +259,8 @@ public class p_4 : Photon.MonoBehaviour {
         p_ctr.animLock = false;
         p_ctr.anim.SetTime(0);
         p_ctr.anim.Play("skill_0");
-        p_ctr.anim.SetInteger("state", (int)10);
-        StartCoroutine(animReseta(p_ctr, (int)10, 0.35f));
+        p_ctr.anim.SetInteger("state", 10);
+        StartCoroutine(animReseta(p_ctr, 10, 0.35f));
 
         StartCoroutine(bulletFunc_s_0(value, value2, value3, value4));
 
@@ -278,7 +278,7 @@ public class p_4 : Photon.MonoBehaviour {
 
         yield return new WaitForSeconds(0.15f);
 
-        GameObject temp = mg_g.GetInst.sObjPool[(int)40].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)40]);
+        GameObject temp = mg_g.GetInst.sObjPool[40].poolTemp.NewItem(mg_g.GetInst.sObjList[40]);
         temp.transform.position = value3;
         pb_4_0 scriptTemp = temp.GetComponent<pb_4_0>();
         scriptTemp.UID = value4;
@@ -299,7 +299,7 @@ public class p_4 : Photon.MonoBehaviour {
             return;
         }
 
-        GameObject temp2 = mg_g.GetInst.sObjPool[(int)41].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)41]);
+        GameObject temp2 = mg_g.GetInst.sObjPool[41].poolTemp.NewItem(mg_g.GetInst.sObjList[41]);
         temp2.transform.position = temp.tf.position;
         pb_4_0_1 scriptTemp = temp2.GetComponent<pb_4_0_1>();
         scriptTemp.UID = value2;
@@ -320,7 +320,7 @@ public class p_4 : Photon.MonoBehaviour {
             {
                 if (qList[i].gameObject.GetActive() && qList[i].UID == value)
                 {
-                    StartCoroutine(mg_g.GetInst.poolOff(qList[i].gameObject, 0f, (int)40));
+                    StartCoroutine(mg_g.GetInst.poolOff(qList[i].gameObject, 0f, 40));
                 }
             }
         }
@@ -334,7 +334,7 @@ public class p_4 : Photon.MonoBehaviour {
             {
                 if (qpList[i].gameObject.GetActive() && qpList[i].UID == value)
                 {
-                    StartCoroutine(mg_g.GetInst.poolOff(qpList[i].gameObject, 0f, (int)41));
+                    StartCoroutine(mg_g.GetInst.poolOff(qpList[i].gameObject, 0f, 41));
                     qpList.RemoveAt(i);
                 }
             }
@@ -355,9 +355,9 @@ public class p_4 : Photon.MonoBehaviour {
         p_ctr.Navi.enabled = false;
         p_ctr.tf.position = value;
 
-        GameObject go = mg_g.GetInst.sObjPool[(int)42].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)42]);
+        GameObject go = mg_g.GetInst.sObjPool[42].poolTemp.NewItem(mg_g.GetInst.sObjList[42]);
         go.transform.position = value;
-        StartCoroutine(mg_g.GetInst.poolOff(go, 1f, (int)42));
+        StartCoroutine(mg_g.GetInst.poolOff(go, 1f, 42));
 
         p_ctr.LooAtPosition(new Vector3(temp.tf.position.x, p_ctr.tf.position.y, temp.tf.position.z));
         p_ctr.Navi.enabled = false;
@@ -379,8 +379,8 @@ public class p_4 : Photon.MonoBehaviour {
         p_ctr.animLock = false;
         p_ctr.anim.SetTime(0);
         p_ctr.anim.Play("skill_0_1");
-        p_ctr.anim.SetInteger("state", (int)20);
-        StartCoroutine(animResets_3(p_ctr, (int)20, 0.4f));
+        p_ctr.anim.SetInteger("state", 20);
+        StartCoroutine(animResets_3(p_ctr, 20, 0.4f));
         StartCoroutine(Delay_s_0_1(temp));
 
         if (p_ctr.control)
@@ -405,9 +405,9 @@ public class p_4 : Photon.MonoBehaviour {
                             if (value != p_ctr)
                             {
                                 float temp2 = p_ctr.p_sta.cur_stat_add(2);
-                                float temp5 = p_ctr.p_sta.cur_stat((int)10);
-                                float temp6 = value.p_sta.cur_stat((int)4);
-                                float temp7 = value.p_sta.cur_stat((int)18);
+                                float temp5 = p_ctr.p_sta.cur_stat(10);
+                                float temp6 = value.p_sta.cur_stat(4);
+                                float temp7 = value.p_sta.cur_stat(18);
                                 float clTemp = value.p_sta.tValue_0 - value.p_sta.tValue_0_r;
 
                                 if (clTemp < 0)
@@ -446,9 +446,9 @@ public class p_4 : Photon.MonoBehaviour {
             }
         }
 
-        GameObject go = mg_g.GetInst.sObjPool[(int)64].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)64]);
+        GameObject go = mg_g.GetInst.sObjPool[64].poolTemp.NewItem(mg_g.GetInst.sObjList[64]);
         go.transform.position = pos;
-        StartCoroutine(mg_g.GetInst.poolOff(go, 1f, (int)64));
+        StartCoroutine(mg_g.GetInst.poolOff(go, 1f, 64));
     }
 
     public void btn_2()
@@ -462,15 +462,15 @@ public class p_4 : Photon.MonoBehaviour {
             if (spLevelTemp >= 0)
             {
                 float timeTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[6].value1[spLevelTemp]);
-                p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, (int)2, 4f, timeTemp, PhotonNetwork.time, 12);
-                p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, (int)3, 4f, timeTemp, PhotonNetwork.time, 13);
+                p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, 2, 4f, timeTemp, PhotonNetwork.time, 12);
+                p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, 3, 4f, timeTemp, PhotonNetwork.time, 13);
 
                 photonView.RPC(nameof(Sends_1_1), PhotonTargets.All);
             }
         }
         else
         {
-            if (p_ctr.btnEnableCheck(2, p_ctr.Navi.enabled) && p_ctr.anim.GetInteger("state") != (int)20)
+            if (p_ctr.btnEnableCheck(2, p_ctr.Navi.enabled) && p_ctr.anim.GetInteger("state") != 20)
             {
                 return;
             }
@@ -512,7 +512,7 @@ public class p_4 : Photon.MonoBehaviour {
             {
                 if (target3 != null)
                 {
-                    float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[2].cValue[spLevelTemp]) * 0.5f * (1f - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+                    float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[2].cValue[spLevelTemp]) * 0.5f * (1f - p_ctr.p_sta.cur_stat(7) * 0.01f);
                     p_ctr.p_sta.btnTime[2] = PhotonNetwork.time + cool;
                     StartCoroutine(p_ctr.p_sta.coolView(2, cool));
 
@@ -520,7 +520,7 @@ public class p_4 : Photon.MonoBehaviour {
                 }
                 else
                 {
-                    float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[2].cValue[spLevelTemp]) * (1f - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+                    float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[2].cValue[spLevelTemp]) * (1f - p_ctr.p_sta.cur_stat(7) * 0.01f);
                     p_ctr.p_sta.btnTime[2] = PhotonNetwork.time + cool;
                     StartCoroutine(p_ctr.p_sta.coolView(2, cool));
 
@@ -546,9 +546,9 @@ public class p_4 : Photon.MonoBehaviour {
             p_ctr.Navi.enabled = false;
             p_ctr.tf.position = value;
 
-            GameObject go = mg_g.GetInst.sObjPool[(int)44].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)44]);
+            GameObject go = mg_g.GetInst.sObjPool[44].poolTemp.NewItem(mg_g.GetInst.sObjList[44]);
             go.transform.position = value;
-            StartCoroutine(mg_g.GetInst.poolOff(go, 1f, (int)44));
+            StartCoroutine(mg_g.GetInst.poolOff(go, 1f, 44));
 
             p_ctr.LooAtPosition(new Vector3(temp.tf.position.x, p_ctr.tf.position.y, temp.tf.position.z));
             p_ctr.Navi.enabled = false;
@@ -571,15 +571,15 @@ public class p_4 : Photon.MonoBehaviour {
             p_ctr.animLock = false;
             p_ctr.anim.SetTime(0);
             p_ctr.anim.Play("skill_1");
-            p_ctr.anim.SetInteger("state", (int)11);
-            StartCoroutine(animResets_3(p_ctr, (int)11, 0.3f));
+            p_ctr.anim.SetInteger("state", 11);
+            StartCoroutine(animResets_3(p_ctr, 11, 0.3f));
             StartCoroutine(Delay_s_1(temp));
         }
         else
         {
             mg_g.GetInst.cpAudioPlay(p_ctr, 90);
 
-            GameObject go = mg_g.GetInst.sObjPool[(int)43].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)43]);
+            GameObject go = mg_g.GetInst.sObjPool[43].poolTemp.NewItem(mg_g.GetInst.sObjList[43]);
             go.transform.position = p_ctr.hitPosition[0].position;
             go.GetComponent<pb_4_1>().target = p_ctr.hitPosition[0];
             
@@ -588,7 +588,7 @@ public class p_4 : Photon.MonoBehaviour {
                 int spLevelTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[1]) - 1;
                 if (spLevelTemp >= 0)
                 {
-                    float atk = p_ctr.p_sta.cur_stat((int)2);
+                    float atk = p_ctr.p_sta.cur_stat(2);
                     float value0 = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[2].value0[spLevelTemp]);
                     float value1 = atk * mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[2].value1[spLevelTemp]);
 
@@ -609,13 +609,13 @@ public class p_4 : Photon.MonoBehaviour {
     {
         yield return new WaitForSeconds(0.28f);
 
-        GameObject go = mg_g.GetInst.sObjPool[(int)43].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)43]);
+        GameObject go = mg_g.GetInst.sObjPool[43].poolTemp.NewItem(mg_g.GetInst.sObjList[43]);
         go.transform.position = value.hitPosition[0].position;
         go.GetComponent<pb_4_1>().target = value.hitPosition[0];
 
         mg_g.GetInst.cpAudioPlay(p_ctr, 90);
 
-        GameObject go2 = mg_g.GetInst.sObjPool[(int)43].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)43]);
+        GameObject go2 = mg_g.GetInst.sObjPool[43].poolTemp.NewItem(mg_g.GetInst.sObjList[43]);
         go2.transform.position = p_ctr.hitPosition[0].position;
         go2.GetComponent<pb_4_1>().target = p_ctr.hitPosition[0];
 
@@ -624,7 +624,7 @@ public class p_4 : Photon.MonoBehaviour {
             int spLevelTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[1]) - 1;
             if (spLevelTemp >= 0)
             {
-                float atk = p_ctr.p_sta.cur_stat((int)2);
+                float atk = p_ctr.p_sta.cur_stat(2);
                 float value0 = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[2].value0[spLevelTemp]);
                 float value1 = atk * mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[2].value1[spLevelTemp]);
 
@@ -663,7 +663,7 @@ public class p_4 : Photon.MonoBehaviour {
                 {
                     if (s2List[i] != null)
                     {
-                        s2List[i].photonView.RPC("Send_dbf", PhotonTargets.All, (int)2, 4f, timeTemp, PhotonNetwork.time, 9);
+                        s2List[i].photonView.RPC("Send_dbf", PhotonTargets.All, 2, 4f, timeTemp, PhotonNetwork.time, 9);
 
                         string temp = value2;
                         value2 = temp + s2List[i].hitPosition[0].position.x.ToString(CultureInfo.InvariantCulture) + "," + s2List[i].hitPosition[0].position.y.ToString(CultureInfo.InvariantCulture) + "," + s2List[i].hitPosition[0].position.z.ToString(CultureInfo.InvariantCulture) + "/";
@@ -684,7 +684,7 @@ public class p_4 : Photon.MonoBehaviour {
 
             if(spLevelTemp >= 0)
             {
-                float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[3].cValue[spLevelTemp]) * (1f - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+                float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[3].cValue[spLevelTemp]) * (1f - p_ctr.p_sta.cur_stat(7) * 0.01f);
                 p_ctr.p_sta.btnTime[3] = PhotonNetwork.time + cool;
                 StartCoroutine(p_ctr.p_sta.coolView(3, cool));
 
@@ -707,8 +707,8 @@ public class p_4 : Photon.MonoBehaviour {
         p_ctr.animLock = false;
         p_ctr.anim.SetTime(0);
         p_ctr.anim.Play("skill_2");
-        p_ctr.anim.SetInteger("state", (int)12);
-        StartCoroutine(animReseta(p_ctr, (int)12, 0.35f));
+        p_ctr.anim.SetInteger("state", 12);
+        StartCoroutine(animReseta(p_ctr, 12, 0.35f));
 
 
         if (p_ctr.control)
@@ -734,7 +734,7 @@ public class p_4 : Photon.MonoBehaviour {
             float temp_m = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[3].rValue[spLevelTemp]);
             float temp3 = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[3].value0[spLevelTemp]);
             float temp4 = p_ctr.p_sta.cur_stat_add(2) * mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[3].value1[spLevelTemp]);
-            float temp5 = p_ctr.p_sta.cur_stat((int)10);
+            float temp5 = p_ctr.p_sta.cur_stat(10);
 
 
             List<p_ctr> p_ctrTemp = new List<p_ctr>();
@@ -761,8 +761,8 @@ public class p_4 : Photon.MonoBehaviour {
 
             for (int i = 0; i < p_ctrTemp.Count; i++)
             {
-                float temp6 = p_ctrTemp[i].p_sta.cur_stat((int)4);
-                float temp7 = p_ctrTemp[i].p_sta.cur_stat((int)18);
+                float temp6 = p_ctrTemp[i].p_sta.cur_stat(4);
+                float temp7 = p_ctrTemp[i].p_sta.cur_stat(18);
 
                 float rs = (temp3 + temp4) * (100f / (temp6 - temp5 + 100f)) * ((100f - temp7) * 0.01f);
 
@@ -791,8 +791,8 @@ public class p_4 : Photon.MonoBehaviour {
         p_ctr.animLock = false;
         p_ctr.anim.SetTime(0);
         p_ctr.anim.Play("skill_2_1");
-        p_ctr.anim.SetInteger("state", (int)22);
-        StartCoroutine(animReseta(p_ctr, (int)22, 0.25f));
+        p_ctr.anim.SetInteger("state", 22);
+        StartCoroutine(animReseta(p_ctr, 22, 0.25f));
 
         string[] sT = Regex.Split(value2, @"/");
         for (int i = 0; i < sT.GetLength(0) - 1; i++)
@@ -801,9 +801,9 @@ public class p_4 : Photon.MonoBehaviour {
             {
                 Vector3 posTemp = new Vector3(System.Convert.ToSingle(sT2[0], CultureInfo.InvariantCulture), System.Convert.ToSingle(sT2[1], CultureInfo.InvariantCulture), System.Convert.ToSingle(sT2[2], CultureInfo.InvariantCulture));
 
-                GameObject go = mg_g.GetInst.sObjPool[(int)45].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)45]);
+                GameObject go = mg_g.GetInst.sObjPool[45].poolTemp.NewItem(mg_g.GetInst.sObjList[45]);
                 go.transform.position = posTemp;
-                StartCoroutine(mg_g.GetInst.poolOff(go, 0.5f, (int)45));
+                StartCoroutine(mg_g.GetInst.poolOff(go, 0.5f, 45));
             }
         }
 
@@ -823,16 +823,16 @@ public class p_4 : Photon.MonoBehaviour {
             p_ctr.anim.SetTime(0);
             if (value.control && UIJoystick.GetInst().mPressed)
             {
-                value.anim.SetInteger("state", (int)1);
+                value.anim.SetInteger("state", 1);
                 p_ctr.anim.Play("run");
             }
             else
             {
-                value.anim.SetInteger("state", (int)0);
+                value.anim.SetInteger("state", 0);
                 p_ctr.anim.Play("idle");
             }
         }
-        else if (value.anim.GetInteger("state") == (int)0 || value.anim.GetInteger("state") == (int)1)
+        else if (value.anim.GetInteger("state") == 0 || value.anim.GetInteger("state") == 1)
         {
             p_ctr.animLock = false;
         }
@@ -853,7 +853,7 @@ public class p_4 : Photon.MonoBehaviour {
 
             if (target != null)
             {
-                float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[4].cValue[spLevelTemp]) * (1f - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+                float cool = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[4].cValue[spLevelTemp]) * (1f - p_ctr.p_sta.cur_stat(7) * 0.01f);
                 p_ctr.p_sta.btnTime[4] = PhotonNetwork.time + cool;
                 StartCoroutine(p_ctr.p_sta.coolView(4, cool));
 
@@ -881,12 +881,12 @@ public class p_4 : Photon.MonoBehaviour {
         p_ctr.animLock = false;
         p_ctr.anim.SetTime(0);
         p_ctr.anim.Play("skill_3");
-        p_ctr.anim.SetInteger("state", (int)13);
-        StartCoroutine(animReseta(p_ctr, (int)13, 0.4f));
+        p_ctr.anim.SetInteger("state", 13);
+        StartCoroutine(animReseta(p_ctr, 13, 0.4f));
 
         p_ctr.LooAtPosition(new Vector3(temp.tf.position.x, p_ctr.tf.position.y, temp.tf.position.z));
 
-        GameObject go = mg_g.GetInst.sObjPool[(int)46].poolTemp.NewItem(mg_g.GetInst.sObjList[(int)46]);
+        GameObject go = mg_g.GetInst.sObjPool[46].poolTemp.NewItem(mg_g.GetInst.sObjList[46]);
         go.transform.position = temp.hitPosition[0].position;
         pb_4_3 scriptTemp = go.GetComponent<pb_4_3>();
         scriptTemp.team = p_ctr.team;
@@ -945,9 +945,9 @@ public class p_4 : Photon.MonoBehaviour {
         {
             float temp3 = mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[4].value0[spLevelTemp]);
             float temp4 = p_ctr.p_sta.cur_stat_add(2) * mg_b.GetInst.d_float(mg_ps.GetInst.ps[4].sList[4].value1[spLevelTemp]);
-            float temp5 = p_ctr.p_sta.cur_stat((int)10);
-            float temp6 = value.p_sta.cur_stat((int)4);
-            float temp7 = value.p_sta.cur_stat((int)18);
+            float temp5 = p_ctr.p_sta.cur_stat(10);
+            float temp6 = value.p_sta.cur_stat(4);
+            float temp7 = value.p_sta.cur_stat(18);
 
             float rs = (temp3 + temp4) * (100f / (temp6 - temp5 + 100f)) * ((100f - temp7) * 0.01f);
 
@@ -970,7 +970,7 @@ public class p_4 : Photon.MonoBehaviour {
 
         if (value.anim.GetInteger("state") == state)
         {
-            value.anim.SetInteger("state", (int)0);
+            value.anim.SetInteger("state", 0);
         }
     }
 

@@ -97,7 +97,7 @@ public class p_9 : Photon.MonoBehaviour {
 
     public void psFunc() {
 
-        p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, (int)4, 9f, p_ctr.p_sta.cur_stat((int)0) * 0.03f, PhotonNetwork.time, 14);
+        p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, 4, 9f, p_ctr.p_sta.cur_stat(0) * 0.03f, PhotonNetwork.time, 14);
     }
 
     //패시브 - DMR-11 UDCP 준비 - 구조
@@ -111,7 +111,7 @@ public class p_9 : Photon.MonoBehaviour {
 
         if (null != target) {
 
-            float btnTimer = 1f / p_ctr.p_sta.cur_stat((int)8);
+            float btnTimer = 1f / p_ctr.p_sta.cur_stat(8);
 
             p_ctr.p_sta.btnTime[0] = PhotonNetwork.time + btnTimer;
 
@@ -147,11 +147,11 @@ public class p_9 : Photon.MonoBehaviour {
 
         p_ctr.anim.Play("attack");
 
-        p_ctr.anim.SetInteger("state", (int)2);
+        p_ctr.anim.SetInteger("state", 2);
         p_ctr.anim.SetFloat("sub_2", value2);
 
 
-        StartCoroutine(animReseta(p_ctr, (int)2, 0.35f));
+        StartCoroutine(animReseta(p_ctr, 2, 0.35f));
 
         if (p_ctr.control) {
             StartCoroutine(Delaya(value));
@@ -187,11 +187,11 @@ public class p_9 : Photon.MonoBehaviour {
 
             float criDmgTemp = p_ctr.criCheck(p_ctr, temp);
 
-            float temp2 = p_ctr.p_sta.cur_stat((int)2) + aaTemp;
+            float temp2 = p_ctr.p_sta.cur_stat(2) + aaTemp;
 
-            float temp5 = p_ctr.p_sta.cur_stat((int)10);
-            float temp6 = temp.p_sta.cur_stat((int)4);
-            float temp7 = temp.p_sta.cur_stat((int)18);
+            float temp5 = p_ctr.p_sta.cur_stat(10);
+            float temp6 = temp.p_sta.cur_stat(4);
+            float temp7 = temp.p_sta.cur_stat(18);
 
             float rs;
 
@@ -207,7 +207,7 @@ public class p_9 : Photon.MonoBehaviour {
 
                 //변수 임시 저장
 
-                float haTemp = rs * p_ctr.p_sta.cur_stat((int)12) * 0.01f;
+                float haTemp = rs * p_ctr.p_sta.cur_stat(12) * 0.01f;
 
                 if (0f < haTemp) {
 
@@ -224,7 +224,7 @@ public class p_9 : Photon.MonoBehaviour {
         yield return new WaitForSeconds(time);
 
         if (value.anim.GetInteger("state") == state) {
-            value.anim.SetInteger("state", (int)0);
+            value.anim.SetInteger("state", 0);
         }
 
     }
@@ -240,7 +240,7 @@ public class p_9 : Photon.MonoBehaviour {
 
         if (slTemp >= 0) {
 
-            float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[1].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+            float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[1].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat(7) * 0.01f);
 
             p_ctr.p_sta.btnTime[1] = PhotonNetwork.time + btnTimer;
 
@@ -275,9 +275,9 @@ public class p_9 : Photon.MonoBehaviour {
 
         p_ctr.anim.Play("skill_0");
 
-        p_ctr.anim.SetInteger("state", (int)10);
+        p_ctr.anim.SetInteger("state", 10);
 
-        StartCoroutine(animReseta(p_ctr, (int)10, 0.3f));
+        StartCoroutine(animReseta(p_ctr, 10, 0.3f));
 
         StartCoroutine(bulletFunc_s_0(value, value2, value3));
     }
@@ -364,7 +364,7 @@ public class p_9 : Photon.MonoBehaviour {
 
             if (slTemp >= 0) {
 
-                float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[2].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+                float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[2].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat(7) * 0.01f);
 
                 p_ctr.p_sta.btnTime[2] = PhotonNetwork.time + btnTimer;
 
@@ -389,7 +389,7 @@ public class p_9 : Photon.MonoBehaviour {
 
             if (slTemp >= 0) {
 
-                float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[2].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+                float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[2].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat(7) * 0.01f);
 
                 p_ctr.p_sta.btnTime[2] = PhotonNetwork.time + btnTimer;
 
@@ -431,7 +431,7 @@ public class p_9 : Photon.MonoBehaviour {
 
         if (slTemp >= 0) {
 
-            float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[3].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+            float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[3].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat(7) * 0.01f);
 
             p_ctr.p_sta.btnTime[3] = PhotonNetwork.time + btnTimer;
 
@@ -441,7 +441,7 @@ public class p_9 : Photon.MonoBehaviour {
 
 
             //상태이상 - 공격력 감소
-            p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, (int)8, 5f, mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[3].value0[slTemp]), PhotonNetwork.time, (int)2);
+            p_ctr.photonView.RPC("Send_bf", PhotonTargets.All, 8, 5f, mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[3].value0[slTemp]), PhotonNetwork.time, 2);
         }
     }
 
@@ -472,9 +472,9 @@ public class p_9 : Photon.MonoBehaviour {
 
         p_ctr.anim.Play("skill_2");
 
-        p_ctr.anim.SetInteger("state", (int)12);
+        p_ctr.anim.SetInteger("state", 12);
 
-        StartCoroutine(animReseta(p_ctr, (int)12, 0.4f));
+        StartCoroutine(animReseta(p_ctr, 12, 0.4f));
 
         if (p_ctr.control) {
             StartCoroutine(Delay_s_2(temp));
@@ -489,11 +489,11 @@ public class p_9 : Photon.MonoBehaviour {
 
         yield return new WaitForSeconds(0.2f);
 
-        float temp2 = p_ctr.p_sta.cur_stat((int)2);
+        float temp2 = p_ctr.p_sta.cur_stat(2);
 
-        float temp5 = p_ctr.p_sta.cur_stat((int)10);
-        float temp6 = value.p_sta.cur_stat((int)4);
-        float temp7 = value.p_sta.cur_stat((int)18);
+        float temp5 = p_ctr.p_sta.cur_stat(10);
+        float temp6 = value.p_sta.cur_stat(4);
+        float temp7 = value.p_sta.cur_stat(18);
 
 
         int slTemp = mg_b.GetInst.d_int(p_ctr.p_sta.spValue[2]) - 1;
@@ -502,7 +502,7 @@ public class p_9 : Photon.MonoBehaviour {
         if (slTemp >= 0) {
 
 
-            float bhTemp = p_ctr.p_sta.cur_stat((int)0) * mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[3].value1[slTemp]) * 0.01f;
+            float bhTemp = p_ctr.p_sta.cur_stat(0) * mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[3].value1[slTemp]) * 0.01f;
 
             float rs;
 
@@ -525,15 +525,15 @@ public class p_9 : Photon.MonoBehaviour {
             p_ctr.anim.SetTime(0);
 
             if (value.control && true == UIJoystick.GetInst().mPressed) {
-                value.anim.SetInteger("state", (int)1);
+                value.anim.SetInteger("state", 1);
                 p_ctr.anim.Play("run");
             } else {
 
-                value.anim.SetInteger("state", (int)0);
+                value.anim.SetInteger("state", 0);
                 p_ctr.anim.Play("idle");
             }
 
-        } else if (value.anim.GetInteger("state") == (int)0 || value.anim.GetInteger("state") == (int)1) {
+        } else if (value.anim.GetInteger("state") == 0 || value.anim.GetInteger("state") == 1) {
 
             p_ctr.animLock = false;
         }
@@ -551,7 +551,7 @@ public class p_9 : Photon.MonoBehaviour {
 
         if (slTemp >= 0) {
 
-            float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[4].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat((int)7) * 0.01f);
+            float btnTimer = mg_b.GetInst.d_float(mg_ps.GetInst.ps[9].sList[4].cValue[slTemp]) * (1 - p_ctr.p_sta.cur_stat(7) * 0.01f);
 
             p_ctr.p_sta.btnTime[4] = PhotonNetwork.time + btnTimer;
 
@@ -580,7 +580,7 @@ public class p_9 : Photon.MonoBehaviour {
 
         if (value.anim.GetInteger("state") == state) {
 
-            value.anim.SetInteger("state", (int)0);
+            value.anim.SetInteger("state", 0);
         }
 
     }

@@ -33,13 +33,13 @@ public class pb_10_0 : MonoBehaviour {
 
     void hitFunc(p_ctr target) {
         //ap
-        float ap = owner.p_sta.cur_stat((int)3);
+        float ap = owner.p_sta.cur_stat(3);
         //mr
-        float mr = owner.p_sta.cur_stat((int)11);
+        float mr = owner.p_sta.cur_stat(11);
         //target m imun
-        float a_mimun = target.p_sta.cur_stat((int)19);
+        float a_mimun = target.p_sta.cur_stat(19);
         //target m def
-        float a_mDef = target.p_sta.cur_stat((int)5);
+        float a_mDef = target.p_sta.cur_stat(5);
 
         //기본 데미지
         float def = 0f;
@@ -56,7 +56,7 @@ public class pb_10_0 : MonoBehaviour {
         float dam = (def + damptemp) * (100 / ((a_mDef - mr) + 100)) * ((100 - a_mimun) * 0.01f);
 
         if(target.objectType != objectType.Tw && target.objectType != objectType.Nx) {
-            float v_per = dam * owner.p_sta.cur_stat((int)12) * 0.01f;
+            float v_per = dam * owner.p_sta.cur_stat(12) * 0.01f;
             if(v_per > 0) {
                 owner.p_sta.photonView.RPC("Sendha", PhotonTargets.All, v_per);
             }

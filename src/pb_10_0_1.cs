@@ -58,13 +58,13 @@ public class pb_10_0_1 : MonoBehaviour {
     void hitFunc(p_ctr target) {
         if(team != teamType.None && team != target.team) {
             //ap
-            float ap = owner.p_sta.cur_stat((int)3);
+            float ap = owner.p_sta.cur_stat(3);
             //mr
-            float mr = owner.p_sta.cur_stat((int)11);
+            float mr = owner.p_sta.cur_stat(11);
             //target m imun
-            float a_mimun = target.p_sta.cur_stat((int)19);
+            float a_mimun = target.p_sta.cur_stat(19);
             //target m def
-            float a_mDef = target.p_sta.cur_stat((int)5);
+            float a_mDef = target.p_sta.cur_stat(5);
 
             //기본 데미지
             float def = 0f;
@@ -80,14 +80,14 @@ public class pb_10_0_1 : MonoBehaviour {
             //최종 대미지
             float dam = (def + damptemp) * (100 / ((a_mDef - mr) + 100)) * ((100 - a_mimun) * 0.01f);
             
-            target.p_sta.func_Hit(dam, owner.view.viewID, (int)133, reason_type.na, true, 1);
+            target.p_sta.func_Hit(dam, owner.view.viewID, 133, reason_type.na, true, 1);
 
             //cc
             float power = 1;
             float[] v_value = new float[2];
             v_value[0] = power;
             v_value[1] = 10 * power;
-            target.p_cc.ccFunc((int)1, v_value, target, owner);
+            target.p_cc.ccFunc(1, v_value, target, owner);
 
             owner_p_10.photonView.RPC("Sends_0_1_hit", PhotonTargets.All, target.view.viewID);
         }

@@ -47,13 +47,13 @@ public class pb_10_0_d : MonoBehaviour {
     void hitFunc(p_ctr target) {
         if(team != teamType.None && team != target.team) {
             //ap
-            float ap = owner.p_sta.cur_stat((int)3);
+            float ap = owner.p_sta.cur_stat(3);
             //mr
-            float mr = owner.p_sta.cur_stat((int)11);
+            float mr = owner.p_sta.cur_stat(11);
             //target m imun
-            float a_mimun = target.p_sta.cur_stat((int)19);
+            float a_mimun = target.p_sta.cur_stat(19);
             //target m def
-            float a_mDef = target.p_sta.cur_stat((int)5);
+            float a_mDef = target.p_sta.cur_stat(5);
 
             //기본 데미지
             float def = 0f;
@@ -72,7 +72,7 @@ public class pb_10_0_d : MonoBehaviour {
             int soundtype = -1;
             if(hsw == false) {
                 hsw = true;
-                soundtype = (int)133;
+                soundtype = 133;
                 if(owner_p_10.qanim == 0 || owner_p_10.qanim == 0.3f) {
                     owner_p_10.qanim = 0.1f;
                 }
@@ -93,7 +93,7 @@ public class pb_10_0_d : MonoBehaviour {
                 float[] v_value = new float[2];
                 v_value[0] = power;
                 v_value[1] = 10 * power;
-                target.p_cc.ccFunc((int)1, v_value, target, owner);
+                target.p_cc.ccFunc(1, v_value, target, owner);
                 owner_p_10.photonView.RPC("Sends_0_1_hit", PhotonTargets.All, target.view.viewID);                
             }
         }

@@ -44,7 +44,7 @@ public class pb_25_0 : MonoBehaviour {
   }
 
   public void destroyObj() {
-    StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)84));
+    StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, 84));
   }
 
   void hitFunc(p_ctr target) {
@@ -52,10 +52,10 @@ public class pb_25_0 : MonoBehaviour {
     // sList[1].
     int idx = mg_b.GetInst.d_int(owner.p_sta.spValue[0]) - 1;
     if (idx >= 0) {
-      float ad = owner.p_sta.cur_stat((int)2);
-      float pen = owner.p_sta.cur_stat((int)10);
-      float df = target.p_sta.cur_stat((int)4);
-      float pow = target.p_sta.cur_stat((int)18);
+      float ad = owner.p_sta.cur_stat(2);
+      float pen = owner.p_sta.cur_stat(10);
+      float df = target.p_sta.cur_stat(4);
+      float pow = target.p_sta.cur_stat(18);
       float bs = mg_b.GetInst.d_float(mg_ps.GetInst.ps[25].sList[1].value0[idx]);
       float bs2 = ad * mg_b.GetInst.d_float(mg_ps.GetInst.ps[25].sList[1].value1[idx]);
       // Example: bs 50 plus ad 100 × 0.5 gives 100; df 50 and pen 10 give 100/140; s_def 20 leaves

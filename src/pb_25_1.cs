@@ -19,7 +19,7 @@ public class pb_25_1 : MonoBehaviour {
     // Touching an s_10_1-tagged object makes the controlling client broadcast one removal to all
     // clients. removesw blocks repeats until the object is disabled.
     if (coll.CompareTag("s_10_1") && owner != null && owner.control && removesw == false) {
-      owner.photonView.RPC("Sendremove_s_1", PhotonTargets.All, UID, (int)85, tf.position);
+      owner.photonView.RPC("Sendremove_s_1", PhotonTargets.All, UID, 85, tf.position);
       removesw = true;
       return;
     }
@@ -63,7 +63,7 @@ public class pb_25_1 : MonoBehaviour {
     if (owner.control) {
       owner.photonView.RPC("Sends_1_hit", PhotonTargets.All, tf.position, tf.eulerAngles.y);
       owner.photonView.RPC("Sends_1_off", PhotonTargets.Others, UID);
-      StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)85));
+      StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, 85));
     }
   }
 }

@@ -17,7 +17,7 @@ public class pb_25_3 : MonoBehaviour {
   
   void OnTriggerEnter(Collider coll) {
     if (coll.CompareTag("s_10_1") && owner != null && owner.control && removesw == false) {
-      owner.photonView.RPC("Sendremove_s_3", PhotonTargets.All, UID, (int)87, tf.position);
+      owner.photonView.RPC("Sendremove_s_3", PhotonTargets.All, UID, 87, tf.position);
       removesw = true;
       return;
     }
@@ -60,7 +60,7 @@ public class pb_25_3 : MonoBehaviour {
   public void destroyObj() {
     if (owner.control) {
       owner.photonView.RPC("Sends_3_off", PhotonTargets.Others, UID);
-      StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)87));
+      StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, 87));
     }
   }
 
@@ -69,11 +69,11 @@ public class pb_25_3 : MonoBehaviour {
     // value3 arrays of sList[4].
     int idx = mg_b.GetInst.d_int(owner.p_sta.spValue[3]) - 1;
     if (idx >= 0) {
-      float ad = owner.p_sta.cur_stat((int)2);
-      float ap = owner.p_sta.cur_stat((int)3);
-      float pen = owner.p_sta.cur_stat((int)10);
-      float df = target.p_sta.cur_stat((int)4);
-      float pow = target.p_sta.cur_stat((int)18);
+      float ad = owner.p_sta.cur_stat(2);
+      float ap = owner.p_sta.cur_stat(3);
+      float pen = owner.p_sta.cur_stat(10);
+      float df = target.p_sta.cur_stat(4);
+      float pow = target.p_sta.cur_stat(18);
       float bs = mg_b.GetInst.d_float(mg_ps.GetInst.ps[25].sList[4].value1[idx]);
       float bs2 = ad * mg_b.GetInst.d_float(mg_ps.GetInst.ps[25].sList[4].value3[idx]);
       float bs3 = ap * mg_b.GetInst.d_float(mg_ps.GetInst.ps[25].sList[4].value2[idx]);

@@ -19,7 +19,7 @@ public class pb_25_a : MonoBehaviour {
   
   void OnTriggerEnter(Collider coll) {
     if (coll.CompareTag("s_10_1") && owner != null && owner.control && removesw == false) {
-      owner.photonView.RPC("Sendremove_a", PhotonTargets.All, UID, (int)83, tf.position);
+      owner.photonView.RPC("Sendremove_a", PhotonTargets.All, UID, 83, tf.position);
       removesw = true;
       return;
     }
@@ -33,7 +33,7 @@ public class pb_25_a : MonoBehaviour {
       collsw = true;
       if (owner.control)
         hitFunc();
-      StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0f, (int)83));
+      StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0f, 83));
     }
   }
 
@@ -60,16 +60,16 @@ public class pb_25_a : MonoBehaviour {
 
   IEnumerator delay() {
     yield return new WaitForSeconds(1f);
-    StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0f, (int)83));
+    StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0f, 83));
   }
   
   void hitFunc() {
     // Calculate dmg
     float cc = owner.criCheck(owner, target);
-    float ad = owner.p_sta.cur_stat((int)2) * cc;
-    float pen = owner.p_sta.cur_stat((int)10);
-    float df = target.p_sta.cur_stat((int)4);
-    float pow = target.p_sta.cur_stat((int)18);
+    float ad = owner.p_sta.cur_stat(2) * cc;
+    float pen = owner.p_sta.cur_stat(10);
+    float df = target.p_sta.cur_stat(4);
+    float pow = target.p_sta.cur_stat(18);
     float skill_bs = 1f;
     // Example: ad 100, cc 1, df 0, s_def 0 gives 100 damage, or 50 when psw is 2.
     if (psw == 2) skill_bs = 0.5f;
@@ -79,7 +79,7 @@ public class pb_25_a : MonoBehaviour {
     // Ha
     if (target.objectType != objectType.Tw && target.objectType != objectType.Nx) {
       // ha acts as a percentage: 200 damage with ha 10 sends 20 through Sendha.
-      float ha_p = dmg * owner.p_sta.cur_stat((int)12) * 0.01f;
+      float ha_p = dmg * owner.p_sta.cur_stat(12) * 0.01f;
       if (ha_p > 0) owner.p_sta.photonView.RPC("Sendha", PhotonTargets.All, ha_p);
     }
 

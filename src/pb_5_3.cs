@@ -17,7 +17,7 @@ public class pb_5_3 : MonoBehaviour
             tf.position =new Vector3(target.tf.position.x,0, target.tf.position.z);
         }        
         if (PhotonNetwork.time >= stackTime) {
-            StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)35));
+            StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, 35));
         }
 
         if (target!= null && target.mg_bar.bar[0].value<=0) {
@@ -47,6 +47,6 @@ public class pb_5_3 : MonoBehaviour
     }
 
     public void offObj() {
-        StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)35));
+        StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, 35));
     }
 }

@@ -4,6 +4,6 @@ public class pb_5_3_1 : MonoBehaviour
 {
     private void OnEnable()
     {
-        StartCoroutine(mg_g.GetInst.poolOff(gameObject, 5f, (int)36));
+        StartCoroutine(mg_g.GetInst.poolOff(gameObject, 5f, 36));
     }
 }

@@ -29,7 +29,7 @@ public class pb_5_p : MonoBehaviour
 
         if (PhotonNetwork.time >= stackTime || (target != null && target.mg_bar.bar[0].value <= 0))
         {
-            StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)37));
+            StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, 37));
         }
     }
 
@@ -57,6 +57,6 @@ public class pb_5_p : MonoBehaviour
 
     public void offObj()
     {
-        StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, (int)37));
+        StartCoroutine(mg_g.GetInst.poolOff(gameObject, 0, 37));
     }
 }

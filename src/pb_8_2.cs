@@ -87,7 +87,7 @@ public class pb_8_2 : MonoBehaviour
                     if(p_ctrTemp[i].objectType == objectType.Cp)
                     {
                         float[] numsTemp = new float[1] {2}; // 행동불가 2초
-                        p_ctrTemp[i].p_cc.ccFunc((int)4, numsTemp, p_ctrTemp[i], owner);
+                        p_ctrTemp[i].p_cc.ccFunc(4, numsTemp, p_ctrTemp[i], owner);
                     }
                 }
             }
@@ -141,7 +141,7 @@ public class pb_8_2 : MonoBehaviour
                     p_ctrTemp[i].p_sta.func_Hit(result, owner.view.viewID, -1, reason_type.na, true, 1);
 
                     float[] numsTemp = new float[2]{mrtTemp,100}; // 이동불가
-                    p_ctrTemp[i].p_cc.ccFunc((int)5, numsTemp, p_ctrTemp[i], owner);
+                    p_ctrTemp[i].p_cc.ccFunc(5, numsTemp, p_ctrTemp[i], owner);
                 }
             }
         }

@@ -92,10 +92,10 @@ public class ps_2_p : MonoBehaviour {
 				float temp0 = owner.p_sta.cur_stat(10);
 				float temp1 = target.p_sta.cur_stat(4);
 				float temp2 = target.p_sta.cur_stat(18);
-				float tTemp = (float)mg_b.GetInst.d_float(mg_ps.GetInst.ps[2].sList[0].value0[0]);
-				float bhTemp = (float)mg_b.GetInst.d_float(mg_ps.GetInst.ps[2].sList[0].value1[0]);
-				float lhTemp = (float)mg_b.GetInst.d_float(mg_ps.GetInst.ps[2].sList[0].value2[0]) * System.Convert.ToSingle(owner.p_sta.cLvFunc());
-				float ahTemp = (float)mg_b.GetInst.d_float(mg_ps.GetInst.ps[2].sList[0].value3[0]) * p_a_2;
+				float tTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[2].sList[0].value0[0]);
+				float bhTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[2].sList[0].value1[0]);
+				float lhTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[2].sList[0].value2[0]) * System.Convert.ToSingle(owner.p_sta.cLvFunc());
+				float ahTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[2].sList[0].value3[0]) * p_a_2;
 				float rsTemp1 = (bhTemp + lhTemp + ahTemp);
 				// For example, temp1 50 and temp0 20 give 100 / 130, about 0.77.
 				float rsTemp2 = (100f / (temp1 - temp0 + 100f));
