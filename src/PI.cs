@@ -60,7 +60,7 @@ public class PI : Photon.MonoBehaviour {
 	
 
 			} else {
-				rt = 1;
+				rt = (int)teamType.Blue;
 				rp = 0;
 				teamPosIndex = 0;
 			}

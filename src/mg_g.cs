@@ -316,7 +316,7 @@ public class mg_g : Photon.MonoBehaviour
             return;
         }
         PI p_pi = searchPI();
-        if ((int)p_pi.team == 0) return;
+        if (p_pi.team == teamType.None) return;
 
         if (p_pi.readysw) return;
 
