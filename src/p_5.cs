@@ -948,7 +948,7 @@ public class p_5 : Photon.MonoBehaviour {
 		int slTemp = mg_b.GetInst.d_int (p_ctr.p_sta.spValue [3]) - 1;
 		
 		if (slTemp >= 0) {
-			float hvTemp = mg_b.GetInst.d_float (mg_ps.GetInst.ps [5].sList [4].value4[slTemp]);
+			float hvTemp = mg_b.GetInst.d_float (mg_ps.GetInst.ps [5].sList [4].value3[slTemp]);
 			float mvTemp = p_ctr.p_sta.cur_stat(3) * mg_b.GetInst.d_float (mg_ps.GetInst.ps [5].sList [4].value4[slTemp]);
 			int countTemp = 0;
 			while(countTemp < 5 && obj.GetActive()){

@@ -562,16 +562,15 @@ public class p_8 : Photon.MonoBehaviour {
             float cs0 = stat0 - (p_ctr.p_sta.tValue_0 - p_ctr.p_sta.tValue_0_r);
             if (cs0 > stat0 * 0.1f)
             {
-                // The cooldown comes from sList[2], while the amount below reads value1 and value2
-                // from sList[1] at the same level.
+                // The cooldown and the amount below (value1 and value2) come from sList[2].
                 float coolTimeTemp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[8].sList[2].cValue[slTemp]) * (1 - (p_ctr.p_sta.cur_stat(7) * 0.01f));
                 p_ctr.p_sta.btnTime[2] = PhotonNetwork.time + coolTimeTemp;
                 StartCoroutine(p_ctr.p_sta.coolView(2, coolTimeTemp));
 
                 //==
                 float dTemp = p_ctr.p_sta.cur_stat(3);
-                float s1Temp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[8].sList[1].value1[slTemp]);
-                float s2Temp = dTemp * mg_b.GetInst.d_float(mg_ps.GetInst.ps[8].sList[1].value2[slTemp]);
+                float s1Temp = mg_b.GetInst.d_float(mg_ps.GetInst.ps[8].sList[2].value1[slTemp]);
+                float s2Temp = dTemp * mg_b.GetInst.d_float(mg_ps.GetInst.ps[8].sList[2].value2[slTemp]);
                 //==
                 photonView.RPC("Sends_1", PhotonTargets.All, target.view.viewID);
                 //==

@@ -218,7 +218,7 @@ public class p_sta : Photon.MonoBehaviour
                     }
                     else
                     {
-                        dValue = sdValue_0[i].value;
+                        dValue = -sdValue_0[i].value;
                     }
                 }
             }
@@ -318,7 +318,7 @@ public class p_sta : Photon.MonoBehaviour
 
         if (PhotonNetwork.isMasterClient)
         {
-            if (p_ctr.team == teamType.Mob)
+            if (p_ctr.team == teamType.Mob && attacker != null)
             {
                 p_ctr target = attacker;
                 if (p_ctr.target == null)
@@ -343,7 +343,7 @@ public class p_sta : Photon.MonoBehaviour
                     }
                 }
             }
-            else if (p_ctr.objectType == objectType.Cp && attacker.objectType == objectType.Cp && attacker.team != p_ctr.team)
+            else if (p_ctr.objectType == objectType.Cp && attacker != null && attacker.objectType == objectType.Cp && attacker.team != p_ctr.team)
             {
                 Vector3 mob = new Vector3(attacker.tf.position.x, 0f, attacker.tf.position.z);
 
@@ -361,7 +361,7 @@ public class p_sta : Photon.MonoBehaviour
                                     mg_g.GetInst.pList[i].photonView.RPC("Sendtarget", PhotonTargets.All, new object[] { mg_g.GetInst.pList[i].target.transform.position, mg_g.GetInst.pList[i].target.view.viewID });
                                 }
                             }
-                            else if (mg_g.GetInst.pList[i].objectType == objectType.Tw)
+                            else if (mg_g.GetInst.pList[i].objectType == objectType.Mo)
                             {
                                 if (Vector3.Distance(mg_g.GetInst.pList[i].tf.position, mob) < 7f)
                                 {
@@ -395,7 +395,7 @@ public class p_sta : Photon.MonoBehaviour
     {
         if (mg_g.GetInst.p_ctr.objectIndex.Equals(mg_b.GetInst.en[0]))
         {
-            if (attacker.objectType == objectType.Cp || attacker.team == teamType.Mob)
+            if (attacker != null && (attacker.objectType == objectType.Cp || attacker.team == teamType.Mob))
             {
                 if (p_0 == null)
                 {
@@ -408,7 +408,7 @@ public class p_sta : Photon.MonoBehaviour
         {
             if (p_ctr.mg_bar.bar[2].value >= 1.0f)
             {
-                if (attacker.objectType == objectType.Cp || attacker.team == teamType.Mob)
+                if (attacker != null && (attacker.objectType == objectType.Cp || attacker.team == teamType.Mob))
                 {
                     if (p_10 == null)
                     {
@@ -744,20 +744,20 @@ public class p_sta : Photon.MonoBehaviour
                     {
                         rootks();
 
-                        if (kcTimer != null)
+                        if (mg_g.GetInst.p_ctr.p_sta.kcTimer != null)
                         {
-                            StopCoroutine(kcTimer);
+                            mg_g.GetInst.p_ctr.p_sta.StopCoroutine(mg_g.GetInst.p_ctr.p_sta.kcTimer);
                         }
-                        kcTimer = resetMkTimer();
-                        StartCoroutine(kcTimer);
+                        mg_g.GetInst.p_ctr.p_sta.kcTimer = mg_g.GetInst.p_ctr.p_sta.resetMkTimer();
+                        mg_g.GetInst.p_ctr.p_sta.StartCoroutine(mg_g.GetInst.p_ctr.p_sta.kcTimer);
 
-                        int mKill = mg_b.GetInst.d_int(kcList[0]) + 1;
-                        int aKill = mg_b.GetInst.d_int(kcList[1]) + 1;
-                        kcList[0] = mg_b.GetInst.e(mKill);
-                        kcList[1] = mg_b.GetInst.e(aKill);
+                        int mKill = mg_b.GetInst.d_int(mg_g.GetInst.p_ctr.p_sta.kcList[0]) + 1;
+                        int aKill = mg_b.GetInst.d_int(mg_g.GetInst.p_ctr.p_sta.kcList[1]) + 1;
+                        mg_g.GetInst.p_ctr.p_sta.kcList[0] = mg_b.GetInst.e(mKill);
+                        mg_g.GetInst.p_ctr.p_sta.kcList[1] = mg_b.GetInst.e(aKill);
 
                         int multi = 0;
-                        if (mKill - 1 > 0)
+                        if (mKill - 1 > 0 && mKill - 1 <= 6)
                         {
                             multi = mKill - 1;
                         }
@@ -766,7 +766,7 @@ public class p_sta : Photon.MonoBehaviour
                             multi = 6;
                         }
                         int multiImg = 0;
-                        if (aKill - 1 >= 0)
+                        if (aKill - 1 >= 0 && aKill - 1 <= 7)
                         {
                             multiImg = aKill - 1;
                         }

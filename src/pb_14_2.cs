@@ -74,7 +74,7 @@ public class pb_14_2 : MonoBehaviour
     {
         float atk = owner.p_sta.cur_stat(2);
         float dex = owner.p_sta.cur_stat(3);
-        float patk = owner.p_sta.cur_stat(10);
+        float patk = owner.p_sta.cur_stat(11);
         float hitPmdef = target.p_sta.cur_stat(5);
         float dmgReduc = target.p_sta.cur_stat(19);
 
@@ -89,7 +89,7 @@ public class pb_14_2 : MonoBehaviour
             s3Damage2 = dex * mg_b.GetInst.d_float(mg_ps.GetInst.ps[14].sList[3].value3[spValueInt - 1]);
         }
 
-        //물리 대미지 계산
+        //마법 대미지 계산
         float finalDmg = (s3Damage + s3Damage1 + s3Damage2) * (100f / (hitPmdef - patk + 100f)) * ((100f - dmgReduc) * 0.01f);
 
         //대미지 텍스트 생성 및 대미지 넘겨주기

@@ -103,8 +103,8 @@ public class pb_15_0 : MonoBehaviour {
             int level = mg_b.GetInst.d_int(owner.p_sta.spValue[0])-1;	//xml 테이블 레벨
             if (level >= 0)
             {
-                scb = mg_b.GetInst.d_float(mg_ps.GetInst.ps[10].sList[1].value0[level]);				//xml 테이블 값
-                adb = aMag * mg_b.GetInst.d_float(mg_ps.GetInst.ps[10].sList[1].value1[level]);
+                scb = mg_b.GetInst.d_float(mg_ps.GetInst.ps[15].sList[1].value0[level]);				//xml 테이블 값
+                adb = aMag * mg_b.GetInst.d_float(mg_ps.GetInst.ps[15].sList[1].value1[level]);
             }
 
 			// Example: scb 10, adb 20, targetRes 50, myRes 0 and tension 20 give 30 * (100/150) *

@@ -63,7 +63,7 @@ public class pb_7_0 : MonoBehaviour
 	void hitFunc()
 	{
 		float atk = owner.p_sta.cur_stat(3);
-		float acc = owner.p_sta.cur_stat(10);	// 명중률
+		float acc = owner.p_sta.cur_stat(11);	// 주문력
 		float tDef = target.p_sta.cur_stat(5);
 		float tEva = target.p_sta.cur_stat(19);	// 회피력
 

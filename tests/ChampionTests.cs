@@ -87,6 +87,44 @@ public class ChampionTests
 		Assert.Equal(0, Press(p, en, 0, 2));
 		Assert.Equal(0, Press(p, en, 0, 2));
 		Assert.Equal(44, Press(p, en, 0, 2));   // 4 left of the shield
+		en.sd_onFunc(2, 30, 30);
+		en.sd_onFunc(3, 100, 30);
+		Assert.Equal(14, Press(p, en, 0, 2) + Press(p, en, 0, 2) + Press(p, en, 0, 2));   // what breaks the first comes off the second
+	}
+
+	// Magic penetration 30 cancels the 30 magic armour against champion 14's guided shot and champion 7's bolt, and leaves champion 15's
+	// physical burst as it was: (60 + 60 × 0.5) × 100 / 100, 60 × 100 / 100 and (40 + 60 × 0.5) × 100 / 125, each from its own skill row.
+	[Theory]
+	[InlineData(14, 3, 90)] [InlineData(7, 1, 60)] [InlineData(15, 1, 56)]
+	public void SkillDamageTakesItsOwnRowAndStatTypes(int index, int slot, float damage)
+	{
+		using Play p = new Play();
+		(p_ctr me, p_ctr en) = Spawn(p, index);
+		Buff(me, 11, 30);
+		p.Do("wait 1");
+		Assert.Equal(damage, Press(p, en, slot, 3));
+	}
+
+	// Champion 8's second skill heals the weakest ally nearby (80); champion 5's ultimate mark, struck and its target killed, leaves a
+	// zone that heals allies by 20 a tick (120 in all here). Each amount is its own skill row's (stat 3 is 0).
+	[Theory]
+	[InlineData(8, 80)] [InlineData(5, 120)]
+	public void HealTakesItsOwnSkillRow(int index, float heal)
+	{
+		using Play p = new Play();
+		(p_ctr me, p_ctr en) = Spawn(p, index);
+		p_ctr ann = Game.Other(index, me.tf.position + new Vector3(2, 0, 0), 1, "Ann");
+		ann.p_sta.func_Hit(300, en.view.viewID, -1);
+		p.Do("wait 1");
+		float before = ann.p_sta.tValue_0_r;
+		if (index == 8) p.Do("press key2", "press key2 false", "wait 1");
+		else
+		{
+			p.Do("press key4", "press key4 false", "wait 1", "press key0", "press key0 false", "wait 1");
+			en.p_sta.func_Hit(9999, me.view.viewID, -1);
+			p.Do("wait 6");
+		}
+		Assert.Equal(heal, ann.p_sta.tValue_0_r - before);
 	}
 
 	[Fact]

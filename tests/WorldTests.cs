@@ -86,13 +86,34 @@ public class WorldTests
 		Play.Warp(me, new Vector3(10, 0, 10));
 		p.Do("wait 2");
 		Assert.Null(tower.target);
+		p_ctr minion = G.pList.First(c => c.objectType == objectType.Mo && c.team == teamType.Red && c.collObj != null);
+		Play.Warp(minion, new Vector3(14, 0, 10));
 		bob.p_sta.func_Hit(10, me.view.viewID, -1);
 		p.Do("wait 2");
 		Assert.Same(me, tower.target);
+		Assert.Same(me, minion.target);
 		Assert.True(Hp(me) < 0.7f);
 		Play.Warp(me, new Vector3(21, 0, 17));
 		Until(() => nexus.target == me, 3);
 		Until(() => Hp(me) < 0.5f, 3);
+	}
+
+	// A hit from a champion whose player has left still lands: it ends a recall and wakes no jungle monster.
+	[Fact]
+	public void HitFromAPlayerWhoHasLeftStillLands()
+	{
+		using Play p = new Play();
+		p_ctr me = p.InMatch(0), mob = UnityEngine.Object.FindObjectOfType<jzen>().jObjList[4], bob = Other(2, new Vector3(-20, 0, -24), "Bob");
+		int left = bob.view.viewID;
+		UnityEngine.Object.Destroy(bob.gameObject);
+		Play.Warp(me, new Vector3(-20, 0, -20));
+		p.Do("wait 1", "click recallBtn OnClick", "wait 2");
+		me.p_sta.func_Hit(10, left, -1);
+		mob.p_sta.func_Hit(10, left, -1);
+		p.Do("wait 6");
+		Assert.Equal(new Vector3(-20, 0, -20), me.tf.position);
+		Assert.Equal(10, mob.p_sta.tValue_0);
+		Assert.Null(mob.target);
 	}
 
 	[Fact]
@@ -201,6 +222,9 @@ public class WorldTests
 		p.Do("wait 0.2");
 		Assert.Equal(new[] { "18", "MAX" }, new[] { G.lxLabel[0].text, G.lxLabel[2].text });
 		Assert.Equal(1, G.pBar[3].value);
+		for (int i = 0; i < 6; i++) Kill(Other(2, new Vector3(-20, 0, -18 + i), "E" + i), me);   // a streak is shown up to 7
+		p.Do("wait 0.2");
+		Assert.Equal("Alice -> E5 (7연속 처치)", mg_msg.GetInst.msgLabel[2].text);
 	}
 
 	[Fact]
